@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Click or Jump sets canFight on the Parent-tagged object's Boss5UI.
+/// </summary>
+public class ContinueButton5 : MonoBehaviour
+{
+	
+	private GameObject apple;
+	// Use this for initialization
+	void Start () {
+		apple = GameObject.FindWithTag("Parent");
+	}
+	
+	void OnClick () {
+		apple.GetComponent<Boss5UI>().canFight = true;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (cInput.GetKeyDown ("Jump")) {
+			apple.GetComponent<Boss5UI>().canFight = true;
+		}
+
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Click or Jump sets unPause on the Parent-tagged object's Boss3UI.
+/// </summary>
+public class ContinueEndButton3 : MonoBehaviour
+{
+	
+	private GameObject apple;
+	// Use this for initialization
+	void Start () {
+		apple = GameObject.FindWithTag("Parent");
+	}
+	
+	void OnClick () {
+		apple.GetComponent<Boss3UI>().unPause = true;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (cInput.GetKeyDown ("Jump")) {
+			apple.GetComponent<Boss3UI>().unPause = true;
+		}
+
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DontDestroyOnLoad : MonoBehaviour {
+
+	void Awake () {
+		// Passing the component still keeps its whole GameObject alive across scene loads.
+		DontDestroyOnLoad(this);
+	}
+}

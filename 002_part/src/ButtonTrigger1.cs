@@ -1,0 +1,48 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ButtonTrigger1 : MonoBehaviour
+{
+
+	public GameObject buttonTop;
+
+	public GameObject buttonTrigger;
+
+	private GameObject target1;
+
+	private GameObject target2;
+
+	private GameObject redApple;
+
+	public GameObject cameraTarget1;
+
+	public GameObject cameraTarget2;
+
+	public float fadeTime;
+
+	private bool inProgress;
+
+	private bool swap;
+
+	public AudioClip click;
+
+	public ButtonTrigger1()
+	{
+		this.fadeTime = 2f;
+	}
+
+	public virtual void Start()
+	{
+		this.redApple = GameObject.FindWithTag("Player");
+		this.target1 = GameObject.FindWithTag("Parent");
+		// The "movingPlatform" object needs a PlatformMover. It is disabled at Start, so the
+		// platform begins still.
+		this.target2 = GameObject.FindWithTag("movingPlatform");
+		// The level starts with camera target 1 on and target 2 off.
+		this.cameraTarget1.active = true;
+		this.cameraTarget2.active = false;
+		((Behaviour)(PlatformMover)this.target2.GetComponent(typeof(PlatformMover))).enabled = false;
+	}
+
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class LavaBounceYellow : MonoBehaviour {
+	public AudioClip appleScream;
+	public float jumpHeight = 20.0f;
+
+	public void OnTriggerEnter(Collider col) {
+		if (col.tag == "Parent") {
+			// The clip plays just in front of the main camera, so its volume ignores how far away
+			// the lava is.
+			AudioSource.PlayClipAtPoint(appleScream, Camera.main.transform.position + new Vector3(0, 0, 5));
+			(col.GetComponent(typeof(YellowController)) as YellowController).SuperJump(jumpHeight);
+			col.SendMessage("OnDeath", SendMessageOptions.DontRequireReceiver);
+		}
+	}
+}
