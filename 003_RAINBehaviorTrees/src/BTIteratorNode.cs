@@ -136,6 +136,7 @@ namespace RAIN.BehaviorTrees {
 
         if (workingCount <= 0) {    
           
+          executingChild = -1; // the last child was stopped above, so Stop must not stop it again
           return ActionResult.SUCCESS; // stop condition hit
         }
 
