@@ -139,6 +139,15 @@ namespace UnityEngine
 			}
 		}
 		public static Camera mainCamera { get { return main; } }
+		/// <summary>The ray from the camera through a screen point, for a plain perspective view.</summary>
+		public Ray ScreenPointToRay(Vector3 position) { return new Ray(transform.position, ScreenToWorldPoint(new Vector3(position.x, position.y, 1)) - transform.position); }
+		/// <summary>The point at depth z in front of the camera under the screen point.</summary>
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			float t = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float x = (2 * position.x / Screen.width - 1) * t * Screen.width / Screen.height, y = (2 * position.y / Screen.height - 1) * t;
+			return transform.TransformPoint(new Vector3(x * position.z, y * position.z, position.z));
+		}
 	}
 
 	public static class GUI

@@ -189,6 +189,25 @@ namespace UnityEngine
 			return (Object)map[original];
 		}
 
+		/// <summary>As the engine's serializer leaves them: arrays, strings and [Serializable] class fields are never null.</summary>
+		internal static void Serialized(object target, int depth)
+		{
+			for (Type t = target.GetType(); depth < 5 && !bases.Contains(t); t = t.BaseType)
+				foreach (var f in t.GetFields(All | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsNotSerialized || f.IsInitOnly || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || f.GetValue(target) != null) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(target, "");
+					else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsClass && !typeof(Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null)
+					{
+						var v = Activator.CreateInstance(ft);
+						Serialized(v, depth + 1);
+						f.SetValue(target, v);
+					}
+				}
+		}
+
 		static GameObject CloneTree(GameObject go, Dictionary<object, object> map)
 		{
 			var c = new GameObject(go.name) { tag = go.tag, layer = go.layer };

@@ -16,6 +16,7 @@ namespace UnityEngine
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static float Sqrt(float f) { return MathF.Sqrt(f); }
+		public static float Tan(float f) { return MathF.Tan(f); }
 		public static float Sin(float f) { return MathF.Sin(f); }
 		public static float Cos(float f) { return MathF.Cos(f); }
 		public static float Floor(float f) { return MathF.Floor(f); }

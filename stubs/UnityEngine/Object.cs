@@ -110,6 +110,7 @@ namespace UnityEngine
 				foreach (var t in req.types)
 					if (GetComponent(t) == null) AddComponent(t);
 			var c = (Component)Activator.CreateInstance(type);
+			Engine.Serialized(c, 0);
 			Attach(c);
 			Engine.Added(c);
 			return c;

@@ -22,6 +22,11 @@ namespace UnityEngine
 		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+		public float this[int index]
+		{
+			get { return index == 0 ? x : index == 1 ? y : z; }
+			set { if (index == 0) x = value; else if (index == 1) y = value; else z = value; }
+		}
 		public float magnitude { get { return MathF.Sqrt(x * x + y * y + z * z); } }
 
 		// Vectors shorter than 1e-5 normalize to zero.
