@@ -12,6 +12,8 @@ static class Program
 	{
 		string mode = args.Length > 0 ? args[0] : "";
 		if (mode == "tree") { TreeExample.Run(); return; }
+		if (mode == "menu") { MenuExample.Run(); return; }
+		if (mode == "navmesh") { NavmeshExample.Run(); return; }
 		bool skip = mode == "skip";
 		Host.Reset("PlayerPrefs.txt");
 
@@ -24,7 +26,7 @@ static class Program
 			var intro = new GameObject("IntroSlideManager").AddComponent<IntroSlideManager>();
 			intro.slides = slides; intro.label = labels; intro.audioController = music;
 		});
-		Host.Level(3, "Level1", () => new GameObject("Level 1"));
+		Host.Level(3, "Level1", () => { new GameObject("Level 1"); Level1Props.Build(HeroExample.Build(), Say); });
 
 		Host.Build(() =>
 		{
@@ -48,6 +50,7 @@ static class Program
 			Say("loaded level " + level + " (" + Application.loadedLevelName + "); boot object " + (boot ? "survived" : "is gone"));
 		}
 		Say("first level reached");
+		HeroExample.Play(GameObject.FindWithTag("Parent"), Say);
 	}
 
 	static void Say(string what) { Console.WriteLine("t={0,6:0.00}s  {1}", Time.time, what); }

@@ -50,3 +50,11 @@ public class CamoControllerMovement
     [System.NonSerialized]
     public float hangTime = 0.0f;
 }
+
+/// <summary>
+/// The camo hero's jump settings: those of the pink hero.
+/// </summary>
+[Serializable]
+public class CamoControllerJumping : PinkControllerJumping
+{
+}

@@ -1,5 +1,5 @@
 [System.Serializable]
-public class DashControllerJumping {
+public class PlatformerControllerJumping {
     public bool enabled = true;
 	public float height = 5.0f;
 	public float doubleJumpHeight = 5.0f;

@@ -3,7 +3,7 @@
 /// component.
 /// </summary>
 [System.Serializable]
-public class DashControllerMovement {
+public class PlatformerControllerMovement {
     public float currentBoostSpeed;
 	public float maxBoostSpeed = 20f;
 	public float walkSpeed = 15f;

@@ -40,7 +40,9 @@ public class KingDeathTrigger : MonoBehaviour {
 		camera2.enabled=false;
 		hitCount=0;
 		yield return new WaitForSeconds (5);
-		// Bombs start five seconds after the level begins, then drop every two seconds.
+		// The intro ends after five seconds with the Boss1UI start pop-up, as the other bosses'
+		// managers show theirs; bombs start a second later, then drop every two seconds.
+		((Boss1UI)GameObject.FindWithTag("Parent").GetComponent(typeof(Boss1UI))).startUI=true;
 		InvokeRepeating("Bomb", 1, 2);
 	}
 	

@@ -9,7 +9,7 @@ public class LavaBounceYellow : MonoBehaviour {
 			// The clip plays just in front of the main camera, so its volume ignores how far away
 			// the lava is.
 			AudioSource.PlayClipAtPoint(appleScream, Camera.main.transform.position + new Vector3(0, 0, 5));
-			(col.GetComponent(typeof(YellowController)) as YellowController).SuperJump(jumpHeight);
+			(col.GetComponent(typeof(PlatformerController)) as PlatformerController).SuperJump(jumpHeight);
 			col.SendMessage("OnDeath", SendMessageOptions.DontRequireReceiver);
 		}
 	}

@@ -87,7 +87,7 @@ public class PlatformerController : MonoBehaviour {
         appleLife.currentLife = 0; //reduce the life count so it can trigger the other class to die
     }
 
-    void OnDeath()
+    public void OnDeath()
     {
         appleLife.currentLife -= 1; // each time the player dies the lives will be incrementally taken down
         enemyDestroyPlayer.hitCount += 1; // each time the player dies the hit count is incremented
@@ -465,7 +465,7 @@ public class PlatformerController : MonoBehaviour {
         return movement.velocity;
     }
     
-    bool IsMoving ()  {
+    public bool IsMoving ()  {
         return movement.isMoving;
     }
     

@@ -134,11 +134,11 @@ namespace UnityEngine
 			{
 				fixedTime += Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
-				foreach (var m in Scripts(true).Where(m => m.started)) Send(m, "FixedUpdate", null);
+				foreach (var m in Scripts(true).Where(m => m.started && m.enabled && m.gameObject.activeInHierarchy)) Send(m, "FixedUpdate", null);
 				Physics.Simulate();
 				Time.deltaTime = (float)dt;
 			}
-			foreach (var m in Scripts(true).Where(m => m.started)) Send(m, "Update", null);
+			foreach (var m in Scripts(true).Where(m => m.started && m.enabled && m.gameObject.activeInHierarchy)) Send(m, "Update", null);
 			foreach (var m in Scripts(false))
 			{
 				foreach (var co in m.coroutines.ToArray())
@@ -149,8 +149,8 @@ namespace UnityEngine
 					Send(m, inv.method, null);
 				}
 			}
-			foreach (var m in Scripts(true).Where(m => m.started)) Send(m, "LateUpdate", null);
-			foreach (var m in Scripts(true).Where(m => m.started)) Send(m, "OnGUI", null);
+			foreach (var m in Scripts(true).Where(m => m.started && m.enabled && m.gameObject.activeInHierarchy)) Send(m, "LateUpdate", null);
+			foreach (var m in Scripts(true).Where(m => m.started && m.enabled && m.gameObject.activeInHierarchy)) Send(m, "OnGUI", null);
 
 			foreach (var d in destroyQueue.Where(d => d.Value <= Time.time).ToArray())
 			{
@@ -288,6 +288,7 @@ namespace UnityEngine
 			Application.loadedLevel = 0;
 			Application.loadedLevelName = null;
 			Input.Reset();
+			Screen(1024, 768); UnityEngine.Screen.showCursor = true; AudioSource.playedAtPoint.Clear();
 			Physics.Reset();
 			Log.Clear();
 			PlayerPrefs.Open(prefsFile);

@@ -51,7 +51,9 @@ namespace UnityEngine
 					if (type.IsInstanceOfType(go)) found.Add(go);
 					found.AddRange(go.components.Where(c => type.IsInstanceOfType(c)));
 				}
-			return found.ToArray();
+			var typed = (Object[])Array.CreateInstance(type, found.Count);
+			found.CopyTo(typed);
+			return typed;
 		}
 	}
 

@@ -20,7 +20,7 @@ namespace UnityEngine
 		public Bounds bounds { get { return Box(LocalCenter, LocalSize); } }
 		internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
 		internal virtual Vector3 LocalSize { get { return Vector3.one; } }
-		internal Bounds Box(Vector3 center, Vector3 size)
+		internal virtual Bounds Box(Vector3 center, Vector3 size)
 		{
 			var b = new Bounds(transform.TransformPoint(center), Vector3.zero);
 			for (int i = 0; i < 8; i++)
@@ -85,6 +85,7 @@ namespace UnityEngine
 			{
 				float d = axis == 0 ? motion.x : axis == 1 ? motion.y : motion.z;
 				if (d == 0) continue;
+				d = Swept(axis, d);
 				Vector3 step = axis == 0 ? new Vector3(d, 0, 0) : axis == 1 ? new Vector3(0, d, 0) : new Vector3(0, 0, d);
 				transform.position += step;
 				foreach (var other in Physics.Solids(this))
@@ -166,6 +167,8 @@ namespace UnityEngine
 		internal static void Simulate()
 		{
 			float dt = Time.fixedDeltaTime;
+			var live = Live();
+			var boxes = live.ToDictionary(c => c, c => c.bounds);
 			foreach (var body in Object.FindObjectsOfType(typeof(Rigidbody)).Cast<Rigidbody>().Where(r => !r.isKinematic))
 			{
 				if (body.useGravity) body.velocity += gravity * dt;
@@ -177,22 +180,24 @@ namespace UnityEngine
 					if (step[axis] == 0) continue;
 					body.transform.position += step;
 					if (own == null || own.isTrigger || !own.enabled) continue;
-					var hit = Solids(own).FirstOrDefault(c => Overlap(own.bounds, c.bounds));
+					Bounds moved = own.bounds;
+					var hit = live.FirstOrDefault(c => c && !c.isTrigger && c.gameObject != own.gameObject && !Ignored(own, c) && Overlap(moved, boxes[c]));
+					boxes[own] = moved;
 					if (hit == null) continue;
 					body.transform.position -= step;
+					boxes[own] = own.bounds;
 					var relative = body.velocity;
 					Vector3 v = body.velocity; v[axis] = 0; body.velocity = v;
 					Engine.Send(body.gameObject, "OnCollisionEnter", new Collision { collider = hit, relativeVelocity = relative }, false);
 					Engine.Send(hit.gameObject, "OnCollisionEnter", new Collision { collider = own, relativeVelocity = relative }, false);
 				}
 			}
-			var live = Live();
 			var now = new HashSet<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < live.Length; i++)
 				for (int j = i + 1; j < live.Length; j++)
 				{
 					Collider a = live[i], b = live[j];
-					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && !Ignored(a, b) && Overlap(a.bounds, b.bounds))
+					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && !Ignored(a, b) && Overlap(boxes[a], boxes[b]))
 						now.Add(new KeyValuePair<Collider, Collider>(a, b));
 				}
 			foreach (var pair in now) Report(pair, touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");

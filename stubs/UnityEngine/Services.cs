@@ -103,7 +103,7 @@ namespace UnityEngine
 				values[p[1]] = p[0] == "i" ? (object)int.Parse(p[2], CultureInfo.InvariantCulture) : p[0] == "f" ? (object)float.Parse(p[2], CultureInfo.InvariantCulture) : p[2];
 			}
 		}
-		static Dictionary<string, object> Values { get { if (values == null) Open(Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "PlayerPrefs.txt"); return values; } }
+		static Dictionary<string, object> Values { get { if (values == null) Open("PlayerPrefs.txt"); return values; } }
 		static T Get<T>(string key, T defaultValue) { object v; return Values.TryGetValue(key, out v) && v is T ? (T)v : defaultValue; }
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }

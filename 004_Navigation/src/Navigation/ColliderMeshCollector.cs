@@ -10,13 +10,14 @@ namespace Navigation {
 		float walkableSlopeCos;
 		float maxClimb;
 		string[] ignoredTags;
+		GameObject[] ignoredObjects;
 		bool[] includedLayers;
 		Collider[] colliders;
 		Terrain[] terrains;
 		[SerializeField]
 		List<ColliderMesh> collectedMeshes;
 
-		public void Configure(List<Bounds> bounds, float slopeAngle, float climb, string[] tags, bool[] layers)
+		public void Configure(List<Bounds> bounds, float slopeAngle, float climb, string[] tags, GameObject[] objects, bool[] layers)
 		{
 			areaBounds = bounds;
 			// Stores the cosine of the slope limit given in degrees, so walkable tests can compare
@@ -24,6 +25,7 @@ namespace Navigation {
 			walkableSlopeCos = (float)Math.Cos(slopeAngle * Math.PI / 180d);
 			maxClimb = climb;
 			ignoredTags = tags;
+			ignoredObjects = objects ?? new GameObject[0];
 			includedLayers = layers;
 		}
 
@@ -78,6 +80,7 @@ namespace Navigation {
 			// includedLayers is indexed by layer number, so it needs an entry for every layer in
 			// use.
 			if (!includedLayers[col.gameObject.layer]) return null;
+			if (Array.IndexOf(ignoredObjects, col.gameObject) >= 0) return null;
 
 			for(int i = 0; i < ignoredTags.Length; i++)
 			{
@@ -100,8 +103,9 @@ namespace Navigation {
 		{
 			List<ColliderMesh> meshes = new List<ColliderMesh>();
 			
-			// A terrain with an ignored tag or an excluded layer contributes neither its trees nor
-			// its surface.
+			// A terrain with an ignored tag, an excluded layer or on the object blacklist contributes
+			// neither its trees nor its surface.
+			if (Array.IndexOf(ignoredObjects, terrain.gameObject) >= 0) return meshes;
 			for(int i = 0; i < ignoredTags.Length; i++)
 			{
 				if (ignoredTags[i] == terrain.tag || ignoredTags[i] == terrain.gameObject.tag)
@@ -132,8 +136,9 @@ namespace Navigation {
 				Collider col = treePrototypes[treeInstances[i].prototypeIndex].prefab.collider;
 
 				// The collider's offset is taken relative to its prefab's position, so only the
-				// local offset moves with the tree.
-				Bounds bounds = new Bounds(m.MultiplyPoint(col.bounds.center - col.transform.position), Vector3.Scale(col.bounds.extents, scale));
+				// local offset moves with the tree. Bounds takes the full size, the collider's scaled
+				// by the tree's.
+				Bounds bounds = new Bounds(m.MultiplyPoint(col.bounds.center - col.transform.position), Vector3.Scale(col.bounds.size, scale));
 				for(int j = 0; j < areaBounds.Count; j++)
 				{
 					Bounds globalBounds = areaBounds[j];
@@ -173,7 +178,8 @@ namespace Navigation {
 				float terrainZMax = terrain.transform.position.z+terrain.terrainData.heightmapHeight*terrain.terrainData.heightmapScale.z;
 				if (zmax > terrainZMax) zmax = terrainZMax;
 
-				int depth = (int)Math.Round((zmax-zmin)/terrain.terrainData.heightmapScale.z);
+				// depth counts rows of vertices, one more than the steps from zmin to zmax.
+				int depth = (int)Math.Round((zmax-zmin)/terrain.terrainData.heightmapScale.z) + 1;
 				
 				// Create a grid mesh
 				Vector3 tmin = new Vector3(xmin, float.MaxValue, zmin);
@@ -192,9 +198,10 @@ namespace Navigation {
 					// Steps back one column so consecutive chunks share an edge row of vertices
 					// and leave no seam. For example, with depth 100 and a large area, rows is
 					// capped to 65534, which gives rowCount 655 and 65500 vertices, and i advances
-					// to 65400.
+					// to 65400. The first chunk steps back too, so i runs one column behind the
+					// chunk's first column.
 					i -= depth;
-					int c = i/depth;
+					int c = i/depth + 1;
 					
 					int rowCount = rows/depth;
 					int colCount = depth;

@@ -196,5 +196,29 @@ namespace Navigation
 
             return obj2;
         }
+
+        /// <summary>
+        /// Builds one child object per mesh under a new root, every triangle kept, with a material
+        /// showing the texture found at texturePath.
+        /// </summary>
+        public static GameObject CreateTexturedMesh(List<ColliderMesh> meshes, string name, string texturePath)
+        {
+            GameObject obj2 = new GameObject(name);
+            for (int i = 0; i < meshes.Count; i++)
+            {
+                GameObject obj3 = new GameObject("SubMesh")
+                {
+                    transform = { parent = obj2.transform }
+                };
+                obj3.AddComponent<MeshFilter>().sharedMesh = meshes[i].R3D3DFA1A4B46E47E9F8760C23DEA3A9C(0.01f);
+                MeshRenderer meshRenderer = obj3.AddComponent<MeshRenderer>();
+                meshRenderer.castShadows = false;
+                meshRenderer.receiveShadows = false;
+                meshRenderer.sharedMaterial = new Material(Shader.Find("Diffuse"));
+                meshRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load(texturePath, typeof(Texture2D));
+            }
+
+            return obj2;
+        }
     }
 }

@@ -49,7 +49,8 @@ namespace Navigation {
 		}
 
 		public void SaveToFile (string path) {
-			BinaryWriter writer = new BinaryWriter(File.OpenWrite(path));
+			// File.Create empties an existing file, so no bytes of a longer old one are left after the layers.
+			BinaryWriter writer = new BinaryWriter(File.Create(path));
 			writer.Write((short)0);
 			writer.Write(layers.Count);
 			// Header so far is a short zero followed by the layer count; this position is where
@@ -85,7 +86,7 @@ namespace Navigation {
 
 					for (int i = 0; i < column.spans.Count; i++) {
 						if (!column.spans[i].visited && column.spans[i].walkable) {
-							return new QueueEntry(x, z, i, column.spans[i].height);
+							return new QueueEntry(x, z, i, column.spans[i].max);
 						}
 					}
 				}
@@ -122,9 +123,9 @@ namespace Navigation {
 
 				// Only the first span reached in a cell is stored in the layer; later spans in the
 				// same cell only add connection flags.
-				bool isNewCell = layer.grid.Get(entry.CellX, entry.CellZ) == null;
+				bool isNewCell = layer.grid.GetSpan(entry.CellX, entry.CellZ) == null;
 				if (isNewCell) {
-					layer.grid.Set(entry.CellX, entry.CellZ, span);
+					layer.grid.SetSpan(entry.CellX, entry.CellZ, span);
 					float worldX = field.min.x + entry.CellX * field.cellSize;
 					float worldZ = field.min.z + entry.CellZ * field.cellSize;
 					layer.min = new Vector3(Math.Min(layer.min.x, worldX), field.min.y, Math.Min(layer.min.z, worldZ));
@@ -143,14 +144,14 @@ namespace Navigation {
 					}
 
 					Column column = field.columns.GetColumn(neighbor.OffsetX, neighbor.OffsetZ);
-					HeightSpan existing = layer.grid.Get(neighbor.OffsetX, neighbor.OffsetZ);
+					HeightSpan existing = layer.grid.GetSpan(neighbor.OffsetX, neighbor.OffsetZ);
 					if (column == null) continue;
 
 					for (int n = 0; n < column.spans.Count; n++) {
 						HeightSpan other = column.spans[n];
 						// Neighbours join only when their height difference is strictly below
 						// walkableClimb; a difference equal to it blocks.
-						if (!other.walkable || Math.Abs(other.height - span.height) >= walkableClimb) {
+						if (!other.walkable || Math.Abs(other.max - span.max) >= walkableClimb) {
 							continue;
 						}
 
@@ -164,11 +165,11 @@ namespace Navigation {
 								LinkedListNode<QueueEntry> node = queue.First;
 								while (true) {
 									if (node == null) {
-										queue.AddLast(new QueueEntry(neighbor.OffsetX, neighbor.OffsetZ, n, other.height));
+										queue.AddLast(new QueueEntry(neighbor.OffsetX, neighbor.OffsetZ, n, other.max));
 										break;
 									}
-									if (other.height < node.Value.Height) {
-										queue.AddBefore(node, new QueueEntry(neighbor.OffsetX, neighbor.OffsetZ, n, other.height));
+									if (other.max < node.Value.Height) {
+										queue.AddBefore(node, new QueueEntry(neighbor.OffsetX, neighbor.OffsetZ, n, other.max));
 										break;
 									}
 									node = node.Next;
@@ -187,16 +188,17 @@ namespace Navigation {
 			layer.max.x += layer.cellSize;
 			layer.max.z += layer.cellSize;
 
-			// Trim the layer grid to the bounds of the spans it holds
-			int width = (int)((layer.max.x - layer.min.x) / layer.cellSize);
-			int depth = (int)((layer.max.z - layer.min.z) / layer.cellSize);
+			// Trim the layer grid to the bounds of the spans it holds. The bounds are whole cells apart,
+			// so Round absorbs float error: at cellSize 0.3 a width of 34 cells can divide to 33.9999.
+			int width = (int)Math.Round((layer.max.x - layer.min.x) / layer.cellSize);
+			int depth = (int)Math.Round((layer.max.z - layer.min.z) / layer.cellSize);
 			ColumnGrid trimmed = new ColumnGrid(width, depth);
-			int offsetX = (int)((layer.min.x - field.min.x) / layer.cellSize);
-			int offsetZ = (int)((layer.min.z - field.min.z) / layer.cellSize);
+			int offsetX = (int)Math.Round((layer.min.x - field.min.x) / layer.cellSize);
+			int offsetZ = (int)Math.Round((layer.min.z - field.min.z) / layer.cellSize);
 
 			for (int x = 0; x < width; x++) {
 				for (int z = 0; z < depth; z++) {
-					trimmed.Set(x, z, layer.grid.Get(offsetX + x, offsetZ + z));
+					trimmed.SetSpan(x, z, layer.grid.GetSpan(offsetX + x, offsetZ + z));
 				}
 			}
 			layer.grid = trimmed;

@@ -89,24 +89,24 @@ namespace Navigation
 
             // The filters run only after the last batch, so every column holds all of its spans
             // first. Low-hanging obstacles are filtered before ledges.
-            for (int x=0; x<tile.heights.RowCount(); x++)
+            for (int x=0; x<tile.columns.GetWidth(); x++)
             {
-                for (int z=0; z<tile.heights.ColCount(); z++)
+                for (int z=0; z<tile.columns.GetDepth(); z++)
                 {
-                    if (tile.heights.GetColumn(x, z)!=null)
+                    if (tile.columns.GetColumn(x, z)!=null)
                     {
-                        tile.heights.GetColumn(x, z).FilterLowHangingWalkableObstacles(ch);
+                        tile.columns.GetColumn(x, z).FilterLowHangingWalkableObstacles(ch);
                     }
                 }
             }
 
-            for (int x=0; x<tile.heights.RowCount(); x++)
+            for (int x=0; x<tile.columns.GetWidth(); x++)
             {
-                for (int z=0; z<tile.heights.ColCount(); z++)
+                for (int z=0; z<tile.columns.GetDepth(); z++)
                 {
-                    if (tile.heights.GetColumn(x, z)!=null)
+                    if (tile.columns.GetColumn(x, z)!=null)
                     {
-                        tile.heights.GetColumn(x, z).FilterLedgeSpans(ch);
+                        tile.columns.GetColumn(x, z).FilterLedgeSpans(ch);
                     }
                 }
             }
@@ -127,9 +127,9 @@ namespace Navigation
         void AddTile(ColliderMesh rg, int tri)
         {
             int tri_o=tri*3;
-            Vector3 tv0=rg.verts[rg.tris[tri_o+0]];
-            Vector3 tv1=rg.verts[rg.tris[tri_o+1]];
-            Vector3 tv2=rg.verts[rg.tris[tri_o+2]];
+            Vector3 tv0=rg.Vertices[rg.tris[tri_o+0]];
+            Vector3 tv1=rg.Vertices[rg.tris[tri_o+1]];
+            Vector3 tv2=rg.Vertices[rg.tris[tri_o+2]];
 
             bool walkable=rg.areas[tri];
             int tag=rg.area_tag[tri];
@@ -159,9 +159,9 @@ namespace Navigation
 
             ColumnGrid cells=DevidePoly(vmin, vmax, p, walkable, tag);
 
-            for (int x=0; x<cells.RowCount(); x++)
+            for (int x=0; x<cells.GetWidth(); x++)
             {
-                for (int z=0; z<cells.ColCount(); z++)
+                for (int z=0; z<cells.GetDepth(); z++)
                 {
                     HeightSpan span=cells.GetSpan(x, z);
                     if (span==null)
@@ -176,7 +176,7 @@ namespace Navigation
                     int gz=(int)System.Math.Round((vmin.z-tile.min.z)/cs+z);
 
                     // Cells of a triangle that reach past the tile bounds are dropped.
-                    if (gx<0 || gx>=tile.heights.RowCount() || gz<0 || gz>=tile.heights.ColCount())
+                    if (gx<0 || gx>=tile.columns.GetWidth() || gz<0 || gz>=tile.columns.GetDepth())
                     {
                         continue;
                     }
@@ -185,11 +185,11 @@ namespace Navigation
                     // the source bounds.
                     if (span.region>=0)
                     {
-                        Column column=tile.heights.GetColumn(gx, gz);
+                        Column column=tile.columns.GetColumn(gx, gz);
                         if (column==null)
                         {
                             column=new Column();
-                            tile.heights.SetColumn(gx, gz, column);
+                            tile.columns.SetColumn(gx, gz, column);
                         }
                         column.AddSpan(span);
                     }
@@ -203,11 +203,11 @@ namespace Navigation
                         {
                             if (_bounds[i].Intersects(cellBounds))
                             {
-                                Column column=tile.heights.GetColumn(gx, gz);
+                                Column column=tile.columns.GetColumn(gx, gz);
                                 if (column==null)
                                 {
                                     column=new Column();
-                                    tile.heights.SetColumn(gx, gz, column);
+                                    tile.columns.SetColumn(gx, gz, column);
                                 }
                                 column.AddSpan(span);
                                 break;
@@ -304,7 +304,7 @@ namespace Navigation
                 span.max=System.Math.Max(span.max, out2[i].y);
             }
 
-            span.area=tag;
+            span.walkable=tag;
             span.region=region;
 
             return span;

@@ -91,7 +91,7 @@ namespace Recast
 			// starts from fresh state rather than reusing serialized data.
 			DestroyImmediate(RecastGeometry2);
 			RecastGeometry2 = ScriptableObject.CreateInstance<ColliderMeshCollector>();
-			RecastGeometry2.Configure(CollectionBounds, MaxSlopeInDegrees, CellSize, TagBlacklist, LayerWhitelist);
+			RecastGeometry2.Configure(CollectionBounds, MaxSlopeInDegrees, CellSize, TagBlacklist, ObjectBlacklist, LayerWhitelist);
 			
 			DestroyImmediate(RecastRasterization2);
 			RecastRasterization2 = ScriptableObject.CreateInstance<NavigationGrid>();
