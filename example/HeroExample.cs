@@ -80,7 +80,7 @@ static class HeroExample
 		say("Space: jumping " + c.IsJumping() + ", launch speed " + c.movement.verticalSpeed.ToString("0.00") + ", jump sound played " + hero.audio.played.Contains(c.jumpSound));
 		float top = hero.transform.position.y;
 		for (int i = 0; i < 75; i++) { Host.Frame(); top = Mathf.Max(top, hero.transform.position.y); }
-		say("landed after 1.5 s: " + where() + ", rose " + (top - 1).ToString("0.00") + " (jump height " + c.jump.height + "), jumping " + c.IsJumping());
+		say("1.5 s later: " + where() + ", rose " + (top - 1).ToString("0.00") + " (jump height " + c.jump.height + "), jumping " + c.IsJumping());
 
 		var worm = new GameObject("Worm") { tag = "EnemyWorm", layer = 10 };
 		worm.transform.position = hero.transform.position + new Vector3(1, 0, 0);

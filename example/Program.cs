@@ -1,5 +1,5 @@
 // The start: does the host's part for the game's first scenes, as the engine would, and prints what happens.
-// dotnet run --project example [skip | tree]
+// dotnet run --project example [skip | menu | tree | navmesh]
 using System;
 using System.Linq;
 using UnityEngine;

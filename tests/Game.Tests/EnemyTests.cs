@@ -8,13 +8,6 @@ namespace Game.Tests
 {
 	public class EnemyTests : GameTest
 	{
-		/// <summary>The stone and yellow (platformer) heroes with the scripts they work with, built as HeroTests builds the others.</summary>
-		static EnemyTests()
-		{
-			HeroTests.Heroes.TryAdd("Stone", new[] { typeof(StoneController), typeof(AppleLife_Stone), typeof(EnemyDestroyPlayer_Stone), typeof(RedStoneAnimation), typeof(KeyCage_Stone) });
-			HeroTests.Heroes.TryAdd("Yellow", new[] { typeof(PlatformerController), typeof(AppleLife_Yellow), typeof(Platformer_EnemyDestroyPlayer), typeof(RedYellowAnimation), typeof(KeyCage_Yellow) });
-		}
-
 		static Transform At(float x, float y, float z = 0) { var t = new GameObject("Point").transform; t.position = new Vector3(x, y, z); return t; }
 		static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f) { Assert.True((expected - actual).magnitude < tolerance, expected + " != " + actual); }
 		static GameObject Camera() { return Make("Main Camera", g => { g.tag = "MainCamera"; g.AddComponent<Camera>(); }); }

@@ -16,6 +16,8 @@ namespace Game.Tests
 			{ "Camo", new[] { typeof(CamoController), typeof(AppleLife_Camo), typeof(EnemyDestroyPlayer_Camo), typeof(RedCamoAnimation), typeof(KeyCage_Camo), typeof(CamoShoot) } },
 			{ "Pink", new[] { typeof(PinkController), typeof(AppleLife_Pink), typeof(EnemyDestroyPlayer_Pink), typeof(RedPinkAnimation), typeof(KeyCage_Pink) } },
 			{ "Vampire", new[] { typeof(VampireController), typeof(AppleLife_Vampire), typeof(EnemyDestroyPlayer_Vampire), typeof(RedVampireAnimation), typeof(KeyCage_Vampire) } },
+			{ "Stone", new[] { typeof(StoneController), typeof(AppleLife_Stone), typeof(EnemyDestroyPlayer_Stone), typeof(RedStoneAnimation), typeof(KeyCage_Stone) } },
+			{ "Yellow", new[] { typeof(PlatformerController), typeof(AppleLife_Yellow), typeof(Platformer_EnemyDestroyPlayer), typeof(RedYellowAnimation), typeof(KeyCage_Yellow) } },
 			{ "Dash", new[] { typeof(DashController_Lightning), typeof(AppleLife_Dash), typeof(Dash_EnemyDestroyPlayer), typeof(DashAnimation), typeof(DashScore) } },
 			{ "DashVampire", new[] { typeof(DashVampireController), typeof(AppleLife_DashVampire), typeof(Dash_EnemyDestroyPlayer_Vampire), typeof(DashVampireAnimation), typeof(DashScore_Privalin), typeof(SuperPrivalinKill) } },
 		};
@@ -113,7 +115,7 @@ namespace Game.Tests
 			Host.Tap(KeyCode.Space);
 			Assert.True(c.jump.jumping);
 			// height 5 at gravity 20 (Red, DashVampire) or 60 (the others)
-			Assert.Equal(Mathf.Sqrt(family == "Red" || family == "DashVampire" ? 200 : 600), (float)c.movement.verticalSpeed, 3);
+			Assert.Equal(Mathf.Sqrt(family == "Red" || family == "DashVampire" || family == "Stone" ? 200 : 600), (float)c.movement.verticalSpeed, 3);
 			Assert.Contains(hero.audio.played, clip => clip.name.ToLower().Contains("jump"));
 			Host.Frame();
 			Host.Press(KeyCode.Space);
@@ -174,6 +176,8 @@ namespace Game.Tests
 		[InlineData("Red", typeof(yellowpowerup))]
 		[InlineData("Red", typeof(Knightpowerup))]
 		[InlineData("Camo", null)]
+		[InlineData("Stone", null)]
+		[InlineData("Yellow", null)]
 		[InlineData("Pink", null)]
 		[InlineData("Vampire", null)]
 		[InlineData("Dash", null)]
@@ -200,6 +204,8 @@ namespace Game.Tests
 		[InlineData("Blue", "Moving", "RedIdle")]
 		[InlineData("Camo", "Moving", "RedIdle")]
 		[InlineData("Pink", "Moving", "RedIdle")]
+		[InlineData("Stone", "Moving", "RedIdle")]
+		[InlineData("Yellow", "Moving", "RedIdle")]
 		[InlineData("Vampire", "Moving", "RedIdle")]
 		[InlineData("Dash", "Moving", "RedIdle")]
 		[InlineData("DashVampire", "VampireFlight", "VampireIdle")]
@@ -382,6 +388,7 @@ namespace Game.Tests
 		[Theory]
 		[InlineData("Red", typeof(LavaBounce))]
 		[InlineData("Camo", typeof(LavaBounceCamo))]
+		[InlineData("Yellow", typeof(LavaBounceYellow))]
 		[InlineData("DashVampire", typeof(LavaBounce_Dash))]
 		public void J20_LavaThrowsTheHeroUpAndCostsALife(string family, Type lava)
 		{
@@ -397,11 +404,17 @@ namespace Game.Tests
 		[InlineData("Blue", typeof(BouncePad_Blue), 10)]
 		[InlineData("Camo", typeof(BouncePad_Camo), 5)]
 		[InlineData("Red", typeof(MushroomBounce), 5)]
+		[InlineData("Yellow", typeof(BouncePad_Platformer), 5)]
 		public void J22_BouncePadsAndMushroomsLaunchTheHero(string family, Type pad, float height)
 		{
 			GameObject mushroom;
 			dynamic c = Touch(family, pad, out mushroom);
 			AssertLaunched(c, height);
+			if (pad == typeof(BouncePad_Platformer))
+			{
+				Assert.True(mushroom.audio.isPlaying);
+				return;
+			}
 			Assert.Equal("MushroomBounce", mushroom.animation.current);
 			dynamic script = mushroom.GetComponent(pad);
 			AudioClip bounce = pad == typeof(MushroomBounce) ? script.appleBounce : script.bounce;
@@ -411,6 +424,8 @@ namespace Game.Tests
 		[Theory]
 		[InlineData("Camo", typeof(AutoDestruct_Camo), 5f)]
 		[InlineData("Pink", typeof(AutoDestruct_Pink), 5f)]
+		[InlineData("Yellow", typeof(AutoDestruct_Platformer), 5f)]
+		[InlineData("Stone", typeof(Explosion_Stone), 0.5f)]
 		[InlineData("Blue", typeof(Explosion_Blue), 0.5f)]
 		[InlineData("Vampire", typeof(Explosion_Vampire), 0.5f)]
 		[InlineData("Blue", typeof(FireRingDeath), 0f)]
@@ -571,6 +586,22 @@ namespace Game.Tests
 			Assert.False(worm);
 			Assert.Equal(3, hero.GetComponent<AppleLife_Blue>().currentLife);
 			Assert.Equal("blueMoving", GameObject.FindWithTag("Player2").animation.current);
+		}
+
+		[Fact]
+		public void Rules_StoneFormShrugsOffExplosions()
+		{
+			var hero = Hero("Stone");
+			GameObject.FindWithTag("Powerup").transform.position = hero.transform.position + new Vector3(1, 0, 0);
+			Host.Press(KeyCode.RightArrow);
+			Host.Frames(2);
+			Host.Release(KeyCode.RightArrow);
+			Assert.True(hero.transform.Find("Player2").gameObject.activeSelf);
+			var blast = Box("Blast", "Untagged", hero.transform.position, Vector3.one, true);
+			blast.AddComponent<Explosion_Stone>();
+			Host.Frames(2);
+			Assert.False(blast);
+			Assert.Equal(3, hero.GetComponent<AppleLife_Stone>().currentLife);
 		}
 	}
 }
