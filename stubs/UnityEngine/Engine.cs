@@ -287,7 +287,7 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Application.loadedLevel = 0;
 			Application.loadedLevelName = null;
-			Input.Reset();
+			Input.Reset(); cInput.Reset();
 			Screen(1024, 768); UnityEngine.Screen.showCursor = true; AudioSource.playedAtPoint.Clear();
 			Physics.Reset();
 			Log.Clear();

@@ -12,6 +12,8 @@ public static class cInput
 	public static IEnumerable<string> actions { get { return keys.Keys; } }
 	public static IEnumerable<string> axisNames { get { return axes.Keys; } }
 
+	/// <summary>No bindings until InputStartup runs again, as on a fresh install.</summary>
+	internal static void Reset() { keys.Clear(); axes.Clear(); showingMenu = false; }
 	public static void SetKey(string action, string primary, string secondary) { keys[action] = new[] { primary, secondary }; }
 	public static void SetAxis(string axis, string negative, string positive) { axes[axis] = new[] { negative, positive }; }
 	public static void ShowMenu(bool show) { showingMenu = show; }

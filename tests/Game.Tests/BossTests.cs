@@ -147,7 +147,8 @@ namespace Game.Tests
 
 			ui.pauseEnd = true;
 			Host.Frames(2);
-			Host.Click(ui.endBossUI.transform.GetChild(0).gameObject);
+			Assert.False(ui.unPause);
+			Host.Tap(KeyCode.Space); // the boss fights click their Continue buttons (Kit.Continue)
 			Assert.True(ui.unPause);
 			Host.Frame();
 			Assert.False(ui.endBossUI.active);
@@ -368,6 +369,7 @@ namespace Game.Tests
 			Assert.False(king.bossMusic.active);
 			Assert.Equal(king.bossDefeated, hero.audio.clip);
 			Assert.Equal(at, GameObject.FindWithTag("Key").transform.position);
+			Assert.Equal(at + Vector3.up * 5, GameObject.Find("explosion0(Clone)").transform.position);
 			Assert.True(GameObject.FindWithTag("jumpParent").active);
 			Assert.True(king == null);
 		}
@@ -573,7 +575,9 @@ namespace Game.Tests
 			Assert.Equal(new Vector3(0, 10, 10), ball.transform.position);
 			Assert.True(ball.rigidbody.isKinematic && !ball.renderer.enabled);
 			goo.canGoo2 = true;
-			Host.GameSeconds(5);
+			Host.GameSeconds(2.5f);
+			Assert.Equal(1, Kit.Count("greenMushroom0"));
+			Host.GameSeconds(2.5f);
 			Assert.Equal(0, Kit.Count("greenMushroom0"));
 			Assert.Equal(1, Kit.Count("greenPumpkin0"));
 			Assert.Equal(new Vector3(0, 10, 10), ball.transform.position);
@@ -610,7 +614,12 @@ namespace Game.Tests
 				foreach (var witch in witches)
 				{
 					var path = new[] { 0, 20, 0, -20 }.Select(x => Kit.Blank("PathPoint", at: new Vector3(x, 10, x == 0 ? 20 : 0)).transform).ToArray();
-					if (witch.transform.position.x < 0) witch.Add<Witch1_Movement>().pathpoint = path;
+					if (witch.transform.position.x < 0)
+					{
+						var move = witch.Add<Witch1_Movement>();
+						move.pathpoint = path;
+						move.tornadoRing = Host.Prefab(new GameObject("TornadoRing", typeof(TornadoRingRotate)));
+					}
 					else
 					{
 						var move = witch.AddComponent<Witch2_Movement>();
@@ -687,6 +696,10 @@ namespace Game.Tests
 			Assert.Contains(boss.bossDefeated, hero.audio.played);
 			Assert.Equal(1500 * Time.fixedDeltaTime, boss.greenApple.rigidbody.velocity.y, 1);
 			Assert.Equal(2, Kit.Count("greenExplosion0"));
+			var ring = GameObject.Find("TornadoRing(Clone)").transform;
+			var turned = ring.rotation;
+			Host.GameSeconds(0.5f);
+			Assert.InRange(Quaternion.Angle(turned, ring.rotation), 95, 105);
 		}
 	}
 }

@@ -47,7 +47,7 @@ namespace Game.Tests
 				if (type.Name.StartsWith("FlamingMustache"))
 				{
 					var jump = patrol.pathpoint[1].gameObject.AddComponent<FlamingMustachePathpoint>();
-					jump.mustache = g; jump.gameObject.AddComponent<AudioSource>(); jump.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+					jump.mustache = g; jump.mustacheJump = growl; jump.gameObject.AddComponent<AudioSource>(); jump.gameObject.AddComponent<BoxCollider>().isTrigger = true;
 				}
 			});
 			Host.Frames(3);
@@ -71,10 +71,10 @@ namespace Game.Tests
 				Host.Frame();
 				if (patrol.currentPathPoint != visited.Last()) visited.Add(patrol.currentPathPoint);
 				if (type == typeof(WormPatrolMenu)) Assert.Equal(before == 1, patrol.apple.activeSelf);
-				if (type == typeof(IceWormPatrol) && Math.Abs(Time.time - 2.1f) < 0.01f) Assert.True(patrol.blueMesh.activeSelf && !patrol.normalMesh.activeSelf);
+				if (type == typeof(IceWormPatrol) && Time.time < 7 && Math.Abs(Time.time % 2 - 0.1f) < 0.01f) Assert.True(patrol.blueMesh.activeSelf == ((int)Time.time % 4 == 2) && patrol.normalMesh.activeSelf != patrol.blueMesh.activeSelf);
 			}
 			Assert.Equal(new[] { 1, 2, 3, 0, 1 }, visited.Take(5));
-			if (type.Name.StartsWith("FlamingMustache")) Assert.Equal("MustacheJump", worm.animation.current);
+			if (type.Name.StartsWith("FlamingMustache")) { Assert.Equal("MustacheJump", worm.animation.current); Assert.Contains(growl, patrol.pathpoint[1].audio.played); }
 		}
 
 		[Fact]
@@ -357,8 +357,7 @@ namespace Game.Tests
 				new GameObject("Apple") { tag = "Parent" }; new GameObject("Player") { tag = "Player" }; new GameObject("ForceField") { tag = "forceField" };
 				mover = new GameObject("Platform") { tag = "movingPlatform" }.AddComponent<PlatformMover>();
 				a = new GameObject("Button").AddComponent<ButtonTrigger>(); b = new GameObject("Button1").AddComponent<ButtonTrigger1>();
-				foreach (dynamic t in new MonoBehaviour[] { a, b }) { t.cameraTarget1 = new GameObject("Target1"); var off = new GameObject("Target2"); t.cameraTarget2 = off; }
-				a.cameraTarget1.SetActive(false);
+				foreach (dynamic t in new MonoBehaviour[] { a, b }) { var on = new GameObject("Target1"); on.SetActive(false); t.cameraTarget1 = on; t.cameraTarget2 = new GameObject("Target2"); }
 			});
 			Host.Frame();
 			Assert.True(a.cameraTarget1.activeSelf && b.cameraTarget1.activeSelf);
@@ -522,33 +521,6 @@ namespace Game.Tests
 			Assert.True(target.platform[2].activeSelf);
 			Host.GameSeconds(3.6f);
 			Assert.All(target.platform.Skip(1), p => Assert.False(p.activeSelf));
-		}
-
-		[Fact]
-		public void J29_MissilesBlowUpTntCratesAndBridges()
-		{
-			Camera();
-			var missile = Missile();
-			var tnt = missile.AddComponent<TNTDestroy>();
-			tnt.explosion = Host.Prefab(new GameObject("Explosion")).transform; tnt.explodeSound = new AudioClip();
-			GameObject crate = null, bridge = null;
-			GameObject[] spans = null;
-			Host.Build(() =>
-			{
-				crate = Box("Crate", new Vector3(5, 0, 0), true, "tntcrate");
-				bridge = Box("TntBridge", new Vector3(0, 5, 0));
-				spans = new[] { new GameObject("Bridge0"), new GameObject("Bridge1"), new GameObject("Bridge2") };
-				bridge.AddComponent<TNTDestroyBridge>().bridges = spans;
-			});
-			var right = (GameObject)UnityEngine.Object.Instantiate(missile, Vector3.zero, Quaternion.identity);
-			var up = (GameObject)UnityEngine.Object.Instantiate(missile, Vector3.zero, Quaternion.identity);
-			right.rigidbody.velocity = Vector3.right * 20;
-			up.rigidbody.velocity = Vector3.up * 20;
-			Host.GameSeconds(0.3f);
-			Assert.False(crate || right || bridge || spans[0] || spans[1]);
-			Assert.True(spans[2] && up);
-			Assert.InRange(Clones("Explosion").Single().transform.position.x, 4.3f, 5);
-			Assert.Equal(tnt.explodeSound, AudioSource.playedAtPoint.Single());
 		}
 
 		/// <summary>HeroTests' level of the hero family, with more objects (and hero scripts) built into the same scene.</summary>
@@ -752,16 +724,20 @@ namespace Game.Tests
 		[Fact]
 		public void J29_CamoHeroShootsTheBridgeWithItsMouseAimedMissiles()
 		{
-			GameObject bridge = null;
+			GameObject bridge = null, crate = null;
 			GameObject[] spans = null;
 			CamoShoot shoot = null;
+			TNTDestroy tnt = null;
 			var hero = Level("Camo", h =>
 			{
 				bridge = Box("TntBridge", new Vector3(6, 3, 0));
-				spans = new[] { new GameObject("Bridge0"), new GameObject("Bridge1") };
+				spans = new[] { new GameObject("Bridge0"), new GameObject("Bridge1"), new GameObject("Bridge2") };
 				bridge.AddComponent<TNTDestroyBridge>().bridges = spans;
+				crate = Box("Crate", new Vector3(5, 0.5f, 0), true, "tntcrate");
 				shoot = h.GetComponent<CamoShoot>();
-				shoot.missilePrefab = Missile().transform;
+				tnt = Missile().AddComponent<TNTDestroy>();
+				tnt.explosion = Host.Prefab(new GameObject("Explosion")).transform; tnt.explodeSound = new AudioClip();
+				shoot.missilePrefab = tnt.transform;
 				shoot.firePoint = new GameObject("FirePoint");
 				shoot.firePoint.transform.parent = h.transform;
 				shoot.firePoint.transform.localPosition = new Vector3(1, 1, 0);
@@ -780,10 +756,15 @@ namespace Game.Tests
 			Assert.Equal("4 / 5", label.text);
 			Host.GameSeconds(0.5f);
 			Assert.False(bridge || spans[0] || spans[1]);
+			Assert.True(spans[2] && crate);
 			for (int i = 0; i < 4; i++) Click(OnScreen(new Vector3(6, 0, 0)));
 			Host.Frame();
 			Assert.Equal(5, shoot.missilesLeft);
 			Assert.Equal("0 / 5", label.text);
+			Host.GameSeconds(0.5f);
+			Assert.False(crate);
+			Assert.InRange(Clones("Explosion").Single().transform.position.x, 4.2f, 5);
+			Assert.Equal(tnt.explodeSound, AudioSource.playedAtPoint.Single());
 		}
 
 		[Fact]

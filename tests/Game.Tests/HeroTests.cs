@@ -114,7 +114,7 @@ namespace Game.Tests
 
 			Host.Tap(KeyCode.Space);
 			Assert.True(c.jump.jumping);
-			// height 5 at gravity 20 (Red, DashVampire) or 60 (the others)
+			// height 5 at gravity 20 (Red, Stone, DashVampire) or 60 (the others)
 			Assert.Equal(Mathf.Sqrt(family == "Red" || family == "DashVampire" || family == "Stone" ? 200 : 600), (float)c.movement.verticalSpeed, 3);
 			Assert.Contains(hero.audio.played, clip => clip.name.ToLower().Contains("jump"));
 			Host.Frame();
@@ -188,14 +188,28 @@ namespace Game.Tests
 			GameObject powerup = GameObject.FindWithTag("Powerup"), red = GameObject.FindWithTag("Player");
 			powerup.transform.position = new Vector3(2, 1, 0);
 			Host.Press(KeyCode.RightArrow);
-			Host.Seconds(1.5f);
+			for (int i = 0; i < 75 && powerup.activeSelf; i++) Host.Frame();
+			Host.Release(KeyCode.RightArrow);
 			Assert.False(powerup.activeSelf);
 			Assert.False(red.activeSelf);
 			Assert.True(hero.transform.Find("Player2").gameObject.activeSelf);
+			dynamic c = Controller(hero);
+			if (family == "Camo")
+			{
+				Assert.True(hero.GetComponent<CamoShoot>().canCount);
+				Assert.Same((AudioClip)c.camoSong, ((GameObject)c.gameMusic).audio.clip);
+				Assert.True(((GameObject)c.gameMusic).audio.isPlaying);
+			}
 			if (family == "DashVampire")
 			{
-				Host.Seconds(2);
+				// 2 s of transformation, then 5 real s of slow motion; with no target tapped no freeze follows
+				Host.Seconds(2.1f);
 				Assert.Equal(0.25f, Time.timeScale);
+				Host.Seconds(4.8f);
+				Assert.Equal(0.25f, Time.timeScale);
+				Host.Seconds(0.3f);
+				Assert.Equal(1f, Time.timeScale);
+				Assert.True(red.activeSelf);
 			}
 		}
 
@@ -239,8 +253,10 @@ namespace Game.Tests
 			}
 			dynamic anim = hero.GetComponent(script);
 			var camera = Camera.main.GetComponent<CameraScrolling>();
-			anim.bloodGulp = true;
-			Host.Frame();
+			var blood = Box("Blood", "blood", hero.transform.position + new Vector3(1, 0, 0), Vector3.one);
+			Host.Press(KeyCode.RightArrow);
+			for (int i = 0; i < 50 && blood; i++) Host.Frame();
+			Host.Release(KeyCode.RightArrow);
 			Assert.Equal("BloodCollect", form.animation.current);
 			Assert.Equal(10f, camera.distance);
 			Host.GameSeconds(1.1f);
@@ -281,6 +297,7 @@ namespace Game.Tests
 			Assert.Equal(0.0001f, Time.timeScale);
 			Assert.False(Hurt(hero).enabled);
 			Assert.False(pause.enabled);
+			Assert.False(family == "Red" && (hero.GetComponent<RedController>().enabled || hero.GetComponent<RedAnimation>().enabled));
 			var die = GameObject.FindWithTag("Player").animation[family == "DashVampire" ? "VampireDeath" : "AppleDie"];
 			Assert.True(die.time > 0);
 			Assert.Equal(WrapMode.ClampForever, die.wrapMode);
@@ -313,11 +330,12 @@ namespace Game.Tests
 		}
 
 		[Theory, MemberData(nameof(All))]
-		public void J18_WormContactFlashesFreezesAndBlocksHitsUntilCanHit(string family)
+		public void J18_WormOrBulletContactFlashesFreezesAndBlocksHitsUntilCanHit(string family)
 		{
 			var hero = Hero(family);
 			dynamic hurt = Hurt(hero), life = Life(hero);
-			Worm(hero);
+			bool bullet = Heroes.Keys.ToList().IndexOf(family) % 2 == 1; // every other hero meets a bullet, which goes on contact
+			var worm = Worm(hero, bullet ? "bullet1" : "EnemyWorm");
 			GameObject stomp = GameObject.FindWithTag("EnemyDeathTrigger"), pause = GameObject.FindWithTag("GameController");
 			var flash = GameObject.FindWithTag("ColorFlash").renderer.material;
 			var red = GameObject.FindWithTag("Player");
@@ -326,6 +344,7 @@ namespace Game.Tests
 			Host.Release(KeyCode.RightArrow);
 			Assert.Equal(2, (int)life.currentLife);
 			Assert.Equal(1, (int)hurt.hitCount);
+			Assert.Equal(!bullet, (bool)worm);
 			Assert.False(hurt.canHit);
 			Assert.Contains((AudioClip)hurt.audioHit, hero.audio.played);
 			Assert.Equal(0.0001f, Time.timeScale);
@@ -375,7 +394,7 @@ namespace Game.Tests
 			Host.Tap(KeyCode.Space);
 			Host.Frames(2);
 			thing = Box(script.Name, "Untagged", hero.transform.position, Vector3.one, true);
-			thing.AddComponent(script);
+			Wire(thing.AddComponent(script), null);
 			Host.Frame();
 			return Controller(hero);
 		}
@@ -511,20 +530,6 @@ namespace Game.Tests
 			zone.transform.position = new Vector3(50, 0, 0);
 			Host.Frame();
 			Assert.Equal(0f, hero.GetComponent<CameraTargetAttributes>().heightOffset);
-		}
-
-		[Fact]
-		public void Rules_PauseButtonStopsAndResumesTimeUnlessDisabled()
-		{
-			var pause = Make("Pause", g => g.AddComponent<ApplePauseButton>()).GetComponent<ApplePauseButton>();
-			Make("Input", g => g.AddComponent<InputStartup>());
-			Host.Click(pause.gameObject);
-			Assert.Equal(0f, Time.timeScale);
-			Host.Tap(KeyCode.P);
-			Assert.Equal(1f, Time.timeScale);
-			pause.enabled = false;
-			Host.Tap(KeyCode.P);
-			Assert.Equal(1f, Time.timeScale);
 		}
 
 		[Fact]

@@ -162,40 +162,41 @@ namespace Game.Tests
 			Assert.Equal(0, Application.loadedLevel);
 		}
 
-		[Theory, InlineData(0), InlineData(1), InlineData(4), InlineData(5)]
+		[Theory, InlineData(0), InlineData(1), InlineData(2), InlineData(3), InlineData(4), InlineData(5)]
 		public void J08_WorldPanelShowsItsUnlockedLevelsAndSeeds(int panel)
 		{
+			var m = Menu(panel);
+			foreach (var leaf in m.leafs) leaf.SetActive(false);
+			int b = panel == 5 ? 45 : 9 * panel;
+			Host.Frames(2);
+			Assert.True(m.leafs[0].activeSelf);
+			Assert.False(m.babyGreens[0].activeSelf || m.buttons[b].activeSelf || m.yellowSeeds[0].activeSelf);
 			PlayerPrefs.SetInt(panel == 5 ? "Bonus2Unlocked" : "Level" + (10 * panel + 2) + "Unlocked", 1);
 			PlayerPrefs.SetInt("Seed" + (panel == 5 ? 46 : 9 * panel + 1), 1);
-			var m = Menu(panel);
-			Host.Frames(2);
-			int b = panel == 5 ? 45 : 9 * panel;
+			Host.Frame();
 			Assert.False(m.leafs[0].activeSelf);
-			Assert.True(m.babyGreens[0].activeSelf && m.buttons[b].activeSelf);
+			Assert.True(m.babyGreens[0].activeSelf && m.buttons[b].activeSelf && m.yellowSeeds[0].activeSelf);
 			Assert.True(m.leafs[1].activeSelf);
-			Assert.False(m.babyGreens[1].activeSelf || m.buttons[b + 1].activeSelf);
-			Assert.True(m.yellowSeeds[0].activeSelf);
-			Assert.False(m.yellowSeeds[1].activeSelf);
+			Assert.False(m.babyGreens[1].activeSelf || m.buttons[b + 1].activeSelf || m.yellowSeeds[1].activeSelf);
 			Assert.Equal(1, m.seedCount);
 		}
 
 		[Fact]
 		public void J08_WorldSelectUnlocksWorldsAndTheBonusWorldAfterGameBeat()
 		{
-			PlayerPrefs.SetInt("Level11Unlocked", 1);
 			for (int i = 1; i <= 45; i++) PlayerPrefs.SetInt("Seed" + i, 1);
 			var m = Menu(-1);
 			Host.Frames(3);
-			Assert.True(m.worldSelect[0].activeSelf);
-			Assert.False(m.locks[0].activeSelf || m.worldSelect[1].activeSelf);
-			Assert.True(m.locks[1].activeSelf);
+			Assert.False(m.worldSelect[0].activeSelf);
+			Assert.True(m.locks[0].activeSelf);
 			Assert.Equal(45, m.seedCount);
 			Assert.True(m.seedBonus);
 			Assert.False(m.canPlayBonus || m.worldSelect[4].activeSelf);
 
-			PlayerPrefs.SetInt("GameBeat", 1);
-			PlayerPrefs.SetInt("Seed46", 1);
+			foreach (var key in new[] { "Level11Unlocked", "GameBeat", "Seed46" }) PlayerPrefs.SetInt(key, 1);
 			Host.Frame();
+			Assert.True(m.worldSelect[0].activeSelf && m.locks[1].activeSelf);
+			Assert.False(m.locks[0].activeSelf || m.worldSelect[1].activeSelf);
 			Assert.Equal(46, m.seedCount);
 			Assert.True(m.canPlayBonus && m.worldSelect[4].activeSelf);
 			m.worldSelectUI.SetActive(false);
@@ -207,7 +208,6 @@ namespace Game.Tests
 		[Fact]
 		public void J09_MainMenuPanelButtons()
 		{
-			cInput.ShowMenu(false);
 			Make("Input", g => g.AddComponent<InputStartup>());
 			var menu = Menu(-1);
 			GameObject play = null, credits = null, cont = null, controls = null, dash = null, won = null;
@@ -231,13 +231,14 @@ namespace Game.Tests
 			Host.Tap(KeyCode.Space);
 			Assert.True(how.howToPlay.activeSelf);
 			Assert.False(how.mainMenu.activeSelf || how.mainMenuBG.activeSelf);
-			how.howToPlay.SetActive(false); how.mainMenu.SetActive(true);
+			how.howToPlay.SetActive(false); how.mainMenu.SetActive(true); how.mainMenuBG.SetActive(true);
 			Host.Click(play);
-			Assert.True(how.howToPlay.activeSelf && !how.mainMenu.activeSelf);
+			Assert.True(how.howToPlay.activeSelf && !how.mainMenu.activeSelf && !how.mainMenuBG.activeSelf);
 
+			how.mainMenuBG.SetActive(true);
 			Host.Click(credits);
 			Assert.True(GameObject.Find("CreditsUI"));
-			Assert.False(GameObject.Find("MenuButtons") || GameObject.Find("Logo"));
+			Assert.False(GameObject.Find("MenuButtons") || GameObject.Find("Logo") || GameObject.Find("MainMenuBG"));
 			Host.Click(cont);
 			Assert.True(GameObject.Find("MainMenuButtons") && !GameObject.Find("BonusPurchased"));
 			Host.Click(controls);

@@ -17,25 +17,29 @@ namespace Game.Tests
 			return hero;
 		}
 		static GameObject Label(string name) { var go = Kit.Blank(name); go.AddComponent<UILabel>(); return go; }
+		/// <summary>The red hero with the stopwatch (and the given scripts), the finish 3 units to its right and a platform 3 to its left.</summary>
 		static GameObject Timed(params Type[] scripts)
 		{
+			var hero = Kit.Hero(0, new[] { typeof(Timer_Score) }.Concat(scripts).ToArray());
 			Kit.Blank("Finish", "Finish", new Vector3(3, 1, 0), 1);
-			Kit.Blank("Floor", at: new Vector3(0, -0.5f, 0), box: 1);
-			var hero = new GameObject("Apple", typeof(CharacterController)) { tag = "Parent" };
-			hero.transform.position = Vector3.up;
-			var timer = hero.AddComponent<Timer_Score>();
+			Kit.Blank("Platform", at: new Vector3(-3, 1, 0), box: 1);
+			var timer = hero.GetComponent<Timer_Score>();
 			timer.timeGUI = Label("TimeGUI");
-			timer.timerUI = Kit.Blank("TimerUI");
 			timer.timerUI.SetActive(false);
-			foreach (var t in scripts) hero.AddComponent(t);
-			foreach (var c in hero.GetComponents<MonoBehaviour>()) Kit.Wire(c);
 			return hero;
+		}
+		/// <summary>Holds the arrow key until the stopwatch changes (the hero has walked into the box on that side).</summary>
+		static void Walk(Timer_Score timer, KeyCode key)
+		{
+			bool counting = timer.canCount;
+			Host.Press(key);
+			for (int i = 0; i < 100 && timer.canCount == counting; i++) Host.Frame();
+			Host.Release(key);
 		}
 		static void Run(GameObject hero, float seconds)
 		{
 			Host.GameSeconds(seconds);
-			hero.GetComponent<CharacterController>().Move(Vector3.right * 3);
-			Host.Frame();
+			Walk(hero.GetComponent<Timer_Score>(), KeyCode.RightArrow);
 		}
 
 		[Fact]
@@ -45,7 +49,7 @@ namespace Game.Tests
 			var timer = hero.GetComponent<Timer_Score>();
 			Host.GameSeconds(5);
 			Assert.Equal("00:05", timer.timeGUI.GetComponent<UILabel>().text);
-			hero.GetComponent<CharacterController>().Move(Vector3.right * 3);
+			Walk(timer, KeyCode.RightArrow);
 			Assert.False(timer.timeGUI.active || timer.canCount);
 			Assert.Equal(timer.endTime, PlayerPrefs.GetFloat("Time2"));
 			Assert.Equal(new[] { ("Level1.2Mac", (long)timer.endTime) }, GameCenterBinding.scores.Select(p => (p.Key, p.Value)));
@@ -72,11 +76,11 @@ namespace Game.Tests
 		{
 			var hero = Level(5, () => Timed(typeof(TimedInstructions)));
 			var timer = hero.GetComponent<Timer_Score>();
-			hero.GetComponent<TimedInstructions>().platform = GameObject.Find("Floor");
+			hero.GetComponent<TimedInstructions>().platform = GameObject.Find("Platform");
 			Host.GameSeconds(2);
 			Assert.Equal(0, timer.timer);
 			Assert.False(hero.GetComponent<TimedInstructions>().timedInstructionsUI.active);
-			hero.GetComponent<CharacterController>().Move(Vector3.down * 3);
+			Walk(timer, KeyCode.LeftArrow);
 			Assert.True(timer.canCount && hero.GetComponent<TimedInstructions>().timedInstructionsUI.active);
 			Assert.Equal(0.0001f, Time.timeScale);
 		}

@@ -62,15 +62,15 @@ namespace Game.Tests
 		[Fact]
 		public void J03_GameCenterSignsInAndReportsEachAchievementOnce()
 		{
-			PlayerPrefs.SetInt("Level11Unlocked", 1);
-			PlayerPrefs.SetInt("GameBeat", 1);
-			PlayerPrefs.SetInt("Bonus2Unlocked", 1);
+			foreach (var key in new[] { "Level11Unlocked", "Level31Unlocked", "Level41Unlocked", "GameBeat", "Bonus2Unlocked", "Bonus3Unlocked", "Bonus4Unlocked", "Bonus5Unlocked", "BonusBeat" })
+				PlayerPrefs.SetInt(key, 1);
 			var updates = Make("Boot", g => { g.AddComponent<GameCenterStartup>(); g.AddComponent<GameCenterUpdates>(); }).GetComponent<GameCenterUpdates>();
 			Assert.Equal(1, GameCenterBinding.authenticateCalls);
 			Assert.Equal(0, GameCenterBinding.profilePhotoCalls);
 			Host.Frames(5);
 			Assert.Equal(1, GameCenterBinding.profilePhotoCalls);
-			Assert.Equal(new[] { "Boss1DefeatedMac", "Boss5DefeatedMac", "Bonus1Mac" }, GameCenterBinding.achievements.Select(a => a.Key));
+			var want = new[] { 1, 3, 4, 5 }.Select(i => "Boss" + i + "DefeatedMac").Concat(Enumerable.Range(1, 5).Select(i => "Bonus" + i + "Mac"));
+			Assert.Equal(want, GameCenterBinding.achievements.Select(a => a.Key));
 			Assert.All(GameCenterBinding.achievements, a => Assert.Equal(100f, a.Value));
 
 			updates.canSeed = true;
@@ -78,7 +78,7 @@ namespace Game.Tests
 			updates.canSeedAll = true;
 			PlayerPrefs.SetInt("Level21Unlocked", 1);
 			Host.Frames(2);
-			Assert.Equal(new[] { "450seedsMac", "Boss2DefeatedMac", "500seedsMac" }, GameCenterBinding.achievements.Skip(3).Select(a => a.Key));
+			Assert.Equal(new[] { "450seedsMac", "Boss2DefeatedMac", "500seedsMac" }, GameCenterBinding.achievements.Skip(9).Select(a => a.Key));
 			Assert.False(updates.canSeed || updates.canSeedAll);
 		}
 
@@ -114,8 +114,8 @@ namespace Game.Tests
 			var intro = Intro();
 			Host.Frame();
 			Assert.True(intro.label[0].activeSelf);
-			Assert.False(intro.slides[0].activeSelf || intro.label[1].activeSelf);
 			var music = intro.audioController.audio;
+			Assert.False(intro.slides[0].activeSelf || intro.label[1].activeSelf || music.isPlaying);
 			Host.GameSeconds(5f);
 			Assert.True(music.isPlaying);
 			Assert.True(intro.slides[0].activeSelf);
