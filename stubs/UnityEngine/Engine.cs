@@ -134,11 +134,11 @@ namespace UnityEngine
 			{
 				fixedTime += Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
-				foreach (var m in Scripts(true).Where(m => m.started && m.enabled && m.gameObject.activeInHierarchy)) Send(m, "FixedUpdate", null);
+				Run("FixedUpdate");
 				Physics.Simulate();
 				Time.deltaTime = (float)dt;
 			}
-			foreach (var m in Scripts(true).Where(m => m.started && m.enabled && m.gameObject.activeInHierarchy)) Send(m, "Update", null);
+			Run("Update");
 			foreach (var m in Scripts(false))
 			{
 				foreach (var co in m.coroutines.ToArray())
@@ -149,8 +149,8 @@ namespace UnityEngine
 					Send(m, inv.method, null);
 				}
 			}
-			foreach (var m in Scripts(true).Where(m => m.started && m.enabled && m.gameObject.activeInHierarchy)) Send(m, "LateUpdate", null);
-			foreach (var m in Scripts(true).Where(m => m.started && m.enabled && m.gameObject.activeInHierarchy)) Send(m, "OnGUI", null);
+			Run("LateUpdate");
+			Run("OnGUI");
 
 			foreach (var d in destroyQueue.Where(d => d.Value <= Time.time).ToArray())
 			{
@@ -158,6 +158,13 @@ namespace UnityEngine
 				if (d.Key) d.Key.Kill();
 			}
 			if (pendingLevel.HasValue) LoadLevel();
+		}
+
+		/// <summary>Sends a frame message to each started script, checking each just before its call, as an earlier one may disable it.</summary>
+		static void Run(string message)
+		{
+			foreach (var m in Scripts(true))
+				if (m.started && m.enabled && m.gameObject.activeInHierarchy) Send(m, message, null);
 		}
 
 		static void LoadLevel()
