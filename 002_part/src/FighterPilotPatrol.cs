@@ -49,11 +49,6 @@ public class FighterPilotPatrol : MonoBehaviour {
 			vel = rigidbody.velocity;
 			
 			
-			// A waypoint counts as reached within 1 unit, after which the next frame heads for the
-			// following one.
-			if (dir.magnitude < 1) {
-				currentWaypoint++;
-			}
 			float angle = Vector3.Angle(dir, transform.forward);
 			
 			// Turning stops within 2 degrees so the rotation does not jitter around its target.
@@ -78,8 +73,6 @@ public class FighterPilotPatrol : MonoBehaviour {
 					transform.rotation = Quaternion.Slerp(transform.rotation, lookPos, damp);
 				}
 
-				// The index may equal the array length here after the increment above, so this
-				// lookup depends on it not having been passed.
 				if ((player.position - waypoint[currentWaypoint].position).magnitude > maxPathDist) {
 					position = waypoint[currentWaypoint].position;
 					vel = dir.normalized * speed;
@@ -95,6 +88,12 @@ public class FighterPilotPatrol : MonoBehaviour {
 				
 				
 			} else vel = dir.normalized * speed;
+			
+			// A waypoint counts as reached within 1 unit, after which the next frame heads for the
+			// following one.
+			if (dir.magnitude < 1) {
+				currentWaypoint++;
+			}
 		}
 		else if (loop) currentWaypoint = 0;				
 		rigidbody.velocity = vel;

@@ -16,12 +16,15 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1, pitch = 1, panLevel = 1;
 		public bool loop, playOnAwake = true;
-		public bool isPlaying { get; private set; }
+		bool playing;
+		float startedAt;
+		/// <summary>From Play until Stop, or, unless it loops, until the clip has played out at this pitch (in real time).</summary>
+		public bool isPlaying { get { return playing && clip != null && (loop || Time.realtimeSinceStartup - startedAt < clip.length / Mathf.Abs(pitch)); } }
 		/// <summary>Every clip this source has started, in order.</summary>
 		public readonly List<AudioClip> played = new List<AudioClip>();
 
-		public void Play() { isPlaying = true; played.Add(clip); }
-		public void Stop() { isPlaying = false; }
+		public void Play() { playing = true; startedAt = Time.realtimeSinceStartup; played.Add(clip); }
+		public void Stop() { playing = false; }
 		public void PlayOneShot(AudioClip c) { played.Add(c); }
 		public void PlayOneShot(AudioClip c, float volumeScale) { played.Add(c); }
 		/// <summary>Every clip played at a point, in order.</summary>
@@ -43,10 +46,14 @@ namespace UnityEngine
 		public int layer;
 	}
 
+	public partial class AnimationClip : Object { }
+
 	public partial class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public WrapMode wrapMode;
+		/// <summary>The default clip, which Play() with no name plays.</summary>
+		public AnimationClip clip;
 		/// <summary>The last state played or faded to.</summary>
 		public string current;
 
@@ -67,7 +74,7 @@ namespace UnityEngine
 			return s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong || s.wrapMode == WrapMode.ClampForever || s.speed == 0
 				|| Time.time - s.time < s.length / Mathf.Abs(s.speed);
 		}
-		public bool Play() { return Play(current ?? "default"); }
+		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string name)
 		{
 			foreach (var s in states.Values) s.enabled = false;

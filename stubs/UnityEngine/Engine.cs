@@ -58,12 +58,16 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
 		}
 
-		/// <summary>A message to one script: a method returning IEnumerator runs as a coroutine.</summary>
+		/// <summary>A message to one script: a method returning IEnumerator runs as a coroutine; an exception is logged, and the frame goes on.</summary>
 		internal static bool Send(Component target, string name, object value)
 		{
 			if (!(target is MonoBehaviour) || Method(target.GetType(), name, value != null) == null) return false;
-			var r = Call(target, name, value) as IEnumerator;
-			if (r != null) ((MonoBehaviour)target).StartCoroutine(r);
+			try
+			{
+				var r = Call(target, name, value) as IEnumerator;
+				if (r != null) ((MonoBehaviour)target).StartCoroutine(r);
+			}
+			catch (Exception e) { Debug.LogException(e); }
 			return true;
 		}
 		internal static bool Send(GameObject go, string name, object value, bool enabledOnly)

@@ -5,16 +5,19 @@ namespace UnityEngine
 {
 	public sealed partial class Mesh : Object
 	{
-		public Vector3[] vertices = new Vector3[0];
-		public int[] triangles = new int[0];
+		Vector3[] vertexList = new Vector3[0];
+		int[] triangleList = new int[0];
+		/// <summary>A copy of the vertices, as the engine hands out; set takes a copy too.</summary>
+		public Vector3[] vertices { get { return (Vector3[])vertexList.Clone(); } set { vertexList = (Vector3[])value.Clone(); } }
+		public int[] triangles { get { return (int[])triangleList.Clone(); } set { triangleList = (int[])value.Clone(); } }
 		/// <summary>The box around the vertices, in the mesh's own space.</summary>
 		public Bounds bounds
 		{
 			get
 			{
-				if (vertices.Length == 0) return new Bounds();
-				var b = new Bounds(vertices[0], Vector3.zero);
-				foreach (var v in vertices) b.Encapsulate(v);
+				if (vertexList.Length == 0) return new Bounds();
+				var b = new Bounds(vertexList[0], Vector3.zero);
+				foreach (var v in vertexList) b.Encapsulate(v);
 				return b;
 			}
 		}

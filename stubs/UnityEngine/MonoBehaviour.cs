@@ -25,11 +25,12 @@ namespace UnityEngine
 		internal string methodName;
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; this.routine = routine; }
 
-		/// <summary>Runs the routine to its next yield; true while it goes on.</summary>
+		/// <summary>Runs the routine to its next yield; true while it goes on. An exception is logged and ends it.</summary>
 		internal bool Step()
 		{
 			if (done) return false;
-			if (!routine.MoveNext()) { done = true; return false; }
+			try { if (!routine.MoveNext()) { done = true; return false; } }
+			catch (Exception e) { Debug.LogException(e); done = true; return false; }
 			object y = routine.Current;
 			waitingFor = y as Coroutine;
 			resumeAt = y is WaitForSeconds ? Time.time + ((WaitForSeconds)y).seconds : float.MinValue;

@@ -15,7 +15,8 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public Rigidbody attachedRigidbody { get { return gameObject.GetComponent<Rigidbody>(); } }
+		/// <summary>The rigidbody on the collider's object or on its nearest parent that has one.</summary>
+		public Rigidbody attachedRigidbody { get { for (var t = transform; t != null; t = t.parent) if (t.GetComponent<Rigidbody>()) return t.GetComponent<Rigidbody>(); return null; } }
 		/// <summary>The world-space box around the collider.</summary>
 		public Bounds bounds { get { return Box(LocalCenter, LocalSize); } }
 		internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
@@ -181,7 +182,7 @@ namespace UnityEngine
 					body.transform.position += step;
 					if (own == null || own.isTrigger || !own.enabled) continue;
 					Bounds moved = own.bounds;
-					var hit = live.FirstOrDefault(c => c && !c.isTrigger && c.gameObject != own.gameObject && !Ignored(own, c) && Overlap(moved, boxes[c]));
+					var hit = live.FirstOrDefault(c => c && !c.isTrigger && !Ignored(own, c) && Overlap(moved, boxes[c]) && !Overlap(boxes[own], boxes[c]) && c.attachedRigidbody != body);
 					boxes[own] = moved;
 					if (hit == null) continue;
 					body.transform.position -= step;
@@ -212,7 +213,7 @@ namespace UnityEngine
 
 		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit hit; return Raycast(new Ray(origin, direction), out hit); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(new Ray(origin, direction), out hit); }
-		/// <summary>The nearest collider box the ray enters.</summary>
+		/// <summary>The nearest collider box the ray enters; one it starts inside is not hit.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hit)
 		{
 			hit = new RaycastHit { distance = float.MaxValue };
@@ -230,9 +231,9 @@ namespace UnityEngine
 					if (t1 > near) { near = t1; side = k; }
 					far = Mathf.Min(far, t2);
 				}
-				if (near > far || near >= hit.distance) continue;
+				if (near > far || near >= hit.distance || side < 0) continue;
 				Vector3 normal = Vector3.zero;
-				if (side >= 0) normal[side] = ray.direction[side] > 0 ? -1 : 1;
+				normal[side] = ray.direction[side] > 0 ? -1 : 1;
 				hit = new RaycastHit { distance = near, point = ray.GetPoint(near), normal = normal, collider = c };
 			}
 			return hit.collider != null;

@@ -85,7 +85,7 @@ namespace UnityEngine
 		public static bool showCursor = true;
 	}
 
-	/// <summary>Saved values in one file, written on Save and read back at the next start.</summary>
+	/// <summary>Saved values in one file, written whenever one is set or deleted (so by the time the game quits) and read back at the next start.</summary>
 	public static class PlayerPrefs
 	{
 		static string path;
@@ -107,11 +107,11 @@ namespace UnityEngine
 		static T Get<T>(string key, T defaultValue) { object v; return Values.TryGetValue(key, out v) && v is T ? (T)v : defaultValue; }
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
-		public static void SetInt(string key, int value) { Values[key] = value; }
-		public static void SetFloat(string key, float value) { Values[key] = value; }
-		public static void SetString(string key, string value) { Values[key] = value; }
+		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
+		public static void DeleteAll() { Values.Clear(); Save(); }
+		public static void SetInt(string key, int value) { Values[key] = value; Save(); }
+		public static void SetFloat(string key, float value) { Values[key] = value; Save(); }
+		public static void SetString(string key, string value) { Values[key] = value; Save(); }
 		public static int GetInt(string key) { return Get(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
 		public static float GetFloat(string key) { return Get(key, 0f); }
@@ -141,6 +141,7 @@ namespace UnityEngine
 		}
 		public static void LogError(object message) { Log(message); }
 		public static void LogWarning(object message) { Log(message); }
+		public static void LogException(Exception exception) { Log(exception); }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}

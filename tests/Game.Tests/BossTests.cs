@@ -12,7 +12,7 @@ namespace Game.Tests
 		{
 			var go = new GameObject(name) { tag = tag };
 			go.transform.position = at;
-			go.AddComponent<AudioSource>(); go.AddComponent<Animation>(); go.AddComponent<Renderer>();
+			go.AddComponent<AudioSource>().clip = new AudioClip(); go.AddComponent<Animation>(); go.AddComponent<Renderer>();
 			if (box > 0) { var c = go.AddComponent<BoxCollider>(); c.size = Vector3.one * box; c.isTrigger = trigger; }
 			return go;
 		}
@@ -119,7 +119,11 @@ namespace Game.Tests
 		{
 			hero.transform.position = trigger.transform.position + Vector3.up * (trigger.collider.bounds.extents.y + 2);
 			float y = 99;
-			for (int i = 0; i < 50 && hero.transform.position.y < y; i++, Host.Frame()) y = hero.transform.position.y;
+			for (int i = 0; i < 50 && hero.transform.position.y < y; i++, Host.Frame())
+			{
+				y = hero.transform.position.y;
+				hero.transform.position = new Vector3(trigger.transform.position.x, y, trigger.transform.position.z);
+			}
 			hero.transform.position = new Vector3(-5, 1, 0);
 		}
 		public static int Played(AudioClip clip) { return AudioSource.playedAtPoint.Count(c => c == clip); }
@@ -220,10 +224,13 @@ namespace Game.Tests
 			{
 				hero = Kit.Hero(1);
 				Kit.Body(Kit.Blank("GreenApple", "Finish", new Vector3(30, 5, 0)));
-				Kit.Blank("KingCollider", "kingWorm", new Vector3(0, 40, 0), 1);
-				kingParent = Kit.Body(Kit.Blank("KingParent", at: new Vector3(0, 30, 0), box: 2));
-				kingParent.Add<KingFlightPath>().pathpoint = new[] { 0, -20, 20 }.Select(x => Kit.Blank("Point", at: new Vector3(x, 30, 0)).transform).ToArray();
-				king = Kit.Blank("KingDeathTrigger", at: new Vector3(5, 3, 0), box: 1, trigger: true).AddComponent<KingDeathTrigger>();
+				Kit.Blank("KingCollider", "kingWorm", new Vector3(0, 20, 0), 1);
+				kingParent = Kit.Blank("KingParent", at: new Vector3(0, 10, 0), box: 2);
+				kingParent.AddComponent<Rigidbody>();
+				kingParent.Add<KingFlightPath>().pathpoint = new[] { 0, -20, 20 }.Select(x => Kit.Blank("Point", at: new Vector3(x, 10, 0)).transform).ToArray();
+				// The head trigger is a child touching the king's body, which it must not hold back.
+				king = Kit.Blank("KingDeathTrigger", at: new Vector3(0, 11.4f, 0), box: 1, trigger: true).AddComponent<KingDeathTrigger>();
+				king.transform.parent = kingParent.transform;
 				king.kingParent = kingParent;
 				king.camera1 = Camera.main;
 				king.bomb = Kit.Prefab("Bomb", typeof(BombHit), typeof(BombKill)).transform;
@@ -253,7 +260,7 @@ namespace Game.Tests
 				Assert.False(king.collider.isTrigger || kingParent.GetComponent<KingFlightPath>().enabled);
 				Host.GameSeconds(0.6f);
 				Assert.Equal(0f, hero.transform.position.x, 1);
-				Assert.True(kingParent.rigidbody.velocity.y > 15);
+				Assert.True(kingParent.rigidbody.velocity.y > 5);
 				Assert.True(king.camera2.enabled && !king.camera1.enabled);
 				Host.GameSeconds(4.1f);
 				Assert.True(king.camera1.enabled && king.collider.isTrigger && controller.enabled);

@@ -18,7 +18,7 @@ namespace Game.Tests
 			{
 				g.transform.position = position;
 				g.AddComponent<Rigidbody>().useGravity = false;
-				g.AddComponent<Animation>(); g.AddComponent<AudioSource>();
+				g.AddComponent<Animation>(); g.AddComponent<AudioSource>().clip = new AudioClip();
 				setup(g);
 			});
 		}
@@ -44,6 +44,7 @@ namespace Game.Tests
 				if (type == typeof(WormPatrolMenu)) patrol.apple = new GameObject("Apple");
 				if (type == typeof(IceWormPatrol)) { patrol.normalMesh = new GameObject("Normal"); patrol.blueMesh = new GameObject("Blue"); }
 				if (type == typeof(ChainsawPatrol)) { patrol.chainsaw = g; patrol.chainsawGrowl = growl; }
+				if (type == typeof(HandPatrol)) patrol.handLaugh = growl;
 				if (type.Name.StartsWith("FlamingMustache"))
 				{
 					var jump = patrol.pathpoint[1].gameObject.AddComponent<FlamingMustachePathpoint>();
@@ -74,15 +75,16 @@ namespace Game.Tests
 				if (type == typeof(IceWormPatrol) && Time.time < 7 && Math.Abs(Time.time % 2 - 0.1f) < 0.01f) Assert.True(patrol.blueMesh.activeSelf == ((int)Time.time % 4 == 2) && patrol.normalMesh.activeSelf != patrol.blueMesh.activeSelf);
 			}
 			Assert.Equal(new[] { 1, 2, 3, 0, 1 }, visited.Take(5));
+			if (firstSpeed < 1) Assert.True(worm.audio.played.Count(c => c == growl) > 1);
 			if (type.Name.StartsWith("FlamingMustache")) { Assert.Equal("MustacheJump", worm.animation.current); Assert.Contains(growl, patrol.pathpoint[1].audio.played); }
 		}
 
 		[Fact]
 		public void J24_KingWormWaitsThirteenSecondsThenPatrolsAndLeaves()
 		{
-			var king = Enemy("KingWorm", Vector3.zero, g => { g.AddComponent<WormPatrol>().pathpoint = new[] { null, At(10, 0) }; g.AddComponent<WormIntro>(); });
+			var king = Enemy("KingWorm", Vector3.zero, g => { g.AddComponent<WormPatrol>().pathpoint = new[] { null, At(10, 0) }; g.AddComponent<WormIntro>(); g.animation.clip = new AnimationClip { name = "KingMove" }; });
 			Host.Frame();
-			Assert.True(king.animation.isPlaying);
+			Assert.True(king.animation.IsPlaying("KingMove"));
 			Assert.Equal(WrapMode.Loop, king.animation["KingMove"].wrapMode);
 			Host.GameSeconds(12.9f);
 			Assert.False(king.GetComponent<WormPatrol>().enabled || king.audio.isPlaying);
@@ -258,7 +260,8 @@ namespace Game.Tests
 			var pilot = Enemy("Pilot", Vector3.zero, g =>
 			{
 				g.rigidbody.isKinematic = true;
-				var p = g.AddComponent<FighterPilotPatrol>(); p.waypoint = new Transform[2]; p.waypoint[1] = At(10, 0); p.bullet = bullet.transform;
+				// Its only waypoint is where it sits, so it reaches its last waypoint with the hero in range.
+				var p = g.AddComponent<FighterPilotPatrol>(); p.waypoint = new Transform[1]; p.bullet = bullet.transform;
 				p.firePoint = g; p.weaponsSounds = new AudioClip();
 			});
 			var times = new List<float>();
@@ -430,7 +433,7 @@ namespace Game.Tests
 		public void J43_LightningHumsWhileTheHeroIsNear(Type type, int axis)
 		{
 			var hero = Make("Apple", g => g.tag = "Parent");
-			var bolt = Make("Lightning", g => { g.AddComponent<AudioSource>(); g.AddComponent(type); });
+			var bolt = Make("Lightning", g => { g.AddComponent<AudioSource>().clip = new AudioClip(); g.AddComponent(type); });
 			var far = Vector3.zero;
 			far[axis] = axis == 0 ? 30 : 20;
 			foreach (var at in new[] { far * 0.99f, far, -far * 0.99f, -far })
@@ -447,8 +450,9 @@ namespace Game.Tests
 		{
 			var hero = Make("Apple", g => { g.tag = "Parent"; g.transform.position = new Vector3(5, 0, 0); g.AddComponent<CharacterController>(); });
 			var leaf = new GameObject("Leaf").AddComponent<Animation>();
+			leaf.clip = new AnimationClip { name = "Sway" };
 			Make("Bush", g => { g.AddComponent<BoxCollider>().isTrigger = true; g.AddComponent<LeafSway>().leaf = leaf.gameObject; });
-			leaf.Play("Sway");
+			leaf.Play();
 			Host.Frame();
 			Assert.Equal(WrapMode.Loop, leaf.wrapMode);
 			hero.transform.position = Vector3.zero;
@@ -867,7 +871,7 @@ namespace Game.Tests
 		public void J43_CrateScrapesWhileTheHeroPushesThroughIt(string family, Type type)
 		{
 			GameObject crate = null;
-			var hero = Level(family, h => { crate = Box("Crate", new Vector3(3, 1, 0), true); crate.transform.localScale = Vector3.one * 2; crate.AddComponent<AudioSource>(); crate.AddComponent(type); });
+			var hero = Level(family, h => { crate = Box("Crate", new Vector3(3, 1, 0), true); crate.transform.localScale = Vector3.one * 2; crate.AddComponent<AudioSource>().clip = new AudioClip(); crate.AddComponent(type); });
 			Host.Frames(5);
 			Assert.False(crate.audio.isPlaying);
 			Host.Press(KeyCode.RightArrow);
@@ -999,6 +1003,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J23_RedWormChasesOnlyWhenItsRayMeetsSomething()
+		{
+			var hero = Make("Apple", g => { g.tag = "Parent"; g.transform.position = new Vector3(10, 1, 0); });
+			var worm = Make("RedWorm", g => { g.transform.position = new Vector3(0, 1, 0); g.AddComponent<CharacterController>(); g.AddComponent<RedWormPatrol>(); });
+			Host.Frames(5);
+			Assert.Equal(0f, worm.transform.position.x);
+			hero.AddComponent<BoxCollider>();
+			Host.Frames(5);
+			Assert.True(worm.transform.position.x > 0);
+		}
+
+		[Fact]
 		public void J23_TheOtherScriptsOfTheHazardFilesReactToTheHero()
 		{
 			GameObject reindeer = null, block = null, worm = null, redWorm = null, bg = null;
@@ -1038,9 +1054,16 @@ namespace Game.Tests
 			Assert.Equal(2, hero.GetComponent<AppleLife>().currentLife);
 			Assert.False(worm);
 			Assert.True(block.GetComponent<IceShake>().enabled);
-			Host.GameSeconds(1.05f);
+			Host.GameSeconds(0.1f);
+			var beside = hero.transform.position;
+			hero.transform.position = new Vector3(2, 3.2f, 0);
+			Host.GameSeconds(0.95f);
 			Assert.True(block.rigidbody.useGravity && !block.GetComponent<IceShake>().enabled);
-			Host.GameSeconds(10);
+			float top = block.transform.position.y;
+			Host.GameSeconds(0.5f);
+			Assert.True(block.transform.position.y < top - 0.5f);
+			hero.transform.position = beside;
+			Host.GameSeconds(9.5f);
 			Assert.False(block.activeSelf);
 			hero.transform.position = new Vector3(20, 1, 0);
 			Host.Frames(2);

@@ -26,7 +26,7 @@ namespace Game.Tests
 		static GameObject Blank(string name)
 		{
 			var go = new GameObject(name);
-			go.AddComponent<AudioSource>(); go.AddComponent<Animation>(); go.AddComponent<Renderer>(); go.AddComponent<UILabel>();
+			go.AddComponent<AudioSource>().clip = new AudioClip(); go.AddComponent<Animation>(); go.AddComponent<Renderer>(); go.AddComponent<UILabel>();
 			return go;
 		}
 		static GameObject Box(string name, string tag, Vector3 position, Vector3 size, bool trigger = false)

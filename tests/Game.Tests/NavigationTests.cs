@@ -93,6 +93,9 @@ namespace Game.Tests
 			generator.CreateAllDebugRegionMesh();
 
 			Assert.Equal(4, Triangles(generator.DebugRecastMeshObject.transform.Find("WalkableMesh").gameObject));
+			// The debug meshes sit 0.01 above the tops they trace (0.5 and 1.5).
+			Assert.Equal(new[] { 0.51f, 1.51f }, generator.DebugRecastMeshObject.transform.Find("WalkableMesh").GetComponentsInChildren<MeshFilter>()
+				.SelectMany(f => f.sharedMesh.triangles.Select(i => f.sharedMesh.vertices[i])).Select(v => (float)Math.Round(v.y, 3)).Distinct().OrderBy(y => y));
 			Assert.Equal(20, Triangles(generator.DebugRecastMeshObject.transform.Find("NotWalkableMesh").gameObject));
 			Assert.True(Triangles(generator.DebugSpanMeshObject) > 0);
 			Assert.Equal(new[] { 76 * 2, 16 * 2 }, generator.DebugRegionSubMeshObject.Select(Triangles));

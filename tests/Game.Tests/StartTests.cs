@@ -98,7 +98,7 @@ namespace Game.Tests
 
 		static IntroSlideManager Intro()
 		{
-			var music = Make("Music", g => g.AddComponent<AudioSource>());
+			var music = Make("Music", g => g.AddComponent<AudioSource>().clip = new AudioClip { length = 90 });
 			return Make("Intro", g =>
 			{
 				var intro = g.AddComponent<IntroSlideManager>();
@@ -146,8 +146,11 @@ namespace Game.Tests
 		public void J07_DeleteAllWipesSavedProgress()
 		{
 			PlayerPrefs.SetInt("Level2Unlocked", 1);
+			PlayerPrefs.Save();
 			Make("Wipe", g => g.AddComponent<DeleteAllPlayer>());
 			Host.Frame();
+			Assert.False(PlayerPrefs.HasKey("Level2Unlocked"));
+			Host.Reset(prefs);
 			Assert.False(PlayerPrefs.HasKey("Level2Unlocked"));
 		}
 	}

@@ -80,11 +80,12 @@ namespace Navigation
 		public Mesh R3D3DFA1A4B46E47E9F8760C23DEA3A9C(float lift)
 		{
 			Mesh mesh = new Mesh();
-			mesh.vertices = new Vector3[Vertices.Length];
+			Vector3[] lifted = new Vector3[Vertices.Length];
 			for (int i = 0; i < Vertices.Length; i++)
 			{
-				mesh.vertices[i] = Vertices[i] + new Vector3(0, lift, 0);
+				lifted[i] = Vertices[i] + new Vector3(0, lift, 0);
 			}
+			mesh.vertices = lifted;
 			mesh.triangles = tris;
 			return mesh;
 		}
