@@ -16,7 +16,18 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool isTrigger;
 		/// <summary>The rigidbody on the collider's object or on its nearest parent that has one.</summary>
-		public Rigidbody attachedRigidbody { get { for (var t = transform; t != null; t = t.parent) if (t.GetComponent<Rigidbody>()) return t.GetComponent<Rigidbody>(); return null; } }
+		public Rigidbody attachedRigidbody
+		{
+			get
+			{
+				for (var t = transform; t != null; t = t.parent)
+				{
+					var body = t.GetComponent<Rigidbody>();
+					if (body) return body;
+				}
+				return null;
+			}
+		}
 		/// <summary>The world-space box around the collider.</summary>
 		public Bounds bounds { get { return Box(LocalCenter, LocalSize); } }
 		internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }

@@ -95,7 +95,7 @@ namespace Game.Tests
 			Assert.Equal(4, Triangles(generator.DebugRecastMeshObject.transform.Find("WalkableMesh").gameObject));
 			// The debug meshes sit 0.01 above the tops they trace (0.5 and 1.5).
 			Assert.Equal(new[] { 0.51f, 1.51f }, generator.DebugRecastMeshObject.transform.Find("WalkableMesh").GetComponentsInChildren<MeshFilter>()
-				.SelectMany(f => f.sharedMesh.triangles.Select(i => f.sharedMesh.vertices[i])).Select(v => (float)Math.Round(v.y, 3)).Distinct().OrderBy(y => y));
+				.SelectMany(f => { Vector3[] vertices = f.sharedMesh.vertices; return f.sharedMesh.triangles.Select(i => vertices[i]); }).Select(v => (float)Math.Round(v.y, 3)).Distinct().OrderBy(y => y));
 			Assert.Equal(20, Triangles(generator.DebugRecastMeshObject.transform.Find("NotWalkableMesh").gameObject));
 			Assert.True(Triangles(generator.DebugSpanMeshObject) > 0);
 			Assert.Equal(new[] { 76 * 2, 16 * 2 }, generator.DebugRegionSubMeshObject.Select(Triangles));
@@ -191,7 +191,8 @@ namespace Game.Tests
 			Assert.Equal(5 * 10 * 2 + 12, generator.StartRasterizing());
 			generator.FinishRecast();
 			Mesh walkable = generator.DebugRecastMeshObject.transform.Find("WalkableMesh").GetComponentInChildren<MeshFilter>().sharedMesh;
-			Vector3[] ground = walkable.triangles.Select(i => walkable.vertices[i]).Where(v => v.y < 1).ToArray();
+			Vector3[] vertices = walkable.vertices;
+			Vector3[] ground = walkable.triangles.Select(i => vertices[i]).Where(v => v.y < 1).ToArray();
 			Assert.Equal(new[] { 0f, 5f, 0f, 10f }, new[] { ground.Min(v => v.x), ground.Max(v => v.x), ground.Min(v => v.z), ground.Max(v => v.z) });
 		}
 
