@@ -36,7 +36,7 @@ public class EndingSlideManager : MonoBehaviour {
 		NGUITools.SetActive(labels[1], false);
 		NGUITools.SetActive(labels[2], false);
 		NGUITools.SetActive(labels[3], false);
-		iTween.CameraFadeTo(1, 2);
+		iTween.CameraFadeTo(0, 2);
 		yield return new WaitForSeconds(5);
 		
 		// Amount 1 covers the screen, 0 clears it; each step fades in 2 seconds.

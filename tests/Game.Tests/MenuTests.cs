@@ -153,7 +153,9 @@ namespace Game.Tests
 				var s = g.AddComponent<EndingSlideManager>();
 				s.slides = Row("Slide", 2); s.labels = Row("Label", 4); s.gameCompleteYes = Go("Yes"); s.gameCompleteNo = Go("No");
 			}).GetComponent<EndingSlideManager>();
-			Host.GameSeconds(48.9f);
+			Host.GameSeconds(3);
+			Assert.True(end.labels[0].activeSelf && iTween.cameraFade == 0); // the first label is shown, not covered
+			Host.GameSeconds(45.9f);
 			Assert.False(end.gameCompleteYes.activeSelf || end.gameCompleteNo.activeSelf);
 			Host.GameSeconds(0.2f);
 			Assert.Equal(all, end.gameCompleteYes.activeSelf);

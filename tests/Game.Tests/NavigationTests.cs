@@ -33,6 +33,18 @@ namespace Game.Tests
 			return generator;
 		}
 
+		/// <summary>A flat 10x10 terrain at the origin with one tree of the prefab at (5, 0, 5), widthScale wide.</summary>
+		static void Terrain(GameObject tree, float widthScale)
+		{
+			Make("Terrain", g =>
+			{
+				TerrainData data = g.AddComponent<Terrain>().terrainData;
+				data.heightmapWidth = data.heightmapHeight = 10;
+				data.treePrototypes = new[] { new TreePrototype { prefab = tree } };
+				data.treeInstances = new[] { new TreeInstance { position = new Vector3(0.5f, 0, 0.5f), widthScale = widthScale, heightScale = 1 } };
+			});
+		}
+
 		/// <summary>Runs every stage in order; returns the spans of each flood.</summary>
 		static List<int> Run(RecastGenerator generator)
 		{
@@ -176,13 +188,7 @@ namespace Game.Tests
 		public void Terrain_IsCollectedFromEdgeToEdge_WithATreeWhoseBoxReachesTheArea()
 		{
 			GameObject tree = Host.Prefab(Make("Tree", g => { BoxCollider box = g.AddComponent<BoxCollider>(); box.center = new Vector3(0, 2, 0); box.size = new Vector3(2, 4, 2); }));
-			Make("Terrain", g =>
-			{
-				TerrainData data = g.AddComponent<Terrain>().terrainData;
-				data.heightmapWidth = data.heightmapHeight = 10;
-				data.treePrototypes = new[] { new TreePrototype { prefab = tree } };
-				data.treeInstances = new[] { new TreeInstance { position = new Vector3(0.5f, 0, 0.5f), widthScale = 1, heightScale = 1 } };
-			});
+			Terrain(tree, 1);
 			RecastGenerator generator = Generator(g => { g.transform.position = new Vector3(-0.6f, 0, 5); g.RecastDistance = 5; g.DebugRecastMesh = true; });
 			generator.StartRecast();
 			Assert.Equal(1, generator.StartPolyCollection());
@@ -194,6 +200,21 @@ namespace Game.Tests
 			Vector3[] vertices = walkable.vertices;
 			Vector3[] ground = walkable.triangles.Select(i => vertices[i]).Where(v => v.y < 1).ToArray();
 			Assert.Equal(new[] { 0f, 5f, 0f, 10f }, new[] { ground.Min(v => v.x), ground.Max(v => v.x), ground.Min(v => v.z), ground.Max(v => v.z) });
+		}
+
+		// The tree's mesh collider is a 2x2 quad at height 4; the tree stands at (5, 0, 5) twice as wide, so the quad
+		// spans x 3 to 7 around it.
+		[Fact]
+		public void Terrain_TreeMeshIsScaledAboutTheTree()
+		{
+			Mesh quad = new Mesh { vertices = new[] { new Vector3(-1, 4, -1), new Vector3(-1, 4, 1), new Vector3(1, 4, 1), new Vector3(1, 4, -1) }, triangles = new[] { 0, 1, 2, 0, 2, 3 } };
+			Terrain(Host.Prefab(Make("Tree", g => g.AddComponent<MeshCollider>().sharedMesh = quad)), 2);
+			RecastGenerator generator = Generator(g => { g.transform.position = new Vector3(5, 0, 5); g.RecastDistance = 5; g.DebugRecastMesh = true; });
+			Run(generator);
+			Mesh walkable = generator.DebugRecastMeshObject.transform.Find("WalkableMesh").GetComponentInChildren<MeshFilter>().sharedMesh;
+			Vector3[] vertices = walkable.vertices;
+			Vector3[] top = walkable.triangles.Select(i => vertices[i]).Where(v => v.y > 1).ToArray();
+			Assert.Equal(new[] { 3f, 7f }, new[] { top.Min(v => v.x), top.Max(v => v.x) });
 		}
 
 		[Fact]

@@ -312,9 +312,9 @@ namespace Navigation {
 		{
 			// A mesh collider with no mesh yields nothing, and the caller skips null results.
 			if (mesh.sharedMesh == null) return null;
-			// The tree scale is multiplied in after matr, so it scales the already transformed
-			// points.
-			Matrix4x4 m = Matrix4x4.Scale(scale) * matr;
+			// The tree scale is applied before matr, in the collider's own space, so it does not
+			// scale the tree's position.
+			Matrix4x4 m = matr * Matrix4x4.Scale(scale);
 			ColliderMesh nmesh = new ColliderMesh(mesh.sharedMesh.vertices, mesh.sharedMesh.triangles, -1);
 
 			for (int i = 0; i < nmesh.Vertices.Length; i++)

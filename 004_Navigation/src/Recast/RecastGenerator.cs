@@ -267,8 +267,8 @@ namespace Recast
 
 		public void CreateDebugRegionMesh(int aRegion)
 		{
-			// Returns early if this region's mesh already exists.
-			if (DebugRegionSubMeshObject != null && DebugRegionSubMeshObject[aRegion] != null)
+			// Returns early while the arrays are cleared, or if this region's mesh already exists.
+			if (DebugRegionSubMeshObject == null || DebugRegionSubMeshObject[aRegion] != null)
 			{
 				return;
 			}
