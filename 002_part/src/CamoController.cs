@@ -140,10 +140,11 @@ public class CamoController : MonoBehaviour
         // first frame reaches about 1.25.
         movement.speed = Mathf.Lerp(movement.speed, targetSpeed, curSmooth);
         
-        // Reset and then incremented, so hangTime always holds only this frame's delta time.
-        movement.hangTime = 0;
-
-        movement.hangTime += Time.deltaTime;
+        // Zero on the ground, counted up while airborne.
+        if (controller.isGrounded)
+            movement.hangTime = 0;
+        else
+            movement.hangTime += Time.deltaTime;
         if (movement.isMoving) {
             // Accumulates every frame while input is held. It is cleared only on landing, on a
             // normal jump, or by SuperJump.
@@ -201,7 +202,7 @@ public class CamoController : MonoBehaviour
             jump.canDoubleJump = true;
 
         // The ceiling check uses the collision flags from the previous frame's Move.
-        if (jump.canDoubleJump && cInput.GetButtonDown("Jump") && !IsTouchingCeiling())
+        if (jump.canDoubleJump && jumpButton && cInput.GetButtonDown("Jump") && !IsTouchingCeiling())
         {
             jump.doubleJumping = true;
             if(redapple.active == true)
@@ -345,6 +346,7 @@ public class CamoController : MonoBehaviour
 
         // We are in jump mode but just became grounded
         if (controller.isGrounded) {
+            var airVelocity = movement.inAirVelocity;
             movement.inAirVelocity = Vector3.zero;
             
             if (jump.jumping || jump.doubleJumping) {
@@ -355,9 +357,9 @@ public class CamoController : MonoBehaviour
                 
                 SendMessage("DidLand", SendMessageOptions.DontRequireReceiver);
                 
-                // inAirVelocity was zeroed above, so only the walking component sets the new
-                // facing.
-                var jumpMoveDirection = movement.direction * movement.speed + movement.inAirVelocity;
+                // The facing follows the walking speed plus the in-air velocity kept from before
+                // it was zeroed above.
+                var jumpMoveDirection = movement.direction * movement.speed + airVelocity;
                 if (jumpMoveDirection.sqrMagnitude > 0.01f)
                     movement.direction = jumpMoveDirection.normalized;
             }

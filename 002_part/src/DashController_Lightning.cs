@@ -147,14 +147,14 @@ public class DashController_Lightning : MonoBehaviour
 		{
 			movement.speed = Mathf.Lerp(movement.speed, walkD, curSmooth);
 		}
-		movement.hangTime = 0;
+		if (controller.isGrounded) movement.hangTime = 0;
 		if (yellowapple.active)
 		{
 			movement.speed = Mathf.Lerp(movement.speed, yellowD, curSmooth);
 		}
-		movement.hangTime = 0;
+		if (controller.isGrounded) movement.hangTime = 0;
 		
-		movement.hangTime += Time.deltaTime;
+		if (!controller.isGrounded) movement.hangTime += Time.deltaTime;
 		if (movement.isMoving)
 		{
 			// In-air velocity builds up on every moving frame and is cleared only on the ground or
@@ -210,7 +210,7 @@ public class DashController_Lightning : MonoBehaviour
 		
 		// Ceiling state comes from the last Move, so contact with a ceiling in the previous frame
 		// blocks the double jump.
-		if(jump.canDoubleJump && cInput.GetButtonDown("Jump") && !IsTouchingCeiling())
+		if(jump.canDoubleJump && canControl && cInput.GetButtonDown("Jump") && !IsTouchingCeiling())
 		{
 			jump.doubleJumping = true;
 			if(redapple.active)
@@ -339,6 +339,7 @@ public class DashController_Lightning : MonoBehaviour
 		if (controller.isGrounded) 
 		{
 			movement.inAirVelocity = Vector3.zero;
+			jump.canDoubleJump = false;
 			
 			if (jump.jumping || jump.doubleJumping )
 			{
@@ -452,7 +453,7 @@ public class DashController_Lightning : MonoBehaviour
 			}
 		}
 	
-		if(movement.currentBoostSpeed >= movement.maxBoostSpeed)
+		if(hit.gameObject.tag == "boost" && movement.currentBoostSpeed >= movement.maxBoostSpeed)
 			movement.speed = 40;
 		
 	}

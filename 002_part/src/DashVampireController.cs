@@ -123,8 +123,11 @@ public class DashVampireController : MonoBehaviour
 		float targetSpeed = Mathf.Min (Mathf.Abs (h), 1.0f);
 		targetSpeed *= movement.walkSpeed;
 		movement.speed = Mathf.Lerp (movement.speed, targetSpeed, curSmooth);
-		movement.hangTime = 0;
-		movement.hangTime = movement.hangTime + Time.deltaTime;
+		if (controller.isGrounded) {
+			movement.hangTime = 0;
+		} else {
+			movement.hangTime = movement.hangTime + Time.deltaTime;
+		}
 	}
 
 	public virtual void FixedUpdate ()
@@ -180,7 +183,7 @@ public class DashVampireController : MonoBehaviour
 
 		// While the button is held, vertical speed is reset to the flying lift each frame. Contact
 		// with a ceiling stops this.
-		if (jump.canFly && cInput.GetButton ("Jump") && !IsTouchingCeiling ()) {
+		if (jump.canFly && jumpButton && !IsTouchingCeiling ()) {
 			jump.flying = true;
 			movement.verticalSpeed = CalculateJumpVerticalSpeed (jump.flyingSpeed);
 			jump.canFly = false;

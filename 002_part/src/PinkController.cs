@@ -108,8 +108,12 @@ public class PinkController : MonoBehaviour
 		// of walkSpeed.
 		var normalizedSpeed = Mathf.Min(Mathf.Abs(h), 1.0f) * movement.walkSpeed;
 		movement.speed = Mathf.Lerp(movement.speed, normalizedSpeed, smoothness);
-		movement.hangTime = 0;
-		movement.hangTime = movement.hangTime + Time.deltaTime;
+		if (controller.isGrounded) {
+			movement.hangTime = 0;
+		}
+		else {
+			movement.hangTime = movement.hangTime + Time.deltaTime;
+		}
 		if (movement.isMoving) {
 			movement.inAirVelocity = movement.inAirVelocity + new Vector3(Mathf.Sign(h), 0, 0) * Time.deltaTime * movement.inAirControlAcceleration;
 		}
@@ -151,7 +155,7 @@ public class PinkController : MonoBehaviour
 		if (jump.jumping && cInput.GetButtonUp("Jump") && !jump.doubleJumping || !controller.isGrounded && !jump.jumping && !jump.doubleJumping && !(movement.verticalSpeed >= -12.0f)) {
 			jump.canDoubleJump = true;
 		}
-		if (jump.canDoubleJump && cInput.GetButtonDown("Jump") && !IsTouchingCeiling()) {
+		if (jump.canDoubleJump && jumpButton && cInput.GetButtonDown("Jump") && !IsTouchingCeiling()) {
 			jump.doubleJumping = true;
 			if (redapple.active) {
 				audio.PlayOneShot(doubleJumpSound);
@@ -226,7 +230,7 @@ public class PinkController : MonoBehaviour
 			keyPink.pink = true;
 			keyPink.red = false;
 		}
-		if (pinkapple.active && controller.isGrounded && canPlaySound) {
+		if (pinkapple.active && controller.isGrounded && canPlaySound && !propeller.audio.isPlaying) {
 			propeller.audio.clip = propellerSound;
 			propeller.audio.Play();
 		}
@@ -267,6 +271,7 @@ public class PinkController : MonoBehaviour
 			transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(movement.direction), Time.deltaTime * movement.rotationSmoothing);
 		}
 		if (controller.isGrounded) {
+			var airVelocity = movement.inAirVelocity;
 			movement.inAirVelocity = Vector3.zero;
 			if (jump.jumping || jump.doubleJumping) {
 				audio.PlayOneShot(hitGround);
@@ -274,7 +279,7 @@ public class PinkController : MonoBehaviour
 				jump.doubleJumping = false;
 				jump.canDoubleJump = false;
 				SendMessage("DidLand", SendMessageOptions.DontRequireReceiver);
-				var projectedMoveDir = movement.direction * movement.speed + movement.inAirVelocity;
+				var projectedMoveDir = movement.direction * movement.speed + airVelocity;
 				if (!(projectedMoveDir.sqrMagnitude <= 0.01f)) {
 					movement.direction = projectedMoveDir.normalized;
 				}

@@ -114,24 +114,26 @@ public class PlatformerController : MonoBehaviour {
         
         float YellowSpeed = Mathf.Min(Mathf.Abs(h), 1.0f);
         YellowSpeed *= movement.yellowSpeed;
-        //if the red apple is active then lerp between a set speed between the target movement speed and the walkspeed then set the 
+        //if the red apple is active then lerp between a set speed between the target movement speed and the walkspeed then, on the ground, set the 
         //the hangtime to 0
         if (redapple.active) 
         {
             // smooth is speedSmoothing × deltaTime, so 5 at 60 fps closes about 8% of the
             // remaining gap each frame.
             movement.speed = Mathf.Lerp(movement.speed, walkSpeed, smooth);
-            movement.hangTime = 0; 
+            if (controller.isGrounded) movement.hangTime = 0; 
         }
         //if the yellow apple is active then lerp between a frame's worth of the target movement speed and the speed time
-        //of the yellow and set the hangtime to 0
+        //of the yellow and, on the ground, set the hangtime to 0
         if (yellowapple.active)
         {
             movement.speed = Mathf.Lerp(movement.speed, YellowSpeed, smooth);
-            movement.hangTime = 0; 
+            if (controller.isGrounded) movement.hangTime = 0; 
         }
-        movement.hangTime = 0;
-        movement.hangTime += Time.deltaTime;
+        if (controller.isGrounded)
+            movement.hangTime = 0;
+        else
+            movement.hangTime += Time.deltaTime;
         //if the move is player's horizontal input then take the on air velocity and add the sign of the inputting direction
         // at a deltatime and multiply that by the inair control speed
         if (movement.isMoving)
@@ -180,7 +182,7 @@ public class PlatformerController : MonoBehaviour {
             jump.canDoubleJump = true;
         } //double jump state when the player has the jump button released and doesnt double jump if the player is in the air and is not jumping
     //and hasnt double jumped yet and is falling faster than -12 in the vertical speed
-        if (jump.canDoubleJump && cInput.GetButtonDown("Jump") && !IsTouchingCeiling()) //the callbacks and sound that will play depending
+        if (jump.canDoubleJump && jumpButton && cInput.GetButtonDown("Jump") && !IsTouchingCeiling()) //the callbacks and sound that will play depending
         { //on which apple is active when the player double jumps
             jump.doubleJumping = true;
             movement.verticalSpeed = CalculateJumpVerticalSpeed(jump.doubleJumpHeight);
@@ -331,6 +333,7 @@ public class PlatformerController : MonoBehaviour {
         
         if (controller.isGrounded)
         {
+            var airVelocity = movement.inAirVelocity;
             movement.inAirVelocity = Vector3.zero;
             if (jump.jumping || (jump.doubleJumping))      //when the player was jumping or double jumping play the sound when the player
             {                                              //hits the ground
@@ -340,7 +343,7 @@ public class PlatformerController : MonoBehaviour {
                     jump.canDoubleJump = false;
                     SendMessage("DidLand", SendMessageOptions.DontRequireReceiver);
 
-                var localDirection = movement.direction * movement.speed + movement.inAirVelocity;
+                var localDirection = movement.direction * movement.speed + airVelocity;
                 if (localDirection.sqrMagnitude > 0.01f)
                     movement.direction = localDirection.normalized;
             }    
@@ -450,8 +453,8 @@ public class PlatformerController : MonoBehaviour {
             movement.speed = 120;
             audio.PlayOneShot(speedBoost);
         }
-        // Once the boost limit is reached, every later hit that gets this far sets speed to 40.
-        if (movement.currentBoostSpeed >= movement.maxBoostSpeed) //handles to set the boost speed back to default when hit with other objects
+        // Once the boost limit is reached, a boost pad sets speed to 40 instead of 120.
+        if (hit.gameObject.tag == "boost" && movement.currentBoostSpeed >= movement.maxBoostSpeed) //handles the boost pad once its boost is used up
         {
             movement.speed = 40;
         }

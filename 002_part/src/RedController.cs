@@ -157,8 +157,10 @@ public class RedController : MonoBehaviour {
 		
 		
 		//Reset in air movement
-		movement.hangTime = 0;
-		movement.hangTime += Time.deltaTime;
+		if (controller.isGrounded)
+			movement.hangTime = 0;
+		else
+			movement.hangTime += Time.deltaTime;
 		
 		// This builds up on every moving frame until a jump (ApplyJumping) or a landing (Update)
 		// zeroes it.
@@ -215,7 +217,7 @@ public class RedController : MonoBehaviour {
 			jump.canDoubleJump = true;
 		
 		// Apply double jump
-		if(jump.canDoubleJump && (cInput.GetButtonDown ("Jump")) && !IsTouchingCeiling ()) // Hitting ground or ceiling while double jumping will inhibit further velocity change
+		if(jump.canDoubleJump && jumpButton && (cInput.GetButtonDown ("Jump")) && !IsTouchingCeiling ()) // Hitting ground or ceiling while double jumping will inhibit further velocity change
 		{
 			jump.doubleJumping = true;
 			audio.PlayOneShot(doubleJumpSound);
@@ -327,6 +329,7 @@ public class RedController : MonoBehaviour {
 		
 		// We are in jump mode but just became grounded
 		if (controller.isGrounded) {
+			var airVelocity = movement.inAirVelocity;
 			movement.inAirVelocity = Vector3.zero;
 			
 			// The landing sound and reset happen only after a jump, so walking off a ledge and
@@ -338,7 +341,7 @@ public class RedController : MonoBehaviour {
 				jump.canDoubleJump = false;
 				SendMessage("DidLand", SendMessageOptions.DontRequireReceiver);	
 				
-				var jumpMoveDirection = movement.direction * movement.speed + movement.inAirVelocity;
+				var jumpMoveDirection = movement.direction * movement.speed + airVelocity;
 				if (jumpMoveDirection.sqrMagnitude > 0.01f)
 					movement.direction = jumpMoveDirection.normalized;
 			}

@@ -132,7 +132,7 @@ public class StoneController : MonoBehaviour {
 		float curSmooth = Mathf.Min(Mathf.Abs(h) , 1.0f);
 		curSmooth *= movement.walkSpeed;
 		movement.speed = Mathf.Lerp(movement.speed, curSmooth, smoothness);
-		movement.hangTime = 0;
+		if (controller.isGrounded) movement.hangTime = 0;
 		
 		// This is set after speed was computed, so a form change takes effect from the next frame:
 		// stone 10, red 15.
@@ -141,7 +141,7 @@ public class StoneController : MonoBehaviour {
 		else 
 			movement.walkSpeed =15;
 		
-		movement.hangTime += Time.deltaTime;
+		if (!controller.isGrounded) movement.hangTime += Time.deltaTime;
 		
 		// Update zeroes this whenever the hero is grounded, so it only builds up while airborne.
 		if(movement.isMoving)
@@ -185,7 +185,7 @@ public class StoneController : MonoBehaviour {
 			jump.canDoubleJump = true;
 		}
 		
-		if (jump.canDoubleJump && cInput.GetButtonDown("Jump")){	
+		if (jump.canDoubleJump && jumpButton && cInput.GetButtonDown("Jump")){	
 			// This reads collision flags from the previous Move.
 			if (!IsTouchingCeiling()) {
 				jump.doubleJumping = true;
@@ -206,7 +206,7 @@ public class StoneController : MonoBehaviour {
 				jump.canAirSmash = true;
 			}
 			
-			if (jump.canAirSmash  && cInput.GetButtonDown("Jump")) {
+			if (jump.canAirSmash  && jumpButton && cInput.GetButtonDown("Jump")) {
 				if (!IsTouchingCeiling()) {
 					jump.airSmashing = true;
 					jump.canAirSmash = false;
@@ -336,6 +336,7 @@ public class StoneController : MonoBehaviour {
 		
 		// Landing clears every jump and smash state.
 		if (controller.isGrounded) {
+			var airVelocity = movement.inAirVelocity;
 			movement.inAirVelocity = Vector3.zero;
 			if (jump.jumping || jump.doubleJumping){
 				audio.PlayOneShot(hitGround);
@@ -345,7 +346,7 @@ public class StoneController : MonoBehaviour {
 				jump.airSmashing = false;
 				jump.canAirSmash = false;
 				SendMessage("DidLand", SendMessageOptions.DontRequireReceiver);
-				var v = movement.direction * movement.speed + movement.inAirVelocity;
+				var v = movement.direction * movement.speed + airVelocity;
 				if (v.sqrMagnitude > 0.01)
 					movement.direction = v.normalized;
 			}

@@ -115,8 +115,10 @@ public class VampireController : MonoBehaviour
         float targetSpeed = Mathf.Min(System.Math.Abs(h), 1.0f);
         targetSpeed *= movement.walkSpeed;
         movement.speed = Mathf.Lerp(movement.speed, targetSpeed, curSmooth);
-        movement.hangTime = 0;
-        movement.hangTime += Time.deltaTime;
+        if (controller.isGrounded)
+            movement.hangTime = 0;
+        else
+            movement.hangTime += Time.deltaTime;
         if (movement.isMoving)
             movement.inAirVelocity += new Vector3(Mathf.Sign(h), 0, 0) * Time.deltaTime * movement.inAirControlAcceleration;
     }
@@ -162,7 +164,7 @@ public class VampireController : MonoBehaviour
         bool reachApex = !controller.isGrounded && jump.jumping == false && jump.doubleJumping == false && movement.verticalSpeed < -12f;
         if (stopDoubleJump || reachApex)
             jump.canDoubleJump = true;
-        if (jump.canDoubleJump && cInput.GetButtonDown("Jump") && !IsTouchingCeiling())
+        if (jump.canDoubleJump && tryJumping && cInput.GetButtonDown("Jump") && !IsTouchingCeiling())
         {
             jump.doubleJumping = true;
             if (redapple.active == true)
@@ -184,7 +186,7 @@ public class VampireController : MonoBehaviour
                 jump.canFly = true;
             movement.rotationSmoothing = 10;
             movement.inAirControlAcceleration = 5;
-            if (jump.canFly && cInput.GetButton("Jump") && !IsTouchingCeiling())
+            if (jump.canFly && tryJumping && !IsTouchingCeiling())
             {
                 jump.flying = true;
                 movement.isMoving = true;
@@ -312,6 +314,7 @@ public class VampireController : MonoBehaviour
         if (controller.isGrounded)
         {
             canPlaySound = true;
+            Vector3 airVelocity = movement.inAirVelocity;
             movement.inAirVelocity = Vector3.zero;
             // Landing clears every air state at once, and the landing sound plays only if the
             // character was actually airborne.
@@ -327,7 +330,7 @@ public class VampireController : MonoBehaviour
                 SendMessage("DidLand", SendMessageOptions.DontRequireReceiver);
                 // After landing, the character faces the direction it was travelling through the
                 // air.
-                Vector3 jumpDirection = movement.direction * movement.speed + movement.inAirVelocity;
+                Vector3 jumpDirection = movement.direction * movement.speed + airVelocity;
                 if (jumpDirection.sqrMagnitude > 0.01f)
                     movement.direction = jumpDirection.normalized;
             }

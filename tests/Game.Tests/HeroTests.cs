@@ -171,6 +171,64 @@ namespace Game.Tests
 			Assert.True(life.currentLife <= 0);
 		}
 
+		[Fact]
+		public void J14_NoFlightWhileFallingToDeath()
+		{
+			var hero = Hero("DashVampire");
+			dynamic c = Controller(hero);
+			hero.transform.position = new Vector3(0, 30, 0);
+			Host.Seconds(1);
+			Assert.True(c.jump.canFly);
+			hero.SendMessage("FallToDeath");
+			Host.Press(KeyCode.Space);
+			Host.Frames(2);
+			Assert.False(c.jump.flying);
+			Assert.True(c.movement.verticalSpeed < 0);
+		}
+
+		[Fact]
+		public void J14_DoubleJumpArmedByAFallEndsOnLanding()
+		{
+			var hero = Hero("Dash");
+			dynamic c = Controller(hero);
+			hero.transform.position = new Vector3(0, 30, 0);
+			Host.Seconds(0.5f);
+			Assert.True(c.jump.canDoubleJump);
+			while (!hero.GetComponent<CharacterController>().isGrounded) Host.Frame();
+			Host.Frame();
+			Host.Tap(KeyCode.Space);
+			Assert.True(c.jump.jumping);
+			Assert.False(c.jump.doubleJumping);
+		}
+
+		[Fact]
+		public void J14_PinkPropellerSoundStartsOnceOnTheGround()
+		{
+			var hero = Hero("Pink");
+			dynamic c = Controller(hero);
+			var powerup = GameObject.FindWithTag("Powerup");
+			powerup.transform.position = new Vector3(2, 1, 0);
+			Host.Press(KeyCode.RightArrow);
+			for (int i = 0; i < 75 && powerup.activeSelf; i++) Host.Frame();
+			Host.Release(KeyCode.RightArrow);
+			Host.Frames(10);
+			AudioSource propeller = ((GameObject)c.propeller).audio;
+			Assert.Single(propeller.played, clip => clip == (AudioClip)c.propellerSound);
+			Assert.True(propeller.isPlaying);
+		}
+
+		[Theory]
+		[InlineData("Yellow", 0.5f)]
+		[InlineData("Dash", 15.01f)]
+		public void J14_UsedUpBoostLeavesTheGroundSpeedAlone(string family, float most)
+		{
+			var hero = Hero(family);
+			dynamic c = Controller(hero);
+			c.movement.currentBoostSpeed = c.movement.maxBoostSpeed;
+			Host.Seconds(2);
+			Assert.True(c.movement.speed < most);
+		}
+
 		[Theory]
 		[InlineData("Blue", typeof(BluePowerup))]
 		[InlineData("Red", typeof(yellowpowerup))]
