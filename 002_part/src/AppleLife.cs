@@ -84,6 +84,7 @@ public class AppleLife : MonoBehaviour
             }
         }
         if (currentLife < 1 && canLose3){
+            canLose3 = false;
             Physics.IgnoreLayerCollision(9, 10, false);
             if (pauseButton != null)            applePauseButton.enabled = false;
             enemyScript.enabled = false;
@@ -97,8 +98,6 @@ public class AppleLife : MonoBehaviour
             apple.animation.Play("AppleDie");
             if (enabled){
                 gameMusic.active = false;
-                // Checks isPlaying so the death clip is not restarted by the coroutines that
-                // Update keeps launching.
                 if (!audio.isPlaying){
                     audio.clip = appleDeath;
                     audio.Play();
@@ -112,9 +111,6 @@ public class AppleLife : MonoBehaviour
                 if (Application.loadedLevelName == "Level4.10")                    ((AppleGameManager)controlUI.GetComponent(typeof(AppleGameManager))).SetGameOver();
                 else                    ((AppleGameManager)Camera.main.GetComponent(typeof(AppleGameManager))).SetGameOver();
                 if (healthHeart [2] != null){
-                    // canLose3 is cleared only after the 5-second wait, so each frame in between
-                    // starts another death coroutine, each of which calls SetGameOver again.
-                    canLose3 = false;
                     if (loadedLevel != 3){
                         healthHeart [2].animation.Play("HeartExplode");
                         healthHeart [2].animation["HeartExplode"].speed = 1f / Time.timeScale;

@@ -6,7 +6,7 @@ using System.Collections;
 public class AppleLife_Blue : MonoBehaviour
 {
     /// <summary>
-    /// Unlike AppleLife, the heart checks here use exact equality with no one-shot flags.
+    /// Unlike AppleLife, the first two heart checks here use exact equality with no one-shot flags.
     /// </summary>
     public int currentLife = 3;
     public GameObject[] healthHeart;
@@ -20,6 +20,7 @@ public class AppleLife_Blue : MonoBehaviour
     public GameObject blueMusic;
     private GameObject pauseButton;
     private bool canPlayDeathMusic = true;
+    private bool canLose3 = true;
     public ApplePauseButton applePauseButton;
     public EnemyDestroyPlayer_Blue enemyDestroyPlayer;
     public BlueController controller;
@@ -64,7 +65,8 @@ public class AppleLife_Blue : MonoBehaviour
         }
         // Either or both of the red and blue branches can run; each one freezes time and plays the
         // matching character's death.
-        if (currentLife == 0){
+        if (currentLife == 0 && canLose3){
+            canLose3 = false;
             Physics.IgnoreLayerCollision(9, 10, false);
             if (red){
                 if (pauseButton != null)                applePauseButton.enabled = false;
@@ -76,8 +78,8 @@ public class AppleLife_Blue : MonoBehaviour
                 if (enabled){
                     controller.canPlayRed = false;
                     gameMusic.SetActiveRecursively(false);
-                    // canPlayDeathMusic makes the clip play once, even though this branch is
-                    // reached every frame while currentLife is 0.
+                    // canPlayDeathMusic makes the clip play once, even when both the red and the
+                    // blue branch run.
                     if (canPlayDeathMusic){
                         audio.clip = appleDeath;
                         audio.Play();

@@ -17,6 +17,7 @@ public class AppleLife_Camo : MonoBehaviour
 	public GameObject gameMusic;
 	private GameObject pauseButton;
 	private bool canPlayDeathMusic = true;
+	private bool canLose3 = true;
 	public ApplePauseButton applePauseButton;
 	public EnemyDestroyPlayer_Camo enemyDestroyPlayer;
 	public RedCamoAnimation redCamoAnimation;
@@ -86,8 +87,9 @@ public class AppleLife_Camo : MonoBehaviour
 			GameObject.Destroy(healthParent[1]);
 			
 		}
-		if(currentLife == 0)
+		if(currentLife == 0 && canLose3)
 		{
+			canLose3 = false;
 
 			// Passing false turns collision between layers 9 and 10 back on.
 			Physics.IgnoreLayerCollision (9, 10, false);//Ignores collision for player and enemy layers, while collision exists for player and platforms
@@ -114,8 +116,8 @@ public class AppleLife_Camo : MonoBehaviour
 											
 					gameMusic.active = false; //Turns off game music
 						
-					// This one-shot flag stops the death clip restarting from the overlapping
-					// coroutines started each frame.
+					// This one-shot flag stops the death clip restarting when both the red and
+					// the camo branch run.
 					if(canPlayDeathMusic)
 					{
 													

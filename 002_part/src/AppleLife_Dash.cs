@@ -23,6 +23,7 @@ public class AppleLife_Dash : MonoBehaviour
 	
 	//CONTROLLER
 	private bool canPlayDeathMusic = true;
+	private bool canLose3 = true;
 	public ApplePauseButton applePauseButton;
 	private Dash_EnemyDestroyPlayer enemyDestroyPlayer;
 	private DashAnimation redYellowAnimation;
@@ -100,8 +101,9 @@ public class AppleLife_Dash : MonoBehaviour
 			GameObject.Destroy(healthParent[1]);
 			
 		}
-		if(currentLife == 0)
+		if(currentLife == 0 && canLose3)
 		{
+			canLose3 = false;
 			
 			// Passing false makes layers 9 and 10 collide again.
 			Physics.IgnoreLayerCollision (9, 10, false);//Ignores collision for player and enemy layers, while collision exists for player and platforms
@@ -131,8 +133,7 @@ public class AppleLife_Dash : MonoBehaviour
 					
 					NGUITools.SetActive(collectiblesUI, false); //Turns off collectbiles UI so that it doesn't show on GameOverCollectiblesUI (there are different skins and problems with UI display appear)
 					
-					// Only the first coroutine to get here plays the laugh. Later overlapping runs
-					// skip it.
+					// The laugh plays once, even when both the red and the yellow branch run.
 					if(canPlayDeathMusic)
 					{
 						audio.volume = 0.5f;
@@ -142,8 +143,8 @@ public class AppleLife_Dash : MonoBehaviour
 					
 					((AppleGameManager)Camera.main.GetComponent(typeof(AppleGameManager))).SetGameOver();//Shows score
 					
-					// canDash makes UpdateScores start once per death, even though many Health
-					// coroutines reach this point.
+					// canDash makes UpdateScores start once per death, even when both the red
+					// and the yellow branch run.
 					if(canDash)
 					{
 						

@@ -31,6 +31,8 @@ public class AppleLife_DashVampire : MonoBehaviour
 
 	private bool canPlayDeathMusic = true;
 
+	private bool canLose3 = true;
+
 	public ApplePauseButton applePauseButton;
 
 	private Dash_EnemyDestroyPlayer_Vampire enemyDestroyPlayer;
@@ -101,8 +103,9 @@ public class AppleLife_DashVampire : MonoBehaviour
 			yield return new WaitForSeconds(1.000000f * Time.timeScale);
 			UnityEngine.Object.Destroy(healthParent[1]);
 		}
-		if (currentLife == 0)
+		if (currentLife == 0 && canLose3)
 		{
+			canLose3 = false;
 			Physics.IgnoreLayerCollision(9, 10 , false);
 			if (privalin)
 			{
@@ -123,8 +126,8 @@ public class AppleLife_DashVampire : MonoBehaviour
 				{
 					yield return new WaitForSeconds(1.000000f * Time.timeScale);
 					NGUITools.SetActive(collectiblesUI, false);
-					// Per-frame restarts reach this block many times, so these flags keep the
-					// laugh and the score update to one run.
+					// These flags keep the laugh and the score update to one run, even when both
+					// the privalin and the superPrivalin branch run.
 					if (canPlayDeathMusic)
 					{
 						GetComponent<AudioSource>().volume = 0.500000f;

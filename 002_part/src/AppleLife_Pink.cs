@@ -32,6 +32,8 @@ public class AppleLife_Pink : MonoBehaviour
 
 	private bool canPlayDeathMusic = true;
 
+	private bool canLose3 = true;
+
 	public ApplePauseButton applePauseButton;
 
 	public RedPinkAnimation redPinkAnimation;
@@ -88,8 +90,9 @@ public class AppleLife_Pink : MonoBehaviour
 			yield return new WaitForSeconds(1.000000f * Time.timeScale);
 			UnityEngine.Object.Destroy(healthParent[1]);
 		}
-		if (currentLife == 0)
+		if (currentLife == 0 && canLose3)
 		{
+			canLose3 = false;
 			Physics.IgnoreLayerCollision(9, 10 , false);
 			if (healthHeart[2] != null)
 			{

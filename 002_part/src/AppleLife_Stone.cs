@@ -30,6 +30,8 @@ public class AppleLife_Stone : MonoBehaviour
 
 	private bool canPlayDeathMusic = true;
 
+	private bool canLose3 = true;
+
 	public ApplePauseButton applePauseButton;
 
 	public EnemyDestroyPlayer_Stone enemyDestroyPlayer;
@@ -55,8 +57,7 @@ public class AppleLife_Stone : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Health() restarts every frame, so the zero-life branch repeats while the red or stone flag
-	/// stays set.
+	/// Health() restarts every frame; canLose3 lets the zero-life branch run only once.
 	/// </summary>
 	public virtual void Update()
 	{
@@ -88,8 +89,9 @@ public class AppleLife_Stone : MonoBehaviour
 			yield return new WaitForSeconds(1.000000f * Time.timeScale);
 			UnityEngine.Object.Destroy(healthParent[1]);
 		}
-		if (currentLife == 0)
+		if (currentLife == 0 && canLose3)
 		{
+			canLose3 = false;
 			Physics.IgnoreLayerCollision(9, 10 , false);
 			if (red)
 			{

@@ -18,6 +18,7 @@ public class AppleLife_Vampire : UnityEngine.MonoBehaviour
     public UnityEngine.GameObject gameMusic;
     private UnityEngine.GameObject pauseButton;
     private bool canPlayDeathMusic = true;
+    private bool canLose3 = true;
     
     public ApplePauseButton applePauseButton;
     
@@ -79,8 +80,9 @@ public class AppleLife_Vampire : UnityEngine.MonoBehaviour
             yield return new UnityEngine.WaitForSeconds((1 * UnityEngine.Time.timeScale));
             UnityEngine.Object.Destroy(this.healthParent[1]);
         }
-        if ((currentLife == 0))
+        if (((currentLife == 0) && canLose3))
         {
+            canLose3 = false;
             // Turns collisions between layers 9 and 10 back on, undoing the ignore that
             // AppleProjectile.HitByProjectile sets.
             UnityEngine.Physics.IgnoreLayerCollision(9, 10, false);
@@ -109,8 +111,8 @@ public class AppleLife_Vampire : UnityEngine.MonoBehaviour
                         audio.loop = false;
                         audio.volume = 0.1F;
                         audio.panLevel = 0;
-                        // Keeps later coroutines, started each frame, from restarting the death
-                        // clip.
+                        // Keeps the vampire branch from restarting the death clip when both
+                        // branches run.
                         canPlayDeathMusic = false;
                     }
                     // Five scaled seconds is about five real seconds: 5 × 0.0001 = 0.0005 game

@@ -5,7 +5,7 @@ using System.Collections;
 public class Timer_Score : MonoBehaviour
 {
 	/// <summary>
-	/// timer is in seconds and is kept rounded to hundredths while the level runs.
+	/// timer is in seconds; the finish time taken from it is rounded to hundredths.
 	/// </summary>
 	public float timer;
     private float startTime;
@@ -71,19 +71,16 @@ public class Timer_Score : MonoBehaviour
             // Time.deltaTime is scaled game time, so pausing through timeScale also pauses the
             // stopwatch.
             timer += Time.deltaTime;
-            // Each frame the running total is rounded to hundredths. For example, 12.3467 becomes
-            // 12.35. The stored and reported times therefore never carry more than two decimals.
-            timer = Mathf.Round(timer*100)/100;
             
         }
         else
         timer = 0;
 
         // Whole minutes come from floor division. For example, timer 125.37 gives 2 minutes.
-        minutes = Mathf.Floor(timer / 60);
-        // The remainder gives the seconds part of the time. For example, 125.37 % 60 gives 5.37,
-        // which the "00" format rounds to "05", so the label reads "02:05".
-        seconds = (timer % 60);
+        minutes = Mathf.Floor(Mathf.Round(timer) / 60);
+        // Both parts use the time rounded to whole seconds. For example, 125.37 gives 125 % 60 = 5,
+        // so the label reads "02:05", and 119.6 reads "02:00" rather than "01:60".
+        seconds = (Mathf.Round(timer) % 60);
 
         // The "00" format pads single digits with a leading zero, so 2 minutes shows as "02".
         // Values of 100 or more minutes print with three digits.
@@ -117,22 +114,24 @@ public class Timer_Score : MonoBehaviour
     }
 
     /// <summary>
-    /// Unity runs this as a coroutine for every controller contact, so it can start again on later
-    /// frames while the player stays on the finish. Only the levels listed in the switch store a
+    /// Unity runs this as a coroutine for every controller contact; only the first Finish contact
+    /// while the stopwatch runs ends the run. Only the levels listed in the switch store a
     /// time or show the results panel from here; any other loadedLevel just hides the stopwatch and
     /// stops it.
     /// </summary>
     public IEnumerator OnControllerColliderHit(ControllerColliderHit hit)
     {
         // Only objects tagged Finish end the run; contact with any other collider is ignored.
-        if (hit.gameObject.tag == "Finish")
+        if (hit.gameObject.tag == "Finish" && canCount)
         {
             // The running minutes and seconds label is hidden as soon as the finish is touched, so
             // the frozen value is not visible during the wait.
             NGUITools.SetActive(timeGUI,false);
             // endTime must be copied before canCount is cleared, because once counting stops
             // Update resets timer to 0 every frame and the finish time would be lost.
-            endTime = timer;
+            // The finish time is rounded to hundredths. For example, 12.3467 becomes 12.35. The
+            // stored and reported times therefore never carry more than two decimals.
+            endTime = Mathf.Round(timer*100)/100;
             // Clearing canCount freezes the display: FixedUpdate switches to showing endTime, and
             // Update keeps timer at 0 from now on.
             canCount = false;
@@ -158,11 +157,6 @@ public class Timer_Score : MonoBehaviour
                         // 83.47 seconds goes to the leaderboard as 83 while the device keeps
                         // 83.47.
                         GameCenterBinding.reportScore((long)endTime,"Level1.2Mac");
-                        // The four-second pause lets the finish moment play out before the results
-                        // panel appears. It only delays this coroutine and does not block the
-                        // frame loop.
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -179,9 +173,12 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time2", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level1.2Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    // The four-second pause lets the finish moment play out before the results
+                    // panel appears. It only delays this coroutine and does not block the frame
+                    // loop.
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
 
@@ -193,8 +190,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time3", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level1.3Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -206,9 +201,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time3", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level1.3Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time4 and leaderboard Level1.4Mac.
@@ -218,8 +213,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time4", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level1.4Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -231,9 +224,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time4", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level1.4Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time6 and leaderboard Level1.6Mac.
@@ -243,8 +236,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time6", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level1.6Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -256,9 +247,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time6", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level1.6Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time8 and leaderboard Level1.8Mac.
@@ -268,8 +259,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time8", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level1.8Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -281,9 +270,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time8", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level1.8Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time9 and leaderboard Level1.9Mac.
@@ -293,8 +282,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time9", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level1.9Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -306,9 +293,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time9", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level1.9Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time11 and leaderboard Level2.2Mac.
@@ -318,8 +305,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time11", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level2.2Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -331,9 +316,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time11", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level2.2Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time13 and leaderboard Level2.4Mac.
@@ -343,8 +328,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time13", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level2.4Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -356,9 +339,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time13", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level2.4Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time17 and leaderboard Level2.8Mac.
@@ -368,8 +351,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time17", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level2.8Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -381,9 +362,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time17", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level2.8Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time18 and leaderboard Level2.9Mac.
@@ -393,8 +374,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time18", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level2.9Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -406,9 +385,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time18", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level2.9Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time22 and leaderboard Level3.4Mac.
@@ -418,8 +397,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time22", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level3.4Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -431,9 +408,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time22", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level3.4Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time23 and leaderboard Level3.5Mac.
@@ -443,8 +420,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time23", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level3.5Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -456,9 +431,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time23", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level3.5Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time27 and leaderboard Level3.9Mac.
@@ -468,8 +443,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time27", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level3.9Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -481,9 +454,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time27", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level3.9Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time30 and leaderboard Level4.3Mac.
@@ -493,8 +466,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time30", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level4.3Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -506,9 +477,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time30", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level4.3Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time31 and leaderboard Level4.4Mac.
@@ -518,8 +489,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time31", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level4.4Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -531,9 +500,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time31", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level4.4Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time33 and leaderboard Level4.6Mac.
@@ -543,8 +512,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time33", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level4.6Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -556,9 +523,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time33", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level4.6Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time34 and leaderboard Level4.7Mac.
@@ -568,8 +535,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time34", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level4.7Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -581,9 +546,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time34", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level4.7Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time39 and leaderboard Level5.3Mac.
@@ -593,8 +558,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time39", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level5.3Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -606,9 +569,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time39", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level5.3Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time40 and leaderboard Level5.4Mac.
@@ -618,8 +581,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time40", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level5.4Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -631,9 +592,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time40", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level5.4Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time44 and leaderboard Level5.8Mac.
@@ -643,8 +604,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time44", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level5.8Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -656,9 +615,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time44", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "Level5.8Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // The bonus levels use leaderboard IDs of the form BonusTimeNMac instead of
@@ -669,8 +628,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time46", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "BonusTime1Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -682,9 +639,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time46", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "BonusTime1Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time47 and leaderboard BonusTime2Mac.
@@ -694,8 +651,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time47", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "BonusTime2Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -707,9 +662,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time47", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "BonusTime2Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time48 and leaderboard BonusTime3Mac.
@@ -719,8 +674,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time48", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "BonusTime3Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -732,9 +685,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time48", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "BonusTime3Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time49 and leaderboard BonusTime4Mac.
@@ -744,8 +697,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time49", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "BonusTime4Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -757,9 +708,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time49", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "BonusTime4Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
 
                 // This case uses key Time50 and leaderboard BonusTime5Mac.
@@ -769,8 +720,6 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time50", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "BonusTime5Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
                     else
                     {
@@ -782,9 +731,9 @@ public class Timer_Score : MonoBehaviour
                         PlayerPrefs.SetFloat("Time50", endTime);
                         PlayerPrefs.Save();
                         GameCenterBinding.reportScore((long)endTime, "BonusTime5Mac");
-                        yield return new WaitForSeconds(4);
-                        NGUITools.SetActive(timerUI, true);
                     }
+                    yield return new WaitForSeconds(4);
+                    NGUITools.SetActive(timerUI, true);
                     break;
             }
         }

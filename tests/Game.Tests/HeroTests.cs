@@ -303,6 +303,9 @@ namespace Game.Tests
 			Assert.Equal(WrapMode.ClampForever, die.wrapMode);
 			Assert.True(family.StartsWith("Dash") || !((GameObject)life.gameMusic).activeSelf);
 			if (family.StartsWith("Dash")) Assert.True(PlayerPrefs.HasKey(family == "Dash" ? "Score1" : "Score2"));
+			manager.gameOver = false;
+			Host.Seconds(2);
+			Assert.False(manager.gameOver); // the game is ended once, not by every frame of the death scene
 		}
 
 		[Fact]

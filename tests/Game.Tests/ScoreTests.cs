@@ -63,12 +63,36 @@ namespace Game.Tests
 			Run(hero, 7);
 			Assert.Equal(best, PlayerPrefs.GetFloat("Time2"));
 			Assert.Single(GameCenterBinding.scores);
+			Host.GameSeconds(4.1f);
+			Assert.True(hero.GetComponent<Timer_Score>().timerUI.active); // a slower run still gets the results panel
 			hero = Level(4, () => Timed());
 			Run(hero, 3);
 			Assert.Equal(hero.GetComponent<Timer_Score>().endTime, PlayerPrefs.GetFloat("Time2"));
 			Assert.Equal(2, GameCenterBinding.scores.Count);
 			Host.GameSeconds(4.1f);
 			Assert.True(hero.GetComponent<Timer_Score>().timerUI.active);
+		}
+
+		[Fact]
+		public void J33_AFinishOfTwoBlocksKeepsTheFirstTime()
+		{
+			var timer = Level(4, () => { var hero = Timed(); Kit.Blank("Finish", "Finish", new Vector3(3.5f, 1, 0), 1); return hero; }).GetComponent<Timer_Score>();
+			Host.GameSeconds(1);
+			Host.Press(KeyCode.RightArrow);
+			Host.GameSeconds(2);
+			Assert.True(timer.endTime > 1);
+			Assert.Equal(timer.endTime, PlayerPrefs.GetFloat("Time2"));
+			Assert.Single(GameCenterBinding.scores);
+		}
+
+		[Fact]
+		public void J33_StopwatchKeepsTimeAtAHighFrameRate()
+		{
+			var timer = Level(4, () => Timed()).GetComponent<Timer_Score>();
+			float start = timer.timer;
+			Host.FrameTime = 0.004f;
+			try { Host.GameSeconds(5); } finally { Host.FrameTime = 0.02f; }
+			Assert.Equal(start + 5, timer.timer, 1);
 		}
 
 		[Fact]
