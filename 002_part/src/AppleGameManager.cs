@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The level's game manager, on the main camera (on controlUI in Level4.10). The life scripts call
-/// SetGameOver at the end of the death sequence to show the score, again on every frame of it; a
-/// finished Dash run calls FoundMinis through SP.
+/// SetGameOver once at the end of the death sequence to show the score; a finished Dash run calls
+/// FoundMinis through SP.
 /// </summary>
 public class AppleGameManager : MonoBehaviour
 {
