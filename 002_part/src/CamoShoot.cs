@@ -47,13 +47,13 @@ public class CamoShoot : MonoBehaviour {
     }
 
     /// <summary>
-    /// Adds the current Time.time every frame, not a delta. At Time.time 10 one frame already
-    /// passes 5. After that, canShoot opens while fewer than five missiles have been fired.
+    /// Adds the frame's delta while canCount is set, so the countdown takes five seconds. After
+    /// that, canShoot opens while fewer than five missiles have been fired.
     /// </summary>
     public void StartCountdown()
     {
         if(canCount == true)
-        countdown = countdown + Time.time;
+        countdown = countdown + Time.deltaTime;
         
         if(countdown >= 5 && missilesLeft < 5)
         {
@@ -91,8 +91,8 @@ public class CamoShoot : MonoBehaviour {
         if (projectileCount >= maxProjectile)
             canShoot = false;
 
-	    // This path needs the camo form and camera1. The ray goes through Camera.main.
-	    if(camo == true && camera1.enabled == true)
+	    // This path needs the camo form, canShoot and camera1. The ray goes through Camera.main.
+	    if(camo == true && canShoot == true && camera1.enabled == true)
 	    if (Input.GetMouseButtonDown(0))
         {
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
@@ -118,7 +118,7 @@ public class CamoShoot : MonoBehaviour {
                 }
             }
 		
-		if(camera2.enabled == true)
+		if(camo == true && canShoot == true && camera2.enabled == true)
 		if (Input.GetMouseButtonDown(0))
         {
                 Ray ray2 = Camera.main.ScreenPointToRay(Input.mousePosition);

@@ -93,15 +93,17 @@ public class CamoShoot_UI : MonoBehaviour {
         }
 
         /// <summary>
-        /// Coroutine that runs on every hit, not only power-ups. Two real seconds after any hit,
-        /// canShoot is set back to true. With timeScale 0.5 it waits 4 scaled seconds.
+        /// Touching the power-up closes canShoot for two real seconds. With timeScale 0.5 it waits
+        /// 4 scaled seconds.
         /// </summary>
         public IEnumerator OnControllerColliderHit(ControllerColliderHit hit)
         {
 	        if(hit.gameObject.tag == "Powerup")
+	        {
 		        canShoot = false;
 		
 		yield return new WaitForSeconds(2 / Time.timeScale);
 		canShoot = true;
+	        }
         }
     }

@@ -43,8 +43,9 @@ public class SuperPrivalinKill : MonoBehaviour {
 				enemyTarget.renderer.enabled = false;
 				enemyTarget.collider.isTrigger = true;
 			}
-			// The raycast is repeated for each target on a click; only the target it hits matches.
-			if(Input.GetMouseButtonDown(0)){
+			// The raycast is repeated for each target on a click while privalin2 is active; only the
+			// target it hits matches.
+			if(Input.GetMouseButtonDown(0) && dashController.privalin2.active){
 				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 				RaycastHit hit = new RaycastHit ();
 				if(Physics.Raycast(ray,out hit) && hit.collider.gameObject == enemyTarget) {

@@ -35,16 +35,15 @@ public class ot : MonoBehaviour
 	public virtual void Tornado ()
     {
 		Vector3 vel= default(Vector3);
-		// The last index is never steered to. There, looping resets the index to 0; otherwise
-		// velocity is zero.
-		if (currentPathPoint < (pathpoint.Length - 1)) {
+		// Past the last index, looping resets the index to 0; otherwise velocity is zero.
+		if (currentPathPoint < pathpoint.Length) {
 			Vector3 position= pathpoint[currentPathPoint].position;
 			Vector3 force= position - transform.position;
 			vel= rigidbody.velocity;
 			if (force.magnitude >= 1) vel = force.normalized * speed; else currentPathPoint++;
 		} else if (loop) currentPathPoint = 0;
 		rigidbody.velocity = vel;
-		// One lap counts per arrival at index 2, and index 1 rearms it.
+		// One lap counts per arrival at index 1 (snowBall, the index becomes 2), and index 1 rearms it.
 		if (currentPathPoint == 2 && canCount) {
 			pathCount++;
 			canCount = false;

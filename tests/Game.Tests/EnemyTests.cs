@@ -749,7 +749,15 @@ namespace Game.Tests
 			var label = shoot.missileLabel.GetComponent<UILabel>();
 			Click(OnScreen(bridge.transform.position));
 			Assert.Empty(Clones("Missile"));
+			shoot.camera1.enabled = false; shoot.camera2.enabled = true;
+			Click(OnScreen(bridge.transform.position));
+			Assert.Empty(Clones("Missile"));
+			shoot.camera1.enabled = true; shoot.camera2.enabled = false;
 			shoot.camo = true;
+			Click(OnScreen(bridge.transform.position));
+			Assert.Empty(Clones("Missile"));
+			shoot.canCount = true;
+			Host.GameSeconds(5.1f);
 			Click(OnScreen(bridge.transform.position));
 			var missile = Clones("Missile").Single();
 			Assert.Equal(20, missile.rigidbody.velocity.magnitude, 3);
@@ -761,14 +769,34 @@ namespace Game.Tests
 			Host.GameSeconds(0.5f);
 			Assert.False(bridge || spans[0] || spans[1]);
 			Assert.True(spans[2] && crate);
-			for (int i = 0; i < 4; i++) Click(OnScreen(new Vector3(6, 0, 0)));
+			Click(OnScreen(new Vector3(6, 0, 0)));
+			Assert.Equal(1, shoot.missilesLeft);
+			for (int i = 0; i < 4; i++) { Host.GameSeconds(3.1f); Click(OnScreen(new Vector3(6, 0, 0))); }
 			Host.Frame();
 			Assert.Equal(5, shoot.missilesLeft);
 			Assert.Equal("0 / 5", label.text);
+			Host.GameSeconds(3.1f);
+			Click(OnScreen(new Vector3(6, 0, 0)));
+			Assert.Equal(5, shoot.missilesLeft);
 			Host.GameSeconds(0.5f);
 			Assert.False(crate);
 			Assert.InRange(Clones("Explosion").Single().transform.position.x, 4.2f, 5);
 			Assert.Equal(tnt.explodeSound, AudioSource.playedAtPoint.Single());
+		}
+
+		[Fact]
+		public void J29_ShootUIFiresNoMoreThanFiveMissilesWhileTheHeroStandsOnTheGround()
+		{
+			var missile = Missile();
+			CamoShoot_UI gun = null;
+			Level("Red", h =>
+			{
+				gun = h.AddComponent<CamoShoot_UI>();
+				gun.camera1 = new GameObject("Camera1").AddComponent<Camera>(); gun.camera2 = new GameObject("Camera2").AddComponent<Camera>();
+				gun.missilePrefab = missile.transform; gun.firePoint = h; gun.character = h.transform; gun.weaponSound = new AudioClip();
+			});
+			for (int i = 0; i < 6; i++) { Click(OnScreen(new Vector3(6, 0, 0))); Host.GameSeconds(3.1f); }
+			Assert.Equal(5, gun.missilesLeft);
 		}
 
 		[Fact]

@@ -479,7 +479,9 @@ namespace Game.Tests
 			var hero = Hero("Blue");
 			var life = hero.GetComponent<AppleLife_Blue>();
 			Box("Snow ball", "snowBall", new Vector3(-100, 1, 0), Vector3.one, true);
-			Blank("Snow man").tag = "snowMan";
+			var snowMan = Blank("Snow man");
+			snowMan.tag = "snowMan";
+			snowMan.transform.position = new Vector3(-40, 1, 0);
 			var burst = Host.Prefab(Blank("Burst"));
 			GameObject tornado = null;
 			ot ot = null;
@@ -497,8 +499,15 @@ namespace Game.Tests
 			Assert.Equal(20f, Quaternion.Angle(Quaternion.identity, tornado.transform.rotation), 1);
 			Host.GameSeconds(2.1f);
 			Assert.True(ot.canHit);
-			Assert.True(tornado);
 			Host.GameSeconds(2);
+			Assert.True(tornado);
+			Assert.Equal(1, ot.pathCount);
+			float east = -100;
+			for (int i = 0; i < 1000 && ot.pathCount == 1; i++) { Host.Frame(); east = Mathf.Max(east, tornado.transform.position.x); }
+			Assert.InRange(east, -41.5f, -39);
+			Host.GameSeconds(3.5f);
+			Assert.True(tornado);
+			Host.GameSeconds(1);
 			Assert.False(tornado);
 			Assert.NotNull(GameObject.Find("Burst(Clone)"));
 			Assert.Equal(2, life.currentLife);

@@ -174,9 +174,14 @@ namespace Game.Tests
 				foreach (var enemy in enemies) Kit.Blank("Arrow", "leftArrow", enemy.transform.position, 1, true).transform.parent = enemy.transform;
 			});
 			var controller = hero.GetComponent<DashVampireController>();
+			controller.savedLocation = new Transform[5]; // the scene's five empty slots
 			var arrows = enemies.Select(e => e.transform.GetChild(0).gameObject).ToArray();
 			Host.Seconds(4.5f);
 			Assert.All(arrows, a => Assert.False(a.renderer.enabled || !a.collider.isTrigger));
+			Host.Mouse(OnScreen(arrows[1].transform.position), true);
+			Host.Frame();
+			Host.Mouse(Vector3.zero, false);
+			Assert.True(arrows[1].active);
 			for (int i = 0; i < 200 && !controller.privalin2.active; i++) Host.Frame();
 			Host.Seconds(2.5f);
 			Assert.Equal(0.25f, Time.timeScale);
