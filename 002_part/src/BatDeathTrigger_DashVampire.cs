@@ -50,14 +50,14 @@ public class BatDeathTrigger_DashVampire : UnityEngine.MonoBehaviour
             this.enemyDestroyPlayer.enabled = false;
             UnityEngine.AudioSource.PlayClipAtPoint(enemyPop, (UnityEngine.Camera.main.transform.position + new UnityEngine.Vector3(0, 0, 5)));
             // The star colour follows whichever of privalin1 or privalin2 is active; with neither
-            // active, no stars appear.
-            if (this.controller.privalin1.active)
+            // active, or without the controller, no stars appear.
+            if ((this.controller != null) && this.controller.privalin1.active)
             {
                 UnityEngine.Object.Instantiate(this.StarParticles, (this.bat.transform.position + new UnityEngine.Vector3(0, 2, 0)), this.StarParticles.transform.rotation);
             }
             else
             {
-                if (this.controller.privalin2.active)
+                if ((this.controller != null) && this.controller.privalin2.active)
                 {
                     UnityEngine.Object.Instantiate(this.RedStarParticles, (this.bat.transform.position + new UnityEngine.Vector3(0, 2, 0)), this.RedStarParticles.transform.rotation);
                 }

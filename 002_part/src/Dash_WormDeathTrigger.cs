@@ -24,6 +24,8 @@ public class Dash_WormDeathTrigger : MonoBehaviour
 
 	private DashController_Lightning controller;
 
+	private bool dying;
+
 	public void Awake ()
 	{
 		apple = GameObject.FindWithTag("Parent");
@@ -39,8 +41,9 @@ public class Dash_WormDeathTrigger : MonoBehaviour
 
 	public IEnumerator OnTriggerEnter (Collider col)
 	{
-		if (col.CompareTag("Parent"))
+		if (col.CompareTag("Parent") && !dying)
 		{
+			dying = true;
 			// Without this controller on the player, the bounce and hit sound are skipped but the
 			// worm still dies.
 			if (controller != null)

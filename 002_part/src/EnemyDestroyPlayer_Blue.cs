@@ -336,9 +336,10 @@ public class EnemyDestroyPlayer_Blue : MonoBehaviour
 					{
 						audio.PlayOneShot(enemyHit);
 						UnityEngine.Object.Destroy(hit.gameObject);
-						// A snowball hit also destroys the snowMan found in Awake. One explosion
-						// appears at each position.
-						UnityEngine.Object.Instantiate(snowExplosion, snowMan.transform.position, snowExplosion.transform.rotation);
+						// A snowball hit also destroys the snowMan found in Awake, if it is still there.
+						// One explosion appears at each position.
+						if (snowMan != null)
+							UnityEngine.Object.Instantiate(snowExplosion, snowMan.transform.position, snowExplosion.transform.rotation);
 						UnityEngine.Object.Instantiate(snowExplosion, hit.transform.position, snowExplosion.transform.rotation);
 						UnityEngine.Object.Destroy(snowMan);
 					}

@@ -15,12 +15,14 @@ public class HandDeathTrigger_Blue : MonoBehaviour
 	public GameObject hand;
 	public AudioClip enemyPop;
 	public AudioClip enemyHit;
+	private bool dying;
 	
 	public virtual IEnumerator OnTriggerEnter( Collider col )
 	{
 		BlueController controller = (BlueController) col.GetComponent(typeof(BlueController));
-		if (col.CompareTag("Parent"))
+		if (col.CompareTag("Parent") && !dying)
 		{
+			dying = true;
 			// Without the controller on the collider the hit sound and bounce are skipped, but the
 			// hand still dies.
 			if (controller != null)

@@ -10,6 +10,7 @@ public class RedWormDeathTrigger_Platformer : MonoBehaviour
 	public GameObject worm;
 	public AudioClip wormHit;
 	public AudioClip enemyPop;
+	private bool dying;
 
 	
 	/// <summary>
@@ -19,8 +20,9 @@ public class RedWormDeathTrigger_Platformer : MonoBehaviour
 	public virtual IEnumerator OnTriggerEnter (Collider col)
 	{		
 		PlatformerController controller = col.GetComponent<PlatformerController>();
-		if (col.CompareTag ("Parent"))
+		if (col.CompareTag ("Parent") && !dying)
 		{
+			dying = true;
 			if(controller!=null)
 			{
 				worm.GetComponent<AudioSource>().enabled=false;
@@ -59,12 +61,14 @@ public class RedWormDeathTrigger_Stone : MonoBehaviour
 	public GameObject worm;
 	public AudioClip wormHit;
 	public AudioClip enemyPop;
+	private bool dying;
 	
 	public virtual IEnumerator OnTriggerEnter (Collider col)
 	{		
 		StoneController controller = col.GetComponent<StoneController>();
-		if (col.CompareTag ("Parent"))
+		if (col.CompareTag ("Parent") && !dying)
 		{
+			dying = true;
 			if(controller!=null)
 			{
 				// Same sequence as the Platformer trigger, but for the Stone controller and its
@@ -98,12 +102,14 @@ public class RedWormDeathTrigger_Vampire : MonoBehaviour
 	public GameObject worm;
 	public AudioClip wormHit;
 	public AudioClip enemyPop;
+	private bool dying;
 	
 	public virtual IEnumerator OnTriggerEnter (Collider col)
 	{		
 		VampireController controller = col.GetComponent<VampireController>();
-		if (col.CompareTag ("Parent"))
+		if (col.CompareTag ("Parent") && !dying)
 		{
+			dying = true;
 			if(controller!=null)
 			{
 				// Same sequence as the Platformer trigger, but for the Vampire controller and its
@@ -249,11 +255,6 @@ public class RedWormPatrolTest : MonoBehaviour
 			enemyVelocity = rigidbody.velocity;
 			var playerDist = player.localPosition - transform.position;
 			
-			//If path point is touched, go to next point
-			if(direction.magnitude < 1){
-				currentPathPoint++;
-			}
-			
 			var angle = Vector3.Angle(direction, transform.forward);
 			
 			//When angle is large, only rotate
@@ -283,6 +284,11 @@ public class RedWormPatrolTest : MonoBehaviour
 			else
 			{
 				enemyVelocity = direction.normalized * speed;
+			}
+			
+			//If path point is touched, go to next point
+			if(direction.magnitude < 1){
+				currentPathPoint++;
 			}
 		}
 		else if(loop){

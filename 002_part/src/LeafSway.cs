@@ -13,10 +13,11 @@ public class LeafSway : MonoBehaviour {
 	}
 
 	public IEnumerator OnTriggerEnter(Collider other) {
-		if (other.gameObject == apple)
+		if (other.gameObject == apple) {
 			leaf.animation.Rewind();
-		yield return new WaitForSeconds(0.0001f);
-		leaf.animation.Stop();
+			yield return new WaitForSeconds(0.0001f);
+			leaf.animation.Stop();
+		}
 	}
 
 	public void OnTriggerExit(Collider other) {

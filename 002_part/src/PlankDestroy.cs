@@ -10,9 +10,8 @@ public class PlankDestroy : MonoBehaviour
     
     public void Update()
 	{
-        // Null once the master plank is destroyed, and this holds every frame after, so the force
-        // is added again each frame.
-        if (masterPlank == null) // if master plank is run over (destroyed)...
+        // Null once the master plank is destroyed; canDestroy keeps the burst to that one frame.
+        if (masterPlank == null && canDestroy) // if master plank is run over (destroyed)...
 		{
 			canDestroy = false;
 			

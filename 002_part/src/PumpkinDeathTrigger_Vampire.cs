@@ -16,6 +16,7 @@ public class PumpkinDeathTrigger_Vampire : MonoBehaviour
 	
 	public AudioClip pumpkinPop;
 	public AudioClip pumpkinExplode;
+	private bool dying;
 	
 	/// <summary>
 	/// Unity runs an IEnumerator OnTriggerEnter as a coroutine, so the two-second wait below delays
@@ -25,7 +26,8 @@ public class PumpkinDeathTrigger_Vampire : MonoBehaviour
 	{
 		VampireController controller = (VampireController)col.GetComponent(typeof(VampireController));
 		
-		if( col.CompareTag( "Parent" ) ) {
+		if( col.CompareTag( "Parent" ) && !dying ) {
+			dying = true;
 			
 			if( controller != null ) {
 				AudioSource.PlayClipAtPoint (pumpkinPop, Camera.main.transform.position + new Vector3(0,0,5));
@@ -33,6 +35,10 @@ public class PumpkinDeathTrigger_Vampire : MonoBehaviour
 			}
 			((PumpkinPatrol)pumpkinParent.GetComponent(typeof(PumpkinPatrol))).speed = 0;
 			((PumpkinPatrol)pumpkinParent.GetComponent(typeof(PumpkinPatrol))).attackDistance = .01f;
+			// A charge already under way would blow the parent up during the wait below, which
+			// would stop this coroutine before the player's kill script is back on.
+			((PumpkinPatrol)pumpkinParent.GetComponent(typeof(PumpkinPatrol))).StopAllCoroutines();
+			pumpkinParent.rigidbody.velocity = Vector3.zero;
 			((EnemyDestroyPlayer_Vampire)col.GetComponent(typeof(EnemyDestroyPlayer_Vampire))).enabled = false;
 			pumpkin.animation.CrossFade ("PumpkinJump");
 			// The pumpkin stays in the scene for two seconds so the jump animation can play before

@@ -11,6 +11,7 @@ public class HandDeathTrigger_Pink : MonoBehaviour
     public GameObject hand;
     public AudioClip enemyPop;
     public AudioClip enemyHit;
+    private bool dying;
     public HandDeathTrigger_Pink()
     {
         jumpHeight = 5f;
@@ -21,8 +22,9 @@ public class HandDeathTrigger_Pink : MonoBehaviour
         // The bounce happens only when the hero carries this controller; the hand dies either way
         // once the tag matches.
         PinkController pinkController = (PinkController)col.GetComponent(typeof(PinkController));
-        if (col.CompareTag("Parent"))
+        if (col.CompareTag("Parent") && !dying)
         {
+            dying = true;
             if (pinkController != null)
             {
                 // Played 5 units in front of the camera so the volume does not depend on where the
@@ -51,6 +53,7 @@ public class HandDeathTrigger_Vampire : MonoBehaviour
     public GameObject hand;
     public AudioClip enemyPop;
     public AudioClip enemyHit;
+    private bool dying;
     public HandDeathTrigger_Vampire()
     {
         jumpHeight = 5f;
@@ -59,8 +62,9 @@ public class HandDeathTrigger_Vampire : MonoBehaviour
     public virtual IEnumerator OnTriggerEnter(Collider col)
     {
         VampireController vampireController = (VampireController)col.GetComponent(typeof(VampireController));
-        if (col.CompareTag("Parent"))
+        if (col.CompareTag("Parent") && !dying)
         {
+            dying = true;
             if (vampireController != null)
             {
                 AudioSource.PlayClipAtPoint(enemyHit, Camera.main.transform.position + new Vector3(0, 0, 5));
@@ -109,9 +113,9 @@ public class HandPatrol : MonoBehaviour
 
     public virtual void Update()
     {
-        // Starts a new Patrol coroutine on every frame, so several can run at once; each one
-        // writes rigidbody.velocity, and a run still paused in a wait resumes later with the
-        // values it read before.
+        // Starts a new Patrol coroutine on every frame, so several can run at once; a run that
+        // waits only restores canPlaySound or speed afterwards, so no run writes
+        // rigidbody.velocity with values read before a wait.
         StartCoroutine_Auto(Patrol());
     }
 
@@ -123,10 +127,11 @@ public class HandPatrol : MonoBehaviour
             audio.clip = handLaugh;
             audio.Play();
             canPlaySound = false;
-            // The 3 second wait delays only this run's movement step; canPlaySound stays false
-            // until then, so other runs skip the laugh and keep patrolling meanwhile.
+            // This run makes no movement step; canPlaySound stays false for 3 seconds, so other
+            // runs skip the laugh and keep patrolling meanwhile.
             yield return new WaitForSeconds(3);
             canPlaySound = true;
+            yield break;
         }
         if (currentPathPoint < pathpoint.Length)
         {
@@ -149,6 +154,7 @@ public class HandPatrol : MonoBehaviour
                     speed = 0.1f;
                     yield return new WaitForSeconds(1);
                     speed = 25;
+                    yield break;
                 }
             }
             float targetAngle = Vector3.Angle(wayPointDirection, transform.forward);
@@ -322,6 +328,7 @@ public class IceWormDeathTrigger : MonoBehaviour
     public GameObject apple;
     public EnemyDestroyPlayer enemyDestroyPlayer;
     public IceWormPatrol iceWormPatrol;
+    private bool dying;
     public IceWormDeathTrigger()
     {
         jumpHeight = 5f;
@@ -338,8 +345,9 @@ public class IceWormDeathTrigger : MonoBehaviour
     public virtual IEnumerator OnTriggerEnter(Collider col)
     {
         // Compared against the object found at Start, so only that exact hero triggers the kill.
-        if (col.gameObject == apple)
+        if (col.gameObject == apple && !dying)
         {
+            dying = true;
             if (controller != null)
             {
                 ((AudioSource)iceWorm.GetComponent(typeof(AudioSource))).enabled = false;

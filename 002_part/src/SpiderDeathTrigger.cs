@@ -16,6 +16,7 @@ public class SpiderDeathTrigger : MonoBehaviour {
 	public RedController controller;
 	public turretIA turretIAVar;
 	public EnemyDestroyPlayer enemyDestroyPlayer;
+	private bool dying;
 	
     public SpiderDeathTrigger() => jumpHeight = 5.0f;
 	
@@ -24,7 +25,8 @@ public class SpiderDeathTrigger : MonoBehaviour {
 		controller = (RedController)apple.GetComponent(typeof( RedController));
 		turretIAVar = (turretIA)spiderParent.GetComponent(typeof( turretIA));
 		enemyDestroyPlayer = (EnemyDestroyPlayer)apple.GetComponent(typeof( EnemyDestroyPlayer));
-		spider = GameObject.FindWithTag("spider");
+		// The tagged spider under this trigger's own spider parent, not any spider in the level.
+		foreach (Transform part in spiderParent.GetComponentsInChildren(typeof(Transform))) if (part.CompareTag("spider")) spider = part.gameObject;
 	}
 	
 	/// <summary>
@@ -32,7 +34,8 @@ public class SpiderDeathTrigger : MonoBehaviour {
 	/// particles and removal of the spider come one second after the hero touches the trigger.
 	/// </summary>
 	public virtual IEnumerator OnTriggerEnter ( Collider col  ){
-		if (col.gameObject == apple) {
+		if (col.gameObject == apple && !dying) {
+			dying = true;
 			if (controller !=null) {
 				AudioSource.PlayClipAtPoint(spiderHit,Camera.main.transform.position+new Vector3(0,0,5));
 				controller.SuperJump(jumpHeight);

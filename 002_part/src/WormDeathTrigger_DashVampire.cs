@@ -21,6 +21,8 @@ public class WormDeathTrigger_DashVampire : MonoBehaviour {
 	
 	private DashVampireController controller; 
 	
+	private bool dying;
+	
 	public WormDeathTrigger_DashVampire (){
 		
 		this.jumpHeight = 5f;
@@ -50,8 +52,9 @@ public class WormDeathTrigger_DashVampire : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator OnTriggerEnter ( Collider col  ){
 		
-			if(col.CompareTag("Parent"))
+			if(col.CompareTag("Parent") && !dying)
 			{
+				dying = true;
 				if( this.controller != null ) 
 				{
 					(( AudioSource)this.worm.GetComponent(typeof(AudioSource))).enabled = false;
@@ -77,14 +80,14 @@ public class WormDeathTrigger_DashVampire : MonoBehaviour {
 				 
 					AudioSource.PlayClipAtPoint(this.enemyPop, Camera.main.transform.position + new Vector3(0,0,5));
 					
-					// If neither privalin object is active, no particles spawn but the worm still
-					// dies and the kill still counts.
-					if (this.controller.privalin1.active)
+					// Without the controller, or if neither privalin object is active, no particles
+					// spawn but the worm still dies and the kill still counts.
+					if (this.controller != null && this.controller.privalin1.active)
 					{
 						GameObject.Instantiate(this.wormStarParticles, this.worm.transform.position + new Vector3(0,2,0),wormStarParticles.transform.rotation);
 					}
 					
-					else if (this.controller.privalin2.active)
+					else if (this.controller != null && this.controller.privalin2.active)
 					{
 						// red
 						GameObject.Instantiate(this.RedStarParticles, this.worm.transform.position + new Vector3(0,2,0),RedStarParticles.transform.rotation);

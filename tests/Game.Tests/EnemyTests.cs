@@ -80,6 +80,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J24_HandLeavesItsPauseAtAPointTowardTheNextOne()
+		{
+			HandPatrol p = null;
+			var hand = Enemy("Hand", Vector3.zero, g => { p = g.AddComponent<HandPatrol>(); p.pathpoint = new[] { null, At(10, 0), At(10, 0, 10) }; p.handLaugh = new AudioClip(); });
+			while (p.currentPathPoint < 2) Host.Frame();
+			while (p.currentPathPoint == 2 && Time.time < 8)
+			{
+				Host.Frame();
+				if (p.speed == 25) Assert.True(Vector3.Dot(hand.rigidbody.velocity, new Vector3(10, 0, 10) - hand.transform.position) > 0, Time.time + ": " + hand.rigidbody.velocity);
+			}
+			Assert.Equal(3, p.currentPathPoint);
+		}
+
+		[Fact]
 		public void J24_KingWormWaitsThirteenSecondsThenPatrolsAndLeaves()
 		{
 			var king = Enemy("KingWorm", Vector3.zero, g => { g.AddComponent<WormPatrol>().pathpoint = new[] { null, At(10, 0) }; g.AddComponent<WormIntro>(); g.animation.clip = new AnimationClip { name = "KingMove" }; });
@@ -345,10 +359,13 @@ namespace Game.Tests
 			UnityEngine.Object.Destroy(master);
 			Host.Frames(4);
 			Assert.False(destroy.canDestroy);
-			Near(new Vector3(0.6f, 1.2f, 0), destroy.planks[0].rigidbody.velocity);
-			Near(new Vector3(-0.6f, 1.2f, 0), destroy.planks[1].rigidbody.velocity);
-			Near(new Vector3(0, 1.2f, -0.6f), destroy.planks[2].rigidbody.velocity);
-			Near(new Vector3(0, 0.6f, 0), destroy.planks[3].rigidbody.velocity);
+			Near(new Vector3(0.2f, 0.4f, 0), destroy.planks[0].rigidbody.velocity);
+			Near(new Vector3(-0.2f, 0.4f, 0), destroy.planks[1].rigidbody.velocity);
+			Near(new Vector3(0, 0.4f, -0.2f), destroy.planks[2].rigidbody.velocity);
+			Near(new Vector3(0, 0.2f, 0), destroy.planks[3].rigidbody.velocity);
+			// One burst: the planks do not keep speeding up on later frames.
+			Host.Frames(20);
+			Near(new Vector3(0.2f, 0.4f, 0), destroy.planks[0].rigidbody.velocity);
 		}
 
 		[Fact]
@@ -664,6 +681,68 @@ namespace Game.Tests
 			Assert.True(hurt.enabled);
 			Assert.True(popped() || type == typeof(ElfWormDeathTrigger));
 			if (score != null) Assert.Equal(type == typeof(Dash_WormDeathTrigger) || type == typeof(RedWormDeathTrigger_Dash) || type == typeof(WormDeathTrigger_DashVampire), score.canAddKill);
+		}
+
+		/// <summary>An enemy with its death trigger 1.5 above it, both wired as in J23; the hero stomps it when put 3 above.</summary>
+		static GameObject Stompable(string name, Vector3 at, Type patrol, Type trigger, GameObject hero, string tag = "Untagged")
+		{
+			var enemy = Enemy(name, at, g =>
+			{
+				g.tag = tag;
+				g.rigidbody.isKinematic = true; g.AddComponent<Renderer>();
+				Wire(g.AddComponent(patrol), g, hero.transform, Shot("Shot").transform);
+				var t = Box(name + "Trigger", at + new Vector3(0, 1.5f, 0), true);
+				t.GetComponent<BoxCollider>().size = new Vector3(2, 1, 2);
+				t.transform.parent = g.transform;
+				Wire(t.AddComponent(trigger), g, hero.transform, Host.Prefab(new GameObject("Stars")).transform);
+			});
+			enemy.animation["batWingFlap"].wrapMode = WrapMode.Loop;
+			return enemy;
+		}
+
+		[Fact]
+		public void J23_PumpkinStompedWhileItsChargeRunsOutStillGivesTheHeroBack()
+		{
+			var hero = Level("Vampire", h => { });
+			var pumpkin = Stompable("Pumpkin", new Vector3(4, 1, 0), typeof(PumpkinPatrol), typeof(PumpkinDeathTrigger_Vampire), hero);
+			Host.GameSeconds(3.5f); // awake from its first frame, so its first charge blows up at 5 s
+			hero.transform.position = new Vector3(4, 4.05f, 0);
+			Host.GameSeconds(2.6f);
+			Assert.False(pumpkin);
+			Assert.True(hero.GetComponent<EnemyDestroyPlayer_Vampire>().enabled);
+		}
+
+		[Fact]
+		public void J23_OnlyTheStompedSpiderPlaysItsDeath()
+		{
+			var hero = Level("Red", h => { });
+			var other = Stompable("OtherSpider", new Vector3(-20, 1, 0), typeof(turretIA), typeof(SpiderDeathTrigger), hero, "spider");
+			var spider = Stompable("Spider", new Vector3(5, 1, 0), typeof(turretIA), typeof(SpiderDeathTrigger), hero, "spider");
+			hero.transform.position = new Vector3(5, 4.05f, 0);
+			Host.GameSeconds(0.3f);
+			Assert.Equal("spiderDeath", spider.animation.current);
+			Assert.NotEqual("spiderDeath", other.animation.current);
+		}
+
+		[Fact]
+		public void J23_DashVampireWormDiesUnderAParentWithoutTheController()
+		{
+			var hero = Level("DashVampire", h => { });
+			UnityEngine.Object.DestroyImmediate(hero.GetComponent<DashVampireController>());
+			var worm = Stompable("Worm", new Vector3(5, 1, 0), typeof(WormPatrol), typeof(WormDeathTrigger_DashVampire), hero);
+			hero.transform.position = new Vector3(5, 2.5f, 0);
+			Host.GameSeconds(1.1f);
+			Assert.False(worm.activeSelf);
+			Assert.True(hero.GetComponent<Dash_EnemyDestroyPlayer_Vampire>().enabled);
+			Assert.Equal("100", hero.GetComponent<DashScore_Privalin>().scoreLabel.GetComponent<UILabel>().text);
+		}
+
+		[Fact]
+		public void J23_RedWormPatrolTestSearchesOnAtItsLastPoint()
+		{
+			var worm = Enemy("RedWorm", Vector3.zero, g => { var p = g.AddComponent<RedWormPatrolTest>(); p.pathpoint = new Transform[1]; p.player = At(3, 0); p.searchPlayer = true; });
+			Host.Frames(3);
+			Assert.True(worm.transform.position.x > 0);
 		}
 
 		[Theory, InlineData("Red"), InlineData("Blue"), InlineData("Camo"), InlineData("Pink"), InlineData("Vampire"), InlineData("Stone"), InlineData("Yellow")]
