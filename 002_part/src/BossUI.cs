@@ -5,8 +5,7 @@ using UnityEngine;
 /// manager sets startUI when its intro ends and pauseEnd when the boss is beaten; the pop-ups'
 /// Continue buttons set canFight (ContinueButtonN) and unPause (ContinueEndButtonN). As the game's
 /// other pop-ups (CollectFirstSeedUI, JumpPadUI), play is frozen while one shows and runs again when
-/// it is dismissed. The flags stay set, so a pop-up shows only once: the managers set pauseEnd again
-/// on every frame of their win sequence.
+/// it is dismissed. The flags stay set, so a pop-up shows only once.
 /// </summary>
 public class BossUI : MonoBehaviour
 {

@@ -22,6 +22,7 @@ public class FinalBossManager : MonoBehaviour {
 	public GameObject witch2;
 
 	public bool canDeactivate;
+	private bool isWon;
 
 	public Transform point1b;
 	public Transform point2b;
@@ -68,10 +69,10 @@ public class FinalBossManager : MonoBehaviour {
 			StartCoroutine(HitWitches());
 		}
 
-		if (hitCount >= 3) {
+		if (hitCount >= 3 && !isWon) {
 		
-			// Nothing here resets hitCount, so this starts a new GameWon coroutine every frame
-			// until the last step deactivates this object.
+			// isWon starts GameWon once, though nothing here resets hitCount.
+			isWon = true;
 			StartCoroutine(GameWon());
 		}
 
@@ -119,8 +120,6 @@ public class FinalBossManager : MonoBehaviour {
 		((Boss5UI)apple.GetComponent(typeof(Boss5UI))).pauseEnd = true;
 		yield return new WaitForSeconds(0.1f);
 		animatedLumbricus.animation.Play("KingJump");
-		// canJump keeps the jump sound from repeating across the many GameWon coroutines started
-		// by Update.
 		if (canJump) {
 			audio.PlayOneShot(jump);
 			canJump = false;
@@ -141,7 +140,6 @@ public class FinalBossManager : MonoBehaviour {
 		Instantiate(greenExplosion, cauldron.transform.position, greenExplosion.transform.rotation);
 		cauldron.SetActiveRecursively(false);
 		cage.SetActiveRecursively(false);
-		// Deactivating this object stops Update, which ends the repeated GameWon calls.
 		gameObject.SetActiveRecursively(false);
 		
 	}

@@ -38,6 +38,7 @@ public class KingCactusBattle : MonoBehaviour
 	public AudioClip bossDefeated;
 	public GameObject bossMusic;
 	public bool canPlayEndAudio = true;
+	private bool isDefeated;
 	public GameObject explosion;
 	public GameObject[] platforms;
 	
@@ -144,11 +145,10 @@ public class KingCactusBattle : MonoBehaviour
 	
 	public virtual void  Update ()
 	{
-		// This stays true after the third hit, so a new BossDefeated coroutine starts every frame
-		// until kingParent is destroyed. canPlayEndAudio keeps the defeat clip from restarting
-		// each time.
-		if(hitCount >= totalCount)
+		// isDefeated starts BossDefeated once, though hitCount stays at totalCount after the third hit.
+		if(hitCount >= totalCount && !isDefeated)
 		{
+			isDefeated = true;
 			StartCoroutine(BossDefeated());
 		}
 		
@@ -176,7 +176,8 @@ public class KingCactusBattle : MonoBehaviour
 	{
 		kingCactus.animation["kingcactuspause"].wrapMode = WrapMode.Default;
 		kingCactus.animation.CrossFade("kingcactusfire");
-		kingParent.GetComponent<KingCactusShoot>().enabled = true;
+		// Firing resumes only while the boss is not beaten.
+		kingParent.GetComponent<KingCactusShoot>().enabled = hitCount < totalCount;
 	}
 	
 	

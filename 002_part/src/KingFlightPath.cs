@@ -15,15 +15,15 @@ public class KingFlightPath : MonoBehaviour {
 	
 	public void Awake () 
 	{
-		// Slot 0 is overwritten with the boss's own transform, so the path always starts from the
-		// spawn position.
-		pathpoint[0]=this.transform;
+		// Slot 0 is overwritten with a fixed point at the spawn position, so each lap returns there.
+		pathpoint[0]=new GameObject("KingSpawnPoint").transform;
+		pathpoint[0].position=transform.position;
 	}
 	
 	public void Update () 
 	{	
-		// Skips movement while the game is paused or slowed.
-		if (Time.timeScale==1.0F)
+		// Skips movement while the game is paused or slowed, and while a dive attack runs.
+		if (Time.timeScale==1.0F && !attacking)
 			StartCoroutine(MoveKing());
 	}
 	public IEnumerator MoveKing()

@@ -32,7 +32,7 @@ public class KingWormBattleManager : MonoBehaviour
 	
 	public int counter;
 	private int randomShot;
-	private AudioClip meteorSound;
+	public AudioClip meteorSound;
 	
 	public bool canMeteor;
 	

@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Stomp trigger on the boss. Each player entry bounces the player and adds a hit, and KingFlee
-/// runs while hitCount is above 2.
+/// runs once hitCount is above 2.
 /// </summary>
 [Serializable]
 public class KingWormDeathTriggerW4 : MonoBehaviour
@@ -29,6 +29,7 @@ public class KingWormDeathTriggerW4 : MonoBehaviour
 	public AudioClip kingLaugh;
 	public bool canPlayDefeat = true;
 	public bool canLaugh = true;
+	private bool isFleeing;
 	
 	public void /* Unity */ Awake () {
 		// The reward is found while still active, since FindWithTag only returns active objects.
@@ -41,7 +42,10 @@ public class KingWormDeathTriggerW4 : MonoBehaviour
 	}
 	
 	public void /* Unity */ Update () {
-		if (hitCount > 2) StartCoroutine(KingFlee());
+		if (hitCount > 2 && !isFleeing) {
+			isFleeing = true;
+			StartCoroutine(KingFlee());
+		}
 	}
 
 	public IEnumerator KingFlee () {
@@ -56,8 +60,6 @@ public class KingWormDeathTriggerW4 : MonoBehaviour
 		yield return new WaitForSeconds(1);
 		
 		king.animation.CrossFade("KingJump");
-		// KingFlee is started every frame while hitCount stays above 2, so these one-shot flags
-		// keep the clips from restarting.
 		if (canLaugh) {
 			kingParent.audio.clip = kingLaugh;
 			kingParent.audio.Play();

@@ -20,6 +20,7 @@ public class SantaDeathTrigger : MonoBehaviour
 	
 	public GameObject gameMusic;
 	public bool canPlayAudio = true;
+	private bool isDefeated;
 	
 	public AudioClip santaHit2;
 	
@@ -66,10 +67,12 @@ public class SantaDeathTrigger : MonoBehaviour
 	
 	public virtual void Update ()
 	{
-		// Update stays true while hitCount is 3, so a new AfterDeath coroutine starts every frame;
-		// canPlayAudio keeps the victory clip to a single play.
-		if (hitCount == 3)
+		// isDefeated starts AfterDeath once, though hitCount stays at 3.
+		if (hitCount == 3 && !isDefeated)
+		{
+			isDefeated = true;
 			StartCoroutine(AfterDeath());
+		}
 		// Elves only begin spawning after the first stomp.
 		if (hitCount > 0)
 			(santaParent.GetComponent(typeof(SantaBattleManager)) as SantaBattleManager).canSpawnElf = true;

@@ -283,6 +283,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J36_KingDivesDownAndLeftAfterThreeLaps()
+		{
+			KingFlightPath path = null;
+			Host.Build(() =>
+			{
+				path = Kit.Body(Kit.Blank("KingParent", at: new Vector3(0, 20, 0), box: 2)).Add<KingFlightPath>();
+				path.pathpoint = new[] { 0, -4, 4 }.Select(x => Kit.Blank("Point", at: new Vector3(x, 20, 0)).transform).ToArray();
+				path.speed = 40;
+			});
+			for (int i = 0; i < 1000 && !path.attacking; i++) Host.Frame();
+			Host.Frame();
+			Assert.True(path.rigidbody.velocity.x < -10 && path.rigidbody.velocity.y < -10);
+			Host.GameSeconds(2);
+			Assert.False(path.attacking);
+			int laps = 0;
+			for (int i = 0, last = 1; i < 1000 && !path.attacking; i++)
+			{
+				Host.Frame();
+				if (path.currentPathPoint == 1 && last != 1) laps++;
+				last = path.currentPathPoint;
+			}
+			Assert.Equal(3, laps);
+		}
+
+		[Fact]
 		public void J37_TntCrateExplodesOnDangerOrGoesAfterTenSeconds()
 		{
 			GameObject crate = null, danger = null;
@@ -372,7 +397,9 @@ namespace Game.Tests
 				Assert.Equal(2000 + 500 * hit, shooter.projectileSpeed);
 			}
 			Kit.Continue(ui.endBossUI);
+			int shots = Kit.Count("Bullet");
 			Host.GameSeconds(1.1f);
+			Assert.Equal(shots, Kit.Count("Bullet"));
 			Assert.False(king.bossMusic.active);
 			Assert.Equal(king.bossDefeated, hero.audio.clip);
 			Assert.Equal(at, GameObject.FindWithTag("Key").transform.position);
@@ -450,6 +477,7 @@ namespace Game.Tests
 			Host.GameSeconds(2);
 			Assert.False(santa.active || trigger.gameMusic.active);
 			Assert.True(GameObject.FindWithTag("Finish").rigidbody.useGravity);
+			Assert.Equal(1, hero.audio.played.Count(c => c == trigger.bossDefeated));
 		}
 
 		[Fact]
@@ -553,7 +581,7 @@ namespace Game.Tests
 			Kit.Continue(ui.endBossUI);
 			Host.GameSeconds(2.05f);
 			Assert.Contains(trigger.kingLaugh, king.audio.played);
-			Assert.True(king.rigidbody.velocity.y >= 100);
+			Assert.InRange(king.rigidbody.velocity.y, 100, 200); // the flee's launch and the stomp's leap, once each
 			Host.GameSeconds(2);
 			Assert.False(king.active || trigger.gameMusic.active);
 			Assert.Equal(trigger.bossDefeated, hero.audio.clip);
