@@ -15,9 +15,9 @@ public class KingFlightPath : MonoBehaviour {
 	
 	public void Awake () 
 	{
-		// Slot 0 is overwritten with a fixed point at the spawn position, so each lap returns there.
-		pathpoint[0]=new GameObject("KingSpawnPoint").transform;
-		pathpoint[0].position=transform.position;
+		// Slot 0 is overwritten with the boss's own transform, as in the other patrols: it is
+		// reached at once, so the laps run over the other points.
+		pathpoint[0]=this.transform;
 	}
 	
 	public void Update () 
