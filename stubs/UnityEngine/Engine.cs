@@ -295,6 +295,7 @@ namespace UnityEngine
 			Engine.pendingLevel = null;
 			Engine.time = Engine.realtime = Engine.fixedTime = 0;
 			Time.timeScale = 1;
+			FrameTime = 0.02f;
 			Time.frameCount = 0;
 			Application.loadedLevel = 0;
 			Application.loadedLevelName = null;

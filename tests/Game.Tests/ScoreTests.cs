@@ -91,7 +91,7 @@ namespace Game.Tests
 			var timer = Level(4, () => Timed()).GetComponent<Timer_Score>();
 			float start = timer.timer;
 			Host.FrameTime = 0.004f;
-			try { Host.GameSeconds(5); } finally { Host.FrameTime = 0.02f; }
+			Host.GameSeconds(5);
 			Assert.Equal(start + 5, timer.timer, 1);
 		}
 
