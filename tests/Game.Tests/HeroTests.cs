@@ -545,26 +545,26 @@ namespace Game.Tests
 			snowMan.transform.position = new Vector3(-40, 1, 0);
 			var burst = Host.Prefab(Blank("Burst"));
 			GameObject tornado = null;
-			ot ot = null;
+			TornadoPatrol patrol = null;
 			Host.Build(() =>
 			{
 				tornado = Box("Tornado", "Untagged", new Vector3(0.5f, 1, 0), Vector3.one, true);
 				tornado.AddComponent<Rigidbody>().useGravity = false;
-				ot = tornado.AddComponent<ot>();
-				ot.pathpoint = new Transform[3];
-				ot.forceExplosion = burst;
+				patrol = tornado.AddComponent<TornadoPatrol>();
+				patrol.pathpoint = new Transform[3];
+				patrol.forceExplosion = burst;
 			});
 			Host.Frame();
 			Assert.Equal(2, life.currentLife);
-			Assert.False(ot.canHit);
+			Assert.False(patrol.canHit);
 			Assert.Equal(20f, Quaternion.Angle(Quaternion.identity, tornado.transform.rotation), 1);
 			Host.GameSeconds(2.1f);
-			Assert.True(ot.canHit);
+			Assert.True(patrol.canHit);
 			Host.GameSeconds(2);
 			Assert.True(tornado);
-			Assert.Equal(1, ot.pathCount);
+			Assert.Equal(1, patrol.pathCount);
 			float east = -100;
-			for (int i = 0; i < 1000 && ot.pathCount == 1; i++) { Host.Frame(); east = Mathf.Max(east, tornado.transform.position.x); }
+			for (int i = 0; i < 1000 && patrol.pathCount == 1; i++) { Host.Frame(); east = Mathf.Max(east, tornado.transform.position.x); }
 			Assert.InRange(east, -41.5f, -39);
 			Host.GameSeconds(3.5f);
 			Assert.True(tornado);

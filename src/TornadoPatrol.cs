@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 [System.Serializable]
-public class ot : MonoBehaviour
+public class TornadoPatrol : MonoBehaviour
 {
     /// <summary>
     /// Awake overwrites entries 0 to 2, so the array needs three or more.
