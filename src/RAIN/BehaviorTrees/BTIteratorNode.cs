@@ -1,5 +1,5 @@
 namespace RAIN.BehaviorTrees {
-#region CLASSES
+#region NAMESPACES
 
   using System;
 
@@ -81,7 +81,7 @@ namespace RAIN.BehaviorTrees {
     /// </returns>
     /// <param name="agent">The agent executing the action</param>
     /// <param name="deltaTime">The amount of time which has passed since the last call to Update</param>
-    public override RAIN.Action.Action.ActionResult Execute(Agent agent, float deltaTime) {
+    public override ActionResult Execute(Agent agent, float deltaTime) {
       
       ActionResult result = ActionResult.FAILURE;
       
