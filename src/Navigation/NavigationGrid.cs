@@ -134,11 +134,11 @@ namespace Navigation
             bool walkable=rg.areas[tri];
             int tag=rg.area_tag[tri];
             float xmin=Mathf.Min(tv0.x, Mathf.Min(tv1.x, tv2.x));
-            float ymin=Mathf.Min(tv0.z, Mathf.Min(tv1.z, tv2.z));
+            float zmin=Mathf.Min(tv0.z, Mathf.Min(tv1.z, tv2.z));
             float xmax=Mathf.Max(tv0.x, Mathf.Max(tv1.x, tv2.x));
-            float ymax=Mathf.Max(tv0.z, Mathf.Max(tv1.z, tv2.z));
-            Vector3 vmin=ceilXZ(new Vector3(xmin, 0, ymin), cs, true);
-            Vector3 vmax=ceilXZ(new Vector3(xmax, 0, ymax), cs, false);
+            float zmax=Mathf.Max(tv0.z, Mathf.Max(tv1.z, tv2.z));
+            Vector3 vmin=ceilXZ(new Vector3(xmin, 0, zmin), cs, true);
+            Vector3 vmax=ceilXZ(new Vector3(xmax, 0, zmax), cs, false);
 
             // A triangle lying exactly on a grid line snaps to zero width, so it is widened to one
             // cell and still gets clipped.
@@ -238,28 +238,28 @@ namespace Navigation
             return v;
         }
 
-        ColumnGrid DevidePoly(Vector3 oMin, Vector3 oMax, Vector3[] poly, bool tag, int region)
+        ColumnGrid DevidePoly(Vector3 oMin, Vector3 oMax, Vector3[] poly, bool walkable, int region)
         {
             // The extents are multiples of cs, so Round rather than truncation keeps float error
             // from losing a column.
             int c_x=(int)System.Math.Round((oMax.x-oMin.x)/cs);
             int c_z=(int)System.Math.Round((oMax.z-oMin.z)/cs);
 
-            ColumnGrid DevidePoly=new ColumnGrid(c_x, c_z);
+            ColumnGrid cells=new ColumnGrid(c_x, c_z);
 
             for (int x=0; x<c_x; x++)
             {
                 for (int z=0; z<c_z; z++)
                 {
-                    HeightSpan span=GetOutlines(oMin.x+x*cs, oMin.z+z*cs, poly, tag, region);
+                    HeightSpan span=GetOutlines(oMin.x+x*cs, oMin.z+z*cs, poly, walkable, region);
 
-                    DevidePoly.SetSpan(x, z, span);
+                    cells.SetSpan(x, z, span);
                 }
             }
-            return DevidePoly;
+            return cells;
         }
 
-        HeightSpan GetOutlines(float xPoint, float zPoint, Vector3[] poly, bool tag, int region)
+        HeightSpan GetOutlines(float xPoint, float zPoint, Vector3[] poly, bool walkable, int region)
         {
             Vector3[] out1=new Vector3[48];
             Vector3[] out2=new Vector3[48];
@@ -304,7 +304,7 @@ namespace Navigation
                 span.max=System.Math.Max(span.max, out2[i].y);
             }
 
-            span.walkable=tag;
+            span.walkable=walkable;
             span.region=region;
 
             return span;
