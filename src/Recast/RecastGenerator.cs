@@ -149,8 +149,7 @@ namespace Recast
 
 		public bool ContinuePolyCollection(int aPoly, int aAmount)
 		{
-			bool Res = RecastGeometry2.ProcessRange(aPoly, aAmount);
-			return Res;
+			return RecastGeometry2.ProcessRange(aPoly, aAmount);
 		}
 
 		public int StartRasterizing()
@@ -160,8 +159,7 @@ namespace Recast
 
 		public bool ContinueRasterizing(int aTriangle, int aAmount)
 		{
-			bool Res = RecastRasterization2.ProcessTriangleRange(aTriangle, aAmount);
-			return Res;
+			return RecastRasterization2.ProcessTriangleRange(aTriangle, aAmount);
 		}
 
 		public int StartMakingRegions()
@@ -171,8 +169,7 @@ namespace Recast
 
 		public int ContinueMakingRegions()
 		{
-			int NewIteration = RecastRegions2.BuildRegions();
-			return NewIteration;
+			return RecastRegions2.BuildRegions();
 		}
 
 		public void CreateDebugRecastMesh()
