@@ -157,7 +157,7 @@ namespace Navigation
             p[1]=tv1;
             p[2]=tv2;
 
-            ColumnGrid cells=DevidePoly(vmin, vmax, p, walkable, tag);
+            ColumnGrid cells=DividePoly(vmin, vmax, p, walkable, tag);
 
             for (int x=0; x<cells.GetWidth(); x++)
             {
@@ -238,7 +238,7 @@ namespace Navigation
             return v;
         }
 
-        ColumnGrid DevidePoly(Vector3 oMin, Vector3 oMax, Vector3[] poly, bool walkable, int region)
+        ColumnGrid DividePoly(Vector3 oMin, Vector3 oMax, Vector3[] poly, bool walkable, int region)
         {
             // The extents are multiples of cs, so Round rather than truncation keeps float error
             // from losing a column.
@@ -268,24 +268,24 @@ namespace Navigation
 
             // The four clips keep, in turn, z >= zPoint, z <= zPoint+cs, x >= xPoint and x <=
             // xPoint+cs. The buffers alternate so that the final polygon always ends up in out2.
-            outvert=DevideByLine(poly, out1, outvert, 0, 1, -zPoint);
+            outvert=DivideByLine(poly, out1, outvert, 0, 1, -zPoint);
             // With fewer than three vertices nothing is left with area inside the cell, so the
             // cell gets no span.
             if (outvert<3)
             {
                 return null;
             }
-            outvert=DevideByLine(out1, out2, outvert, 0, -1, zPoint+cs);
+            outvert=DivideByLine(out1, out2, outvert, 0, -1, zPoint+cs);
             if (outvert<3)
             {
                 return null;
             }
-            outvert=DevideByLine(out2, out1, outvert, 1, 0, -xPoint);
+            outvert=DivideByLine(out2, out1, outvert, 1, 0, -xPoint);
             if (outvert<3)
             {
                 return null;
             }
-            outvert=DevideByLine(out1, out2, outvert, -1, 0, xPoint+cs);
+            outvert=DivideByLine(out1, out2, outvert, -1, 0, xPoint+cs);
             if (outvert<3)
             {
                 return null;
@@ -315,7 +315,7 @@ namespace Navigation
         /// zLineVec*z + borderCoords &gt;= 0. Each input edge emits at most two points, so a
         /// triangle clipped four times stays within seven vertices, well under the 48-slot buffers.
         /// </summary>
-        int DevideByLine(Vector3[] dData, Vector3[] oData, int count, float xLineVec, float zLineVec, float borderCoords)
+        int DivideByLine(Vector3[] dData, Vector3[] oData, int count, float xLineVec, float zLineVec, float borderCoords)
         {
             float[] data=new float[dData.Length];
 
