@@ -133,24 +133,24 @@ public class DashController_Lightning : MonoBehaviour
 		// per frame closes 20%.
 		float curSmooth = movement.speedSmoothing * Time.deltaTime;
 		
-		float walkD = Mathf.Min(Mathf.Abs(h), 1);
-		walkD *= movement.walkSpeed;
+		float walkSpeed = Mathf.Min(Mathf.Abs(h), 1);
+		walkSpeed *= movement.walkSpeed;
 		
 		
-		float yellowD = Mathf.Min(Mathf.Abs(h), 1);
-		yellowD *= movement.yellowSpeed;
+		float yellowSpeed = Mathf.Min(Mathf.Abs(h), 1);
+		yellowSpeed *= movement.yellowSpeed;
 		
 		
 		// Only the active form sets the target speed; if neither form is active, speed keeps its
 		// last value.
 		if (redapple.active)
 		{
-			movement.speed = Mathf.Lerp(movement.speed, walkD, curSmooth);
+			movement.speed = Mathf.Lerp(movement.speed, walkSpeed, curSmooth);
 		}
 		if (controller.isGrounded) movement.hangTime = 0;
 		if (yellowapple.active)
 		{
-			movement.speed = Mathf.Lerp(movement.speed, yellowD, curSmooth);
+			movement.speed = Mathf.Lerp(movement.speed, yellowSpeed, curSmooth);
 		}
 		if (controller.isGrounded) movement.hangTime = 0;
 		
@@ -167,9 +167,8 @@ public class DashController_Lightning : MonoBehaviour
    {
      // Pins the character to the z = 0 plane so pushes and collisions can't move it off the 2D
      // track.
-     float zPos = 0;
       Vector3 newPos = transform.position;
-      newPos.z = zPos;
+      newPos.z = 0;
       transform.position = newPos;
    }
 /////////////////////////////////////////////////////////////////////////
@@ -350,12 +349,12 @@ public class DashController_Lightning : MonoBehaviour
 				canAlwaysDoubleJump = false;
 				SendMessage("DidLand", SendMessageOptions.DontRequireReceiver);
 
-				Vector3 airV = movement.direction * movement.speed + movement.inAirVelocity;
+				Vector3 jumpMoveDirection = movement.direction * movement.speed + movement.inAirVelocity;
 				
 				// Below 0.1 units/s the vector is too short to normalise meaningfully, so the old
 				// direction is kept.
-				if (airV.sqrMagnitude > 0.01f)
-				movement.direction = airV.normalized;
+				if (jumpMoveDirection.sqrMagnitude > 0.01f)
+				movement.direction = jumpMoveDirection.normalized;
 		
 			}
 			

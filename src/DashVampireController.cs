@@ -132,13 +132,10 @@ public class DashVampireController : MonoBehaviour
 
 	public virtual void FixedUpdate ()
 	{
-		int zero = 0;
 		Vector3 position = transform.position;
-		float depth;
         // The z position is pinned to 0 each physics step, so all motion stays in one plane.
-        position.z = (depth = zero);
-        Vector3 flattened;
-		transform.position = flattened = position;
+        position.z = 0;
+		transform.position = position;
 	}
 
 	public virtual void  ApplyJumping ()
@@ -334,9 +331,9 @@ public class DashVampireController : MonoBehaviour
 				SendMessage ("DidLand", SendMessageOptions.DontRequireReceiver);
 				// After landing, facing comes from the horizontal velocity. The 0.01 squared
 				// threshold (speed 0.1) avoids normalizing a near-zero vector.
-				Vector3 jummp = movement.direction * movement.speed + movement.inAirVelocity;
-				if (jummp.sqrMagnitude > 0.01f) {
-					movement.direction = jummp.normalized;
+				Vector3 jumpMoveDirection = movement.direction * movement.speed + movement.inAirVelocity;
+				if (jumpMoveDirection.sqrMagnitude > 0.01f) {
+					movement.direction = jumpMoveDirection.normalized;
 				}
 			}
 		}

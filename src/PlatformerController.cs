@@ -389,8 +389,8 @@ public class PlatformerController : MonoBehaviour {
                
                if (hit.gameObject == powerup) //handles switching to the yellow apple from the red apple when the power up is hit
                 {
-                    var yellow = Camera.main.GetComponent(typeof(YellowCameraScrolling)) as YellowCameraScrolling;
-                    yellow.GetComponent<YellowCameraScrolling>().distance = 40;
+                    var cameraScrolling = Camera.main.GetComponent(typeof(YellowCameraScrolling)) as YellowCameraScrolling;
+                    cameraScrolling.GetComponent<YellowCameraScrolling>().distance = 40;
                     audio.PlayOneShot(speedBoost);
                     redapple.SetActiveRecursively(false);
                     // The power-up is disabled after the swap so it cannot be hit a second time.

@@ -171,9 +171,9 @@ public class RedController : MonoBehaviour {
 	
 	//Constrains the character to a 2D game (Z-Axis)	
 	public void FixedUpdate () {
-		var temp = transform.position;
-		temp.z = 0;
-		transform.position = temp;
+		var position = transform.position;
+		position.z = 0;
+		transform.position = position;
 	}
 	
 	//Jump Height	

@@ -129,9 +129,9 @@ public class StoneController : MonoBehaviour {
 		float smoothness = movement.speedSmoothing * Time.deltaTime;
 		// Speed eases toward |h| * walkSpeed. At 60 fps with smoothing 10, each frame closes about
 		// a sixth of the gap.
-		float curSmooth = Mathf.Min(Mathf.Abs(h) , 1.0f);
-		curSmooth *= movement.walkSpeed;
-		movement.speed = Mathf.Lerp(movement.speed, curSmooth, smoothness);
+		float targetSpeed = Mathf.Min(Mathf.Abs(h) , 1.0f);
+		targetSpeed *= movement.walkSpeed;
+		movement.speed = Mathf.Lerp(movement.speed, targetSpeed, smoothness);
 		if (controller.isGrounded) movement.hangTime = 0;
 		
 		// This is set after speed was computed, so a form change takes effect from the next frame:
@@ -346,9 +346,9 @@ public class StoneController : MonoBehaviour {
 				jump.airSmashing = false;
 				jump.canAirSmash = false;
 				SendMessage("DidLand", SendMessageOptions.DontRequireReceiver);
-				var v = movement.direction * movement.speed + airVelocity;
-				if (v.sqrMagnitude > 0.01)
-					movement.direction = v.normalized;
+				var jumpMoveDirection = movement.direction * movement.speed + airVelocity;
+				if (jumpMoveDirection.sqrMagnitude > 0.01)
+					movement.direction = jumpMoveDirection.normalized;
 			}
 		}
 	}

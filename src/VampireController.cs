@@ -125,9 +125,8 @@ public class VampireController : MonoBehaviour
     public virtual void FixedUpdate()
     {
         // Pins the character to z = 0 so collisions can never push it off the 2D plane.
-        int defaultZ = 0;
         Vector3 position = transform.position;
-        position.z = defaultZ;
+        position.z = 0;
         transform.position = position;
     }
     public virtual void ApplyJumping()
@@ -160,9 +159,9 @@ public class VampireController : MonoBehaviour
         }
         // The double jump unlocks when Jump is released during a normal jump. It also unlocks when
         // falling faster than 12 without having jumped, such as after walking off an edge.
-        bool stopDoubleJump = jump.jumping && cInput.GetButtonUp("Jump") && jump.doubleJumping == false;
-        bool reachApex = !controller.isGrounded && jump.jumping == false && jump.doubleJumping == false && movement.verticalSpeed < -12f;
-        if (stopDoubleJump || reachApex)
+        bool jumpReleased = jump.jumping && cInput.GetButtonUp("Jump") && jump.doubleJumping == false;
+        bool fellOffLedge = !controller.isGrounded && jump.jumping == false && jump.doubleJumping == false && movement.verticalSpeed < -12f;
+        if (jumpReleased || fellOffLedge)
             jump.canDoubleJump = true;
         if (jump.canDoubleJump && tryJumping && cInput.GetButtonDown("Jump") && !IsTouchingCeiling())
         {
@@ -181,8 +180,8 @@ public class VampireController : MonoBehaviour
         // Flight is possible only in the vampire form.
         if (vampireapple.active == true)
         {
-            bool stopFlying = (jump.jumping && !jump.flying) || (jump.doubleJumping && cInput.GetButtonUp("Jump") && !jump.flying) || (!controller.isGrounded && !jump.doubleJumping && !jump.flying) && movement.verticalSpeed < -12f;
-            if (stopFlying)
+            bool canStartFlying = (jump.jumping && !jump.flying) || (jump.doubleJumping && cInput.GetButtonUp("Jump") && !jump.flying) || (!controller.isGrounded && !jump.doubleJumping && !jump.flying) && movement.verticalSpeed < -12f;
+            if (canStartFlying)
                 jump.canFly = true;
             movement.rotationSmoothing = 10;
             movement.inAirControlAcceleration = 5;
