@@ -25,7 +25,7 @@ public class BluePowerup : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if (((Component)other).tag == "Parent")
+		if (other.tag == "Parent")
 		{
 			// The powerup is hidden, then blue is switched on before red is switched off.
 			this.powerup.SetActiveRecursively(false);

@@ -11,7 +11,7 @@ public partial class BonusCrateSmash
 	{
 		this.cam1.enabled = false;
 		this.cam2.enabled = true;
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		// Update starts a run every frame until the first one clears canSpawnJumpPad below, so the
 		// ding is kept to one play.
 		if (this.canPlaySound)
@@ -20,7 +20,7 @@ public partial class BonusCrateSmash
 			this.canPlaySound = false;
 		}
 		this.jumpPad.SetActiveRecursively(true);
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		this.cam2.enabled = false;
 		this.cam1.enabled = true;
 		this.canSpawnJumpPad = false;

@@ -37,7 +37,7 @@ public class ChefWormDeathTrigger_DashVampire : UnityEngine.MonoBehaviour
 	{
 		if (col.tag == "Parent")
 		{
-			if ((UnityEngine.Object)this.controller != (UnityEngine.Object)null)
+			if (this.controller != null)
 			{
 				((UnityEngine.AudioSource)this.chefWorm.GetComponent(typeof(UnityEngine.AudioSource))).enabled = false;
 				UnityEngine.AudioSource.PlayClipAtPoint(this.wormHit, UnityEngine.Camera.main.transform.position + new UnityEngine.Vector3(0, 0, 5));

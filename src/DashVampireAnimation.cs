@@ -52,9 +52,9 @@ public class DashVampireAnimation : MonoBehaviour
 		// Loop is the default wrap mode. The three one-shot clips are set to Once so they end and
 		// the crossfade takes over again.
 		this.privalin1.animation.wrapMode = WrapMode.Loop;
-		((AnimationState)this.privalin1.animation["VampireHit"]).wrapMode = WrapMode.Once;
-		((AnimationState)this.privalin1.animation["AppleCollect"]).wrapMode = WrapMode.Once;
-		((AnimationState)this.privalin1.animation["BloodCollect"]).wrapMode = WrapMode.Once;
+		this.privalin1.animation["VampireHit"].wrapMode = WrapMode.Once;
+		this.privalin1.animation["AppleCollect"].wrapMode = WrapMode.Once;
+		this.privalin1.animation["BloodCollect"].wrapMode = WrapMode.Once;
 		if (this.controller.IsMoving())
 		{
 			this.privalin1.animation.CrossFade("VampireFlight");
@@ -83,9 +83,9 @@ public class DashVampireAnimation : MonoBehaviour
 		// while superPrivalin is on.
 		this.privalin2 = GameObject.FindWithTag("Player2");
 		this.privalin2.animation.wrapMode = WrapMode.Loop;
-		((AnimationState)this.privalin2.animation["VampireHit"]).wrapMode = WrapMode.Once;
-		((AnimationState)this.privalin2.animation["AppleCollect"]).wrapMode = WrapMode.Once;
-		((AnimationState)this.privalin2.animation["BloodCollect"]).wrapMode = WrapMode.Once;
+		this.privalin2.animation["VampireHit"].wrapMode = WrapMode.Once;
+		this.privalin2.animation["AppleCollect"].wrapMode = WrapMode.Once;
+		this.privalin2.animation["BloodCollect"].wrapMode = WrapMode.Once;
 		if (this.controller.IsMoving())
 		{
 			this.privalin2.animation.CrossFade("VampireFlight");

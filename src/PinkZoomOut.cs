@@ -11,17 +11,17 @@ public class PinkZoomOut : UnityEngine.MonoBehaviour
 	{
 		// Only objects tagged "Parent" change the camera; the height offset of 8 is kept while
 		// inside and reset to 0 on exit.
-		if (((UnityEngine.Component) other).tag == "Parent")
+		if (other.tag == "Parent")
 		{
-			((CameraTargetAttributes) ((UnityEngine.Component) other).GetComponent(typeof(CameraTargetAttributes))).heightOffset = 8f;
+			((CameraTargetAttributes) other.GetComponent(typeof(CameraTargetAttributes))).heightOffset = 8f;
 		}
 	}
 
 	public virtual void OnTriggerExit(UnityEngine.Collider other)
 	{
-		if (((UnityEngine.Component) other).tag == "Parent")
+		if (other.tag == "Parent")
 		{
-			((CameraTargetAttributes) ((UnityEngine.Component) other).GetComponent(typeof(CameraTargetAttributes))).heightOffset = 0;
+			((CameraTargetAttributes) other.GetComponent(typeof(CameraTargetAttributes))).heightOffset = 0;
 		}
 	}
 
