@@ -21,8 +21,8 @@ public class RedVampireAnimation : MonoBehaviour
 		apple.animation.wrapMode = WrapMode.Loop;
 		// The speed is scaled once here, so later changes to walkAnimationSpeedModifier do not
 		// reach this state.
-		AnimationState componentA = apple.animation["Moving"];
-		componentA.speed = componentA.speed * walkAnimationSpeedModifier;
+		AnimationState state = apple.animation["Moving"];
+		state.speed = state.speed * walkAnimationSpeedModifier;
 	
 	}
 	

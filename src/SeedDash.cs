@@ -8,7 +8,7 @@ public class SeedDash : MonoBehaviour
 	public bool canPlaySound = true;
 	
 	private DashScore dashScore;
-	private DashScore_Privalin dashScore2;
+	private DashScore_Privalin dashScorePrivalin;
 	private GameObject apple;
 	
 	public virtual void Start ()
@@ -18,7 +18,7 @@ public class SeedDash : MonoBehaviour
 		if (Application.loadedLevel == 64)
 			dashScore = apple.GetComponent(typeof(DashScore)) as DashScore;
 		if (Application.loadedLevel == 65)
-			dashScore2 = apple.GetComponent(typeof(DashScore_Privalin)) as DashScore_Privalin;
+			dashScorePrivalin = apple.GetComponent(typeof(DashScore_Privalin)) as DashScore_Privalin;
 	}
 
 	public virtual void OnTriggerEnter (Collider other)
@@ -41,7 +41,7 @@ public class SeedDash : MonoBehaviour
 		{
 			if (other.tag == "Parent")
 			{
-				dashScore2.canAddSeed = true;
+				dashScorePrivalin.canAddSeed = true;
 				Instantiate(seedParticle, gameObject.transform.position, seedParticle.transform.rotation);
 				gameObject.SetActiveRecursively(false);
 				if (canPlaySound)
