@@ -60,9 +60,9 @@ public class BatPatrol : MonoBehaviour
 				{
 					this.currentWaypoint++;
 				}
-				float turnBrake = Vector3.Angle(moveDirection, this.transform.forward);
+				float angle = Vector3.Angle(moveDirection, this.transform.forward);
 				// Turning is skipped within 2 degrees of the heading.
-				if (turnBrake > 2f)
+				if (angle > 2f)
 				{
 					this.enemyRotate = Quaternion.FromToRotation(Vector3.forward, moveDirection);
 					this.transform.rotation = Quaternion.RotateTowards(this.transform.rotation, this.enemyRotate, this.rotateSpeed * Time.deltaTime);

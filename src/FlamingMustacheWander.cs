@@ -35,10 +35,10 @@ public class FlamingMustacheWander : MonoBehaviour {
 			if(distanceFromEnemytoPoint.magnitude<1)
 				currentPathPoint++;
 			
-			float angleOfErrorToFacePlayer = Vector3.Angle(distanceFromEnemytoPoint, transform.forward);
+			float angle = Vector3.Angle(distanceFromEnemytoPoint, transform.forward);
 			// Motion waits until the enemy faces within 2 degrees of the point; while turning it
 			// keeps its current rigidbody velocity.
-			if(angleOfErrorToFacePlayer > 2)
+			if(angle > 2)
 			{
 				enemyRotate = Quaternion.FromToRotation(Vector3.forward, distanceFromEnemytoPoint );
 				transform.rotation = Quaternion.RotateTowards(transform.rotation, enemyRotate, rotateSpeed * Time.deltaTime);

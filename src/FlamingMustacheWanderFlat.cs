@@ -37,8 +37,8 @@ public class FlamingMustacheWanderFlat : MonoBehaviour {
 			if(distanceFromEnemytoPoint.magnitude<1)
 				currentPathPoint++;
 			
-			float angleOfErrorToFacePlayer = Vector3.Angle(distanceFromEnemytoPoint, transform.forward);
-			if(angleOfErrorToFacePlayer > 2)
+			float angle = Vector3.Angle(distanceFromEnemytoPoint, transform.forward);
+			if(angle > 2)
 			{
 				enemyRotate = Quaternion.FromToRotation(Vector3.forward, distanceFromEnemytoPoint );
 				transform.rotation = Quaternion.RotateTowards(transform.rotation, enemyRotate, rotateSpeed * Time.deltaTime);

@@ -52,32 +52,32 @@ public class IceWormPatrol : UnityEngine.MonoBehaviour
 				normalMesh.SetActiveRecursively(true);
 			}
 		}
-		UnityEngine.Vector3 vector;
-		UnityEngine.Vector3 vector2;
-		UnityEngine.Vector3 vector3 = default(UnityEngine.Vector3);
+		UnityEngine.Vector3 destination;
+		UnityEngine.Vector3 dir;
+		UnityEngine.Vector3 velocity = default(UnityEngine.Vector3);
 		if (currentPathPoint < pathpoint.Length)
 		{
-		    vector = pathpoint[currentPathPoint].position;
-		    vector2 = vector - this.transform.position;
+		    destination = pathpoint[currentPathPoint].position;
+		    dir = destination - this.transform.position;
 		    // Height is ignored, so points above or below the worm still count as reached once
 		    // within 1 unit horizontally.
-		    vector2.y = 0f;
-		    vector3 = this.rigidbody.velocity;
-		    if (!(vector2.magnitude >= 1f))
+		    dir.y = 0f;
+		    velocity = this.rigidbody.velocity;
+		    if (!(dir.magnitude >= 1f))
 		    {
 		    	currentPathPoint++;
 		    }
-		    float a = UnityEngine.Vector3.Angle(vector2, this.transform.forward);
+		    float angle = UnityEngine.Vector3.Angle(dir, this.transform.forward);
 		    // While more than 2 degrees off, velocity stays at the rigidbody's current value and
 		    // the worm only rotates; it moves once it faces the target.
-		    if (!(a <= 2f))
+		    if (!(angle <= 2f))
 		    {
-		    	enemyRotate = UnityEngine.Quaternion.FromToRotation(UnityEngine.Vector3.forward, vector2);
+		    	enemyRotate = UnityEngine.Quaternion.FromToRotation(UnityEngine.Vector3.forward, dir);
 		    	this.transform.rotation = UnityEngine.Quaternion.RotateTowards(this.transform.rotation, enemyRotate, rotateSpeed * UnityEngine.Time.deltaTime);
 		    }
 		    else
 		    {
-		    	vector3 = vector2.normalized * speed;
+		    	velocity = dir.normalized * speed;
 		    }
 		}
 		else if (loop)
@@ -86,7 +86,7 @@ public class IceWormPatrol : UnityEngine.MonoBehaviour
 		    // stops at its last point.
 		    currentPathPoint = 0;
 		}
-		this.rigidbody.velocity = vector3;
+		this.rigidbody.velocity = velocity;
 	}
     
     public virtual void Main()

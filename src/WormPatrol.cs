@@ -48,7 +48,7 @@ public class WormPatrol : MonoBehaviour {
 		
 		destination = pathpoint[this.currentPathPoint].position; // sets next target
 		
-		dir = (Vector3) (destination - this.transform.position); // destination - the current position (for directions)
+		dir = destination - this.transform.position; // destination - the current position (for directions)
 		
 		// Flattening y keeps the worm from turning or moving vertically toward a higher or lower
 		// point.
@@ -64,13 +64,13 @@ public class WormPatrol : MonoBehaviour {
 			
 		}
 		
-		float raycast;
+		float angle;
         
-		raycast = Vector3.Angle(dir, this.transform.forward); //gets the difference between where enemy is facing and its targetd direction
+		angle = Vector3.Angle(dir, this.transform.forward); //gets the difference between where enemy is facing and its targetd direction
 		
 		// Moves only within 2 degrees of facing; while turning the previous velocity is kept, so
 		// it may glide on.
-		if (raycast > 2) // at what point to rotate to face the target
+		if (angle > 2) // at what point to rotate to face the target
 		{
 				
 				// Built from world forward, so rotateSpeed 500 turns at most 500 degrees per

@@ -59,7 +59,7 @@ public class WormPatrolMenu : MonoBehaviour {
 		
 		destination = pathpoint[this.currentPathPoint].position; // sets next target
 		
-		dir = (Vector3) (destination - this.transform.position); // destination - the current position (for directions)
+		dir = destination - this.transform.position; // destination - the current position (for directions)
 		
 		// Ignores height so only horizontal distance and direction count.
 		dir.y = 0;
@@ -73,12 +73,12 @@ public class WormPatrolMenu : MonoBehaviour {
 			
 		}
 		
-		float raycast;
+		float angle;
         
-		raycast = Vector3.Angle(dir, this.transform.forward); //gets the difference between where enemy is facing and its targetd direction
+		angle = Vector3.Angle(dir, this.transform.forward); //gets the difference between where enemy is facing and its targetd direction
 		
 		// Turns until within 2 degrees, keeping the current velocity meanwhile.
-		if (raycast > 2) // at what point to rotate to face the target
+		if (angle > 2) // at what point to rotate to face the target
 		{
 				
 				enemyRotate = Quaternion.FromToRotation(Vector3.forward, dir);
