@@ -52,14 +52,14 @@ public class BatDeathTrigger_Vampire : MonoBehaviour
 				this.controller.SuperJump(this.jumpHeight);
 			}
 			this.bat.animation.Stop("batWingFlap");
-			((Behaviour)this.batPatrol).enabled = false;
-			((Behaviour)this.enemyDestroyPlayer).enabled = false;
+			this.batPatrol.enabled = false;
+			this.enemyDestroyPlayer.enabled = false;
 			AudioSource.PlayClipAtPoint(this.enemyPop, Camera.main.transform.position + new Vector3(0, 0, 5));
 			Instantiate(this.StarParticles, this.bat.transform.position + new Vector3(0, 2, 0), this.StarParticles.transform.rotation);
 			// The player-damage component is disabled only while the bat is removed, and it is
 			// enabled again right after.
 			UnityEngine.Object.Destroy(this.bat);
-			((Behaviour)this.enemyDestroyPlayer).enabled = true;
+			this.enemyDestroyPlayer.enabled = true;
 		}
 	}
 

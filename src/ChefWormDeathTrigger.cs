@@ -25,7 +25,7 @@ public class ChefWormDeathTrigger : UnityEngine.MonoBehaviour
 		RedController controller = (RedController)col.GetComponent(typeof(RedController));
 		if (col.CompareTag("Parent"))
 		{
-			if ((UnityEngine.Object)controller != (UnityEngine.Object)null)
+			if (controller != null)
 			{
 				((UnityEngine.AudioSource)this.chefWorm.GetComponent(typeof(UnityEngine.AudioSource))).enabled = false;
 				// Sounds play five units along world z from the camera, not at the worm.

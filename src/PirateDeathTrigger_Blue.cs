@@ -20,10 +20,10 @@ public class PirateDeathTrigger_Blue : UnityEngine.MonoBehaviour
 
 	public virtual IEnumerator OnTriggerEnter(UnityEngine.Collider col)
 	{
-		BlueController controller = (BlueController) ((UnityEngine.Component) col).GetComponent(typeof(BlueController));
+		BlueController controller = (BlueController) col.GetComponent(typeof(BlueController));
 		// The controller is looked up before the tag check, so a "Parent" collider without
 		// BlueController still kills the worm, just with no sound or bounce.
-		if (((UnityEngine.Component) col).CompareTag("Parent"))
+		if (col.CompareTag("Parent"))
 		{
 			if (controller != null)
 			{
@@ -35,7 +35,7 @@ public class PirateDeathTrigger_Blue : UnityEngine.MonoBehaviour
 			}
 			((PirateWormPatrol) this.pirateParent.GetComponent(typeof(PirateWormPatrol))).enabled = false;
 			this.worm.animation.Play("PirateDeath");
-			((EnemyDestroyPlayer_Blue) ((UnityEngine.Component) col).GetComponent(typeof(EnemyDestroyPlayer_Blue))).enabled = false;
+			((EnemyDestroyPlayer_Blue) col.GetComponent(typeof(EnemyDestroyPlayer_Blue))).enabled = false;
 			// The 0.7 second wait lets the death animation play before the enemy is removed;
 			// during it the player cannot be killed by EnemyDestroyPlayer_Blue.
 			yield return new UnityEngine.WaitForSeconds(0.7f);
@@ -44,7 +44,7 @@ public class PirateDeathTrigger_Blue : UnityEngine.MonoBehaviour
 			UnityEngine.Object.Instantiate(this.wormStarParticles, this.worm.transform.position + new UnityEngine.Vector3(0f, 2f, 0f), this.wormStarParticles.transform.rotation);
 			// Player damage is switched back on only after the whole worm object is destroyed.
 			UnityEngine.Object.Destroy(this.pirateParent);
-			((EnemyDestroyPlayer_Blue) ((UnityEngine.Component) col).GetComponent(typeof(EnemyDestroyPlayer_Blue))).enabled = true;
+			((EnemyDestroyPlayer_Blue) col.GetComponent(typeof(EnemyDestroyPlayer_Blue))).enabled = true;
 		}
 	}
 

@@ -20,10 +20,10 @@ public class PirateWormDeathTrigger : UnityEngine.MonoBehaviour
 
 	public virtual IEnumerator OnTriggerEnter(UnityEngine.Collider col)
 	{
-		RedController controller = (RedController) ((UnityEngine.Component) col).GetComponent(typeof(RedController));
+		RedController controller = (RedController) col.GetComponent(typeof(RedController));
 		// A "Parent" collider without RedController still kills the worm, skipping only the sound
 		// and bounce.
-		if (((UnityEngine.Component) col).CompareTag("Parent"))
+		if (col.CompareTag("Parent"))
 		{
 			if (controller != null)
 			{
@@ -34,7 +34,7 @@ public class PirateWormDeathTrigger : UnityEngine.MonoBehaviour
 			}
 			((PirateWormPatrol) this.pirateParent.GetComponent(typeof(PirateWormPatrol))).enabled = false;
 			this.worm.animation.Play("PirateDeath");
-			((EnemyDestroyPlayer) ((UnityEngine.Component) col).GetComponent(typeof(EnemyDestroyPlayer))).enabled = false;
+			((EnemyDestroyPlayer) col.GetComponent(typeof(EnemyDestroyPlayer))).enabled = false;
 			// During this 0.7 second wait EnemyDestroyPlayer stays disabled, so the dying worm
 			// cannot kill the player.
 			yield return new UnityEngine.WaitForSeconds(0.7f);
@@ -43,7 +43,7 @@ public class PirateWormDeathTrigger : UnityEngine.MonoBehaviour
 			// Destroying the parent also removes the worm and this trigger; damage is then turned
 			// back on.
 			UnityEngine.Object.Destroy(this.pirateParent);
-			((EnemyDestroyPlayer) ((UnityEngine.Component) col).GetComponent(typeof(EnemyDestroyPlayer))).enabled = true;
+			((EnemyDestroyPlayer) col.GetComponent(typeof(EnemyDestroyPlayer))).enabled = true;
 		}
 	}
 
