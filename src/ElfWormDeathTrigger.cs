@@ -20,21 +20,21 @@ public class ElfWormDeathTrigger : MonoBehaviour
 	public virtual void OnTriggerEnter(Collider col)
 	{
 		
-		RedController isPlayer = (RedController)col.GetComponent(typeof(RedController));
+		RedController controller = (RedController)col.GetComponent(typeof(RedController));
 		// Only the Parent tag kills the elf; the bounce also needs a RedController on the
 		// collider.
 		if(col.CompareTag("Parent"))
 		{
-			if(isPlayer != null)
+			if(controller != null)
 			{
 				AudioSource.PlayClipAtPoint(wormHit, Camera.main.transform.position + new Vector3(0, 0, 5));
-				isPlayer.SuperJump(jumpHeight);
+				controller.SuperJump(jumpHeight);
 			}
 			
-			ElfPatrol aa = (ElfPatrol)wormParent.GetComponent(typeof(ElfPatrol));
+			ElfPatrol elfPatrol = (ElfPatrol)wormParent.GetComponent(typeof(ElfPatrol));
 			
 			// Patrol is disabled before the destroy so it fires no more shots this frame.
-			aa.enabled = false;
+			elfPatrol.enabled = false;
 			
 			Transform projectile = (Transform)Instantiate(wormStarParticles, worm.transform.position + new Vector3(0, 2.0f, 0), wormStarParticles.rotation);
 			
