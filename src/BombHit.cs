@@ -43,8 +43,8 @@ public class BombHit : MonoBehaviour
 		// during the wait.
 		if (other.gameObject == this.apple)
 		{
-			((Component)this).collider.isTrigger = false;
-			Physics.IgnoreCollision(other.collider, ((Component)this).collider);
+			this.collider.isTrigger = false;
+			Physics.IgnoreCollision(other.collider, this.collider);
 			this.controller.OnDeath();
 			// This is checked after OnDeath, so the hit animation and sound play only while life
 			// is still above zero.
@@ -53,7 +53,7 @@ public class BombHit : MonoBehaviour
 				this.redApple.animation.Play("AppleCollect");
 				this.apple.audio.PlayOneShot(this.appleHit);
 			}
-			yield return (object)new WaitForSeconds(0.1f);
+			yield return new WaitForSeconds(0.1f);
 			UnityEngine.Object.Destroy(this.gameObject);
 		}
 	}

@@ -13,7 +13,7 @@ public class BombKill : MonoBehaviour
 
 	public AudioClip explodeSound;
 
-	private GameObject redApple;
+	private GameObject apple;
 
 	public BombKill()
 	{
@@ -22,7 +22,7 @@ public class BombKill : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		this.redApple = GameObject.FindWithTag("Parent");
+		this.apple = GameObject.FindWithTag("Parent");
 	}
 
 	public virtual void Update()
@@ -36,8 +36,8 @@ public class BombKill : MonoBehaviour
 		{
 			// The sound plays from the "Parent" object's AudioSource, so it still plays after this
 			// bomb is gone.
-			this.redApple.audio.PlayOneShot(this.explodeSound);
-			Instantiate(this.explosion, ((Component)this).gameObject.transform.position, Quaternion.identity);
+			this.apple.audio.PlayOneShot(this.explodeSound);
+			Instantiate(this.explosion, this.gameObject.transform.position, Quaternion.identity);
 			UnityEngine.Object.Destroy(this.gameObject);
 		}
 	}

@@ -35,7 +35,7 @@ public partial class BonusCrateSmash : MonoBehaviour
 
 	public virtual void Start()
 	{
-		((StoneController)((Component)this).GetComponent(typeof(StoneController))).bonusCrateSmash = true;
+		((StoneController)this.GetComponent(typeof(StoneController))).bonusCrateSmash = true;
 		this.jumpPad.SetActiveRecursively(false);
 		this.counterTextVar = (UILabel)this.counterText.GetComponent(typeof(UILabel));
 	}
@@ -67,7 +67,7 @@ public partial class BonusCrateSmash : MonoBehaviour
 			else if (i >= 1 && i <= 25)
 			{
 				this.counterTextVar.text = i + "/25";
-				yield return (object)new WaitForSeconds(1f);
+				yield return new WaitForSeconds(1f);
 				this.counterTextVar.text = string.Empty;
 				this.canDisplay = false;
 			}

@@ -49,7 +49,7 @@ public class BossForceField : MonoBehaviour
 	{
 		// Only objects tagged "spider" set off the field. Each entry starts its own coroutine, so
 		// entries during the wait overlap.
-		if (((Component)other).tag == "spider")
+		if (other.tag == "spider")
 		{
 			print("Witch1 Entered Trigger");
 			this.animatedWitch1.animation.Play("WitchHit");
@@ -67,7 +67,7 @@ public class BossForceField : MonoBehaviour
 			this.witch2.collider.isTrigger = true;
 			// Both witches wait for the length of animatedWitch1's WitchHit clip, then resume
 			// together at speed 20.
-			yield return (object)new WaitForSeconds(this.animatedWitch1.animation["WitchHit"].length);
+			yield return new WaitForSeconds(this.animatedWitch1.animation["WitchHit"].length);
 			this.animatedWitch1.animation.Play("WitchWormFly");
 			this.animatedWitch2.animation.Play("WitchWormFly");
 			this.witch1Movement.speed = 20f;

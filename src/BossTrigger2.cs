@@ -27,7 +27,7 @@ public class BossTrigger2 : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if (((Component)other).CompareTag("Parent"))
+		if (other.CompareTag("Parent"))
 		{
 			// The button top is hidden on press. Nothing in this script shows it again.
 			this.buttonTop.SetActiveRecursively(false);
@@ -44,7 +44,7 @@ public class BossTrigger2 : MonoBehaviour
 
 	public virtual void OnTriggerExit(Collider other)
 	{
-		if (((Component)other).CompareTag("Parent"))
+		if (other.CompareTag("Parent"))
 		{
 			this.canPlaySound = true;
 		}
