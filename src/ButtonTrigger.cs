@@ -9,9 +9,9 @@ public class ButtonTrigger : MonoBehaviour
 
 	public GameObject buttonTrigger;
 
-	private GameObject target1;
+	private GameObject apple;
 
-	private GameObject target2;
+	private GameObject forceField;
 
 	public GameObject cameraTarget1;
 
@@ -31,8 +31,8 @@ public class ButtonTrigger : MonoBehaviour
 	{
 		// FindWithTag skips inactive objects, so the tagged objects must be active at Start.
 		this.redApple = GameObject.FindWithTag("Player");
-		this.target1 = GameObject.FindWithTag("Parent");
-		this.target2 = GameObject.FindWithTag("forceField");
+		this.apple = GameObject.FindWithTag("Parent");
+		this.forceField = GameObject.FindWithTag("forceField");
 		// The level starts with camera target 1 on and target 2 off.
 		this.cameraTarget1.active = true;
 		this.cameraTarget2.active = false;

@@ -9,9 +9,9 @@ public class ButtonTrigger1 : MonoBehaviour
 
 	public GameObject buttonTrigger;
 
-	private GameObject target1;
+	private GameObject apple;
 
-	private GameObject target2;
+	private GameObject movingPlatform;
 
 	private GameObject redApple;
 
@@ -35,14 +35,14 @@ public class ButtonTrigger1 : MonoBehaviour
 	public virtual void Start()
 	{
 		this.redApple = GameObject.FindWithTag("Player");
-		this.target1 = GameObject.FindWithTag("Parent");
+		this.apple = GameObject.FindWithTag("Parent");
 		// The "movingPlatform" object needs a PlatformMover. It is disabled at Start, so the
 		// platform begins still.
-		this.target2 = GameObject.FindWithTag("movingPlatform");
+		this.movingPlatform = GameObject.FindWithTag("movingPlatform");
 		// The level starts with camera target 1 on and target 2 off.
 		this.cameraTarget1.active = true;
 		this.cameraTarget2.active = false;
-		((Behaviour)(PlatformMover)this.target2.GetComponent(typeof(PlatformMover))).enabled = false;
+		((PlatformMover)this.movingPlatform.GetComponent(typeof(PlatformMover))).enabled = false;
 	}
 
 }

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class Level1GameIntro : MonoBehaviour {
 	private GameObject apple;
-	private GameObject apple2;
+	private GameObject redapple;
 	public Camera camera1;
 	public Camera camera2;
 	public Transform introCameraStartPoint;
@@ -14,7 +14,7 @@ public class Level1GameIntro : MonoBehaviour {
 
 	public void Awake() {
 		apple = GameObject.FindWithTag("Parent");
-		apple2 = GameObject.FindWithTag("Player");
+		redapple = GameObject.FindWithTag("Player");
 		NGUITools.SetActive(showTutorial, false);
 		NGUITools.SetActive(howToPlayUI, false);
 	}
@@ -44,7 +44,7 @@ public class Level1GameIntro : MonoBehaviour {
 		// Nearly freezes gameplay behind the tutorial; an idle speed of 1/0.0001 = 10000 keeps
 		// that animation at its normal pace.
 		Time.timeScale = 0.0001f;
-		apple2.animation["RedIdle"].speed = 1.0f / Time.timeScale;
+		redapple.animation["RedIdle"].speed = 1.0f / Time.timeScale;
 	}
 
 	public void Update() {
