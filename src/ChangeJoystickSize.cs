@@ -22,13 +22,11 @@ public class ChangeJoystickSize : UnityEngine.MonoBehaviour
 			this.guiTexture.pixelInset = heightInset;
 			float newX = 150;
 			UnityEngine.Rect xInset = this.guiTexture.pixelInset;
-			float xValue = newX;
-			xInset.x = xValue;
+			xInset.x = newX;
 			this.guiTexture.pixelInset = xInset;
 			float newY = 60;
 			UnityEngine.Rect yInset = this.guiTexture.pixelInset;
-			float yValue = newY;
-			yInset.y = yValue;
+			yInset.y = newY;
 			this.guiTexture.pixelInset = yInset;
 		}
 		

@@ -106,10 +106,9 @@ public class DashScore_Privalin : MonoBehaviour
 		this.batParticles.SetActiveRecursively(false);
 		// Child renderers stay hidden through the countdown and are re-enabled at launch from this
 		// same array.
-		System.Array appleRenderer = this.gameObject.GetComponentsInChildren(typeof(Renderer));
+		System.Array renderers = this.gameObject.GetComponentsInChildren(typeof(Renderer));
 		{
 			int index = 0;
-			System.Array renderers = appleRenderer;
 			int count = renderers.Length;
 			for (; index < count; index++)
 			{
@@ -155,7 +154,6 @@ public class DashScore_Privalin : MonoBehaviour
 		this.smokeParticles.SetActiveRecursively(true);
 		{
 			int index = 0;
-			System.Array renderers = appleRenderer;
 			int count = renderers.Length;
 			for (; index < count; index++)
 			{
@@ -285,7 +283,7 @@ public class DashScore_Privalin : MonoBehaviour
 		this.dashController.enabled = false;
 		this.dashAnimation.enabled = false;
 		this.transform.LookAt(Camera.mainCamera.transform);
-		((AnimationState)this.privalin1.animation["AppleCollect"]).wrapMode = WrapMode.Once;
+		this.privalin1.animation["AppleCollect"].wrapMode = WrapMode.Once;
 		this.privalin1.animation.Play("AppleCollect");
 		this.gameMusic.active = false;
 		this.audio.PlayOneShot(this.appleHoorah);
