@@ -16,65 +16,65 @@ public class ArrowScaleRight : UnityEngine.MonoBehaviour
             var iPhone8HD1 = 100;
             // Rect is a struct, so each field is set on a copy that is then written back to
             // pixelInset.
-            UnityEngine.Rect rect1 = this.guiTexture.pixelInset;
-            rect1.width = iPhone8HD1;
-            this.guiTexture.pixelInset = rect1;
+            UnityEngine.Rect widthInset = this.guiTexture.pixelInset;
+            widthInset.width = iPhone8HD1;
+            this.guiTexture.pixelInset = widthInset;
             var iPhone8HD2 = 75;
-            UnityEngine.Rect rect2 = this.guiTexture.pixelInset;
-            rect2.height = iPhone8HD2;
-            this.guiTexture.pixelInset = rect2;
+            UnityEngine.Rect heightInset = this.guiTexture.pixelInset;
+            heightInset.height = iPhone8HD2;
+            this.guiTexture.pixelInset = heightInset;
             // At 100 wide beside the left arrow at x 20, this leaves an 18 pixel gap: 20 + 100 =
             // 120, then 138.
             var iPhone8HD3 = 138;
-            UnityEngine.Rect rect3 = this.guiTexture.pixelInset;
-            rect3.x = iPhone8HD3;
-            this.guiTexture.pixelInset = rect3;
+            UnityEngine.Rect xInset = this.guiTexture.pixelInset;
+            xInset.x = iPhone8HD3;
+            this.guiTexture.pixelInset = xInset;
             var iPhone8HD4 = 20;
-            UnityEngine.Rect rect4 = this.guiTexture.pixelInset;
-            rect4.y = iPhone8HD4;
-            this.guiTexture.pixelInset = rect4;
+            UnityEngine.Rect yInset = this.guiTexture.pixelInset;
+            yInset.y = iPhone8HD4;
+            this.guiTexture.pixelInset = yInset;
         }
         if (((UnityEngine.Screen.height == 2048) 
                     || (UnityEngine.Screen.width == 2048)))
         {
             var iPhoneRetina1 = 200;
-            UnityEngine.Rect rect5 = this.guiTexture.pixelInset;
-            rect5.width = iPhoneRetina1;
-            this.guiTexture.pixelInset = rect5;
+            UnityEngine.Rect widthInset = this.guiTexture.pixelInset;
+            widthInset.width = iPhoneRetina1;
+            this.guiTexture.pixelInset = widthInset;
             var iPhoneRetina2 = 150;
-            UnityEngine.Rect rect6 = this.guiTexture.pixelInset;
-            rect6.height = iPhoneRetina2;
-            this.guiTexture.pixelInset = rect6;
+            UnityEngine.Rect heightInset = this.guiTexture.pixelInset;
+            heightInset.height = iPhoneRetina2;
+            this.guiTexture.pixelInset = heightInset;
             // Not exactly double the 1024 x of 138; with the left arrow at x 40 and 200 wide, the
             // gap is 35.
             var iPhoneRetina3 = 275;
-            UnityEngine.Rect rect7 = this.guiTexture.pixelInset;
-            rect7.x = iPhoneRetina3;
-            this.guiTexture.pixelInset = rect7;
+            UnityEngine.Rect xInset = this.guiTexture.pixelInset;
+            xInset.x = iPhoneRetina3;
+            this.guiTexture.pixelInset = xInset;
             var iPhoneRetina4 = 40;
-            UnityEngine.Rect rect8 = this.guiTexture.pixelInset;
-            rect8.y = iPhoneRetina4;
-            this.guiTexture.pixelInset = rect8;
+            UnityEngine.Rect yInset = this.guiTexture.pixelInset;
+            yInset.y = iPhoneRetina4;
+            this.guiTexture.pixelInset = yInset;
         }
         // Only the height is tested here, unlike the two checks above.
         if ((UnityEngine.Screen.height == 320))
         {
             var iPhone3G1 = 65;
-            UnityEngine.Rect rect9 = this.guiTexture.pixelInset;
-            rect9.width = iPhone3G1;
-            this.guiTexture.pixelInset = rect9;
+            UnityEngine.Rect widthInset = this.guiTexture.pixelInset;
+            widthInset.width = iPhone3G1;
+            this.guiTexture.pixelInset = widthInset;
             var iPhone3G2 = 55;
-            UnityEngine.Rect rect10 = this.guiTexture.pixelInset;
-            rect10.height = iPhone3G2;
-            this.guiTexture.pixelInset = rect10;
+            UnityEngine.Rect heightInset = this.guiTexture.pixelInset;
+            heightInset.height = iPhone3G2;
+            this.guiTexture.pixelInset = heightInset;
             var iPhone3G3 = 110;
-            UnityEngine.Rect rect11 = this.guiTexture.pixelInset;
-            rect11.x = iPhone3G3;
-            this.guiTexture.pixelInset = rect11;
+            UnityEngine.Rect xInset = this.guiTexture.pixelInset;
+            xInset.x = iPhone3G3;
+            this.guiTexture.pixelInset = xInset;
             var iPhone3G4 = 10;
-            UnityEngine.Rect rect12 = this.guiTexture.pixelInset;
-            rect12.y = iPhone3G4;
-            this.guiTexture.pixelInset = rect12;
+            UnityEngine.Rect yInset = this.guiTexture.pixelInset;
+            yInset.y = iPhone3G4;
+            this.guiTexture.pixelInset = yInset;
         }
     }
 
