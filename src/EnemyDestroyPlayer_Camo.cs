@@ -63,7 +63,7 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 			// The death triggers are collected before any of them are switched off. The same array
 			// is used later to switch them back on, which a second tag search could not find once
 			// they were inactive.
-			UnityEngine.GameObject[] array = UnityEngine.GameObject.FindGameObjectsWithTag("EnemyDeathTrigger");
+			UnityEngine.GameObject[] enemyTriggers = UnityEngine.GameObject.FindGameObjectsWithTag("EnemyDeathTrigger");
 			CamoController camoController = (CamoController)this.GetComponent(typeof(CamoController));
 			if (this.red)
 			{
@@ -91,12 +91,12 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 						// is almost stopped. It has to come after timeScale is set, or the speed
 						// would be 1.
 						this.redapple.animation["RedHit"].speed = 1f / UnityEngine.Time.timeScale;
-						int num = 0;
-						int num2 = array.Length;
-						while (num < num2)
+						int i = 0;
+						int l = enemyTriggers.Length;
+						while (i < l)
 						{
-							array[num].active = false;
-							num++;
+							enemyTriggers[i].active = false;
+							i++;
 						}
 						// Invoke runs on scaled time, so the three seconds count almost nothing
 						// during the freeze and mostly run after timeScale is back at 1.
@@ -123,12 +123,12 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 							this.pauseButton.active = true;
 						}
 						this.appleColor.renderer.material.color = this.colors[1];
-						int num3 = 0;
-						int num4 = array.Length;
-						while (num3 < num4)
+						int j = 0;
+						int m = enemyTriggers.Length;
+						while (j < m)
 						{
-							array[num3].active = true;
-							num3++;
+							enemyTriggers[j].active = true;
+							j++;
 						}
 						UnityEngine.Physics.IgnoreLayerCollision(9, 10, false);
 					}
@@ -146,12 +146,12 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 						this.redapple.animation["RedHit"].wrapMode = UnityEngine.WrapMode.Once;
 						this.redapple.animation.Play("RedHit");
 						this.redapple.animation["RedHit"].speed = 1f / UnityEngine.Time.timeScale;
-						int num5 = 0;
-						int num6 = array.Length;
-						while (num5 < num6)
+						int i = 0;
+						int l = enemyTriggers.Length;
+						while (i < l)
 						{
-							array[num5].active = false;
-							num5++;
+							enemyTriggers[i].active = false;
+							i++;
 						}
 						this.Invoke("CanHit", 3f);
 						if (this.pauseButton != null)
@@ -166,12 +166,12 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 							this.pauseButton.active = true;
 						}
 						this.appleColor.renderer.material.color = this.colors[1];
-						int num7 = 0;
-						int num8 = array.Length;
-						while (num7 < num8)
+						int j = 0;
+						int m = enemyTriggers.Length;
+						while (j < m)
 						{
-							array[num7].active = true;
-							num7++;
+							enemyTriggers[j].active = true;
+							j++;
 						}
 						UnityEngine.Physics.IgnoreLayerCollision(9, 10, false);
 					}
@@ -189,12 +189,12 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 						this.redapple.animation["RedHit"].wrapMode = UnityEngine.WrapMode.Once;
 						this.redapple.animation.Play("RedHit");
 						this.redapple.animation["RedHit"].speed = 1f / UnityEngine.Time.timeScale;
-						int num9 = 0;
-						int num10 = array.Length;
-						while (num9 < num10)
+						int i = 0;
+						int l = enemyTriggers.Length;
+						while (i < l)
 						{
-							array[num9].active = false;
-							num9++;
+							enemyTriggers[i].active = false;
+							i++;
 						}
 						this.Invoke("CanHit", 3f);
 						if (this.pauseButton != null)
@@ -209,12 +209,12 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 							this.pauseButton.active = true;
 						}
 						this.appleColor.renderer.material.color = this.colors[1];
-						int num11 = 0;
-						int num12 = array.Length;
-						while (num11 < num12)
+						int j = 0;
+						int m = enemyTriggers.Length;
+						while (j < m)
 						{
-							array[num11].active = true;
-							num11++;
+							enemyTriggers[j].active = true;
+							j++;
 						}
 						UnityEngine.Physics.IgnoreLayerCollision(9, 10, false);
 					}
@@ -235,12 +235,12 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 						this.redapple.animation["RedHit"].wrapMode = UnityEngine.WrapMode.Once;
 						this.redapple.animation.Play("RedHit");
 						this.redapple.animation["RedHit"].speed = 1f / UnityEngine.Time.timeScale;
-						int num13 = 0;
-						int num14 = array.Length;
-						while (num13 < num14)
+						int i = 0;
+						int l = enemyTriggers.Length;
+						while (i < l)
 						{
-							array[num13].active = false;
-							num13++;
+							enemyTriggers[i].active = false;
+							i++;
 						}
 						this.Invoke("CanHit", 3f);
 						if (this.pauseButton != null)
@@ -255,12 +255,12 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 							this.pauseButton.active = true;
 						}
 						this.appleColor.renderer.material.color = this.colors[1];
-						int num15 = 0;
-						int num16 = array.Length;
-						while (num15 < num16)
+						int j = 0;
+						int m = enemyTriggers.Length;
+						while (j < m)
 						{
-							array[num15].active = true;
-							num15++;
+							enemyTriggers[j].active = true;
+							j++;
 						}
 						UnityEngine.Physics.IgnoreLayerCollision(9, 10, false);
 					}
@@ -285,12 +285,12 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 						this.camoapple.animation["CamoHit"].wrapMode = UnityEngine.WrapMode.Once;
 						this.camoapple.animation.Play("CamoHit");
 						this.camoapple.animation["CamoHit"].speed = 1f / UnityEngine.Time.timeScale;
-						int num17 = 0;
-						int num18 = array.Length;
-						while (num17 < num18)
+						int i = 0;
+						int l = enemyTriggers.Length;
+						while (i < l)
 						{
-							array[num17].active = false;
-							num17++;
+							enemyTriggers[i].active = false;
+							i++;
 						}
 						this.Invoke("CanHit", 3f);
 						if (this.pauseButton != null)
@@ -304,12 +304,12 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 						{
 							this.pauseButton.active = true;
 						}
-						int num19 = 0;
-						int num20 = array.Length;
-						while (num19 < num20)
+						int j = 0;
+						int m = enemyTriggers.Length;
+						while (j < m)
 						{
-							array[num19].active = true;
-							num19++;
+							enemyTriggers[j].active = true;
+							j++;
 						}
 						UnityEngine.Physics.IgnoreLayerCollision(9, 10, false);
 					}
@@ -326,12 +326,12 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 						this.camoapple.animation["CamoHit"].wrapMode = UnityEngine.WrapMode.Once;
 						this.camoapple.animation.Play("CamoHit");
 						this.camoapple.animation["CamoHit"].speed = 1f / UnityEngine.Time.timeScale;
-						int num21 = 0;
-						int num22 = array.Length;
-						while (num21 < num22)
+						int i = 0;
+						int l = enemyTriggers.Length;
+						while (i < l)
 						{
-							array[num21].active = false;
-							num21++;
+							enemyTriggers[i].active = false;
+							i++;
 						}
 						this.Invoke("CanHit", 3f);
 						if (this.pauseButton != null)
@@ -345,12 +345,12 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 						{
 							this.pauseButton.active = true;
 						}
-						int num23 = 0;
-						int num24 = array.Length;
-						while (num23 < num24)
+						int j = 0;
+						int m = enemyTriggers.Length;
+						while (j < m)
 						{
-							array[num23].active = true;
-							num23++;
+							enemyTriggers[j].active = true;
+							j++;
 						}
 						UnityEngine.Physics.IgnoreLayerCollision(9, 10, false);
 					}
@@ -367,12 +367,12 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 						this.camoapple.animation["CamoHit"].wrapMode = UnityEngine.WrapMode.Once;
 						this.camoapple.animation.Play("CamoHit");
 						this.camoapple.animation["CamoHit"].speed = 1f / UnityEngine.Time.timeScale;
-						int num25 = 0;
-						int num26 = array.Length;
-						while (num25 < num26)
+						int i = 0;
+						int l = enemyTriggers.Length;
+						while (i < l)
 						{
-							array[num25].active = false;
-							num25++;
+							enemyTriggers[i].active = false;
+							i++;
 						}
 						this.Invoke("CanHit", 3f);
 						if (this.pauseButton != null)
@@ -386,12 +386,12 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 						{
 							this.pauseButton.active = true;
 						}
-						int num27 = 0;
-						int num28 = array.Length;
-						while (num27 < num28)
+						int j = 0;
+						int m = enemyTriggers.Length;
+						while (j < m)
 						{
-							array[num27].active = true;
-							num27++;
+							enemyTriggers[j].active = true;
+							j++;
 						}
 						UnityEngine.Physics.IgnoreLayerCollision(9, 10, false);
 					}
@@ -409,12 +409,12 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 						this.camoapple.animation["CamoHit"].wrapMode = UnityEngine.WrapMode.Once;
 						this.camoapple.animation.Play("CamoHit");
 						this.camoapple.animation["CamoHit"].speed = 1f / UnityEngine.Time.timeScale;
-						int num29 = 0;
-						int num30 = array.Length;
-						while (num29 < num30)
+						int i = 0;
+						int l = enemyTriggers.Length;
+						while (i < l)
 						{
-							array[num29].active = false;
-							num29++;
+							enemyTriggers[i].active = false;
+							i++;
 						}
 						this.Invoke("CanHit", 3f);
 						if (this.pauseButton != null)
@@ -428,12 +428,12 @@ public class EnemyDestroyPlayer_Camo : UnityEngine.MonoBehaviour
 						{
 							this.pauseButton.active = true;
 						}
-						int num31 = 0;
-						int num32 = array.Length;
-						while (num31 < num32)
+						int j = 0;
+						int m = enemyTriggers.Length;
+						while (j < m)
 						{
-							array[num31].active = true;
-							num31++;
+							enemyTriggers[j].active = true;
+							j++;
 						}
 						UnityEngine.Physics.IgnoreLayerCollision(9, 10, false);
 					}
