@@ -81,12 +81,11 @@ public class EnemyDestroyPlayer : MonoBehaviour
                     // frozen.
                     redapple.animation["RedHit"].speed = 1 / Time.timeScale;
                     var i = 0;
-                    var enemyTriggers8 = enemyTriggers;
-                    for (int enemyTriggers9 = enemyTriggers8.Length; i < enemyTriggers9; i++)
+                    for (int l = enemyTriggers.Length; i < l; i++)
                     {
                         // The objects are deactivated, not destroyed, so they can be reactivated
                         // from this array later.
-                        enemyTriggers8[i].active = false;
+                        enemyTriggers[i].active = false;
                     }
                     // Invoke counts in scaled time. The freeze uses about 0.0001 of those 3
                     // seconds and the next wait uses 2, so CanHit fires about one second after
@@ -108,16 +107,15 @@ public class EnemyDestroyPlayer : MonoBehaviour
                         pauseButton.active = true;
                     }
                     appleColor.renderer.material.color = colors[1];
-                    var i2 = 0;
-                    var enemyTriggers10 = enemyTriggers;
-                    for (int enemyTriggers11 = enemyTriggers10.Length; i2 < enemyTriggers11; i2++)
+                    var j = 0;
+                    for (int m = enemyTriggers.Length; j < m; j++)
                     {
                         // The array was filled before the waits, so entries can have been
                         // destroyed in the meantime. Destroyed entries compare equal to null and
                         // are skipped.
-                        if (enemyTriggers10[i2] != null)
+                        if (enemyTriggers[j] != null)
                         {
-                            enemyTriggers10[i2].active = true;
+                            enemyTriggers[j].active = true;
                         }
                     }
                     Physics.IgnoreLayerCollision(9, 10, false);
@@ -136,11 +134,10 @@ public class EnemyDestroyPlayer : MonoBehaviour
                     redapple.animation["RedHit"].wrapMode = WrapMode.ClampForever;
                     redapple.animation.Play("RedHit");
                     redapple.animation["RedHit"].speed = 1 / Time.timeScale;
-                    var i3 = 0;
-                    var enemyTriggers12 = enemyTriggers;
-                    for (int enemyTriggers13 = enemyTriggers12.Length; i3 < enemyTriggers13; i3++)
+                    var i = 0;
+                    for (int l = enemyTriggers.Length; i < l; i++)
                     {
-                        enemyTriggers12[i3].active = false;
+                        enemyTriggers[i].active = false;
                     }
                     Invoke("CanHit", 3.0f);
                     if (pauseButton != null)
@@ -155,13 +152,12 @@ public class EnemyDestroyPlayer : MonoBehaviour
                         pauseButton.active = true;
                     }
                     appleColor.renderer.material.color = colors[1];
-                    var i4 = 0;
-                    var enemyTriggers14 = enemyTriggers;
-                    for (int enemyTriggers15 = enemyTriggers14.Length; i4 < enemyTriggers15; i4++)
+                    var j = 0;
+                    for (int m = enemyTriggers.Length; j < m; j++)
                     {
-                        if (enemyTriggers14[i4] != null)
+                        if (enemyTriggers[j] != null)
                         {
-                            enemyTriggers14[i4].active = true;
+                            enemyTriggers[j].active = true;
                         }
                     }
                     Physics.IgnoreLayerCollision(9, 10, false);
@@ -182,11 +178,10 @@ public class EnemyDestroyPlayer : MonoBehaviour
                     redapple.animation["RedHit"].wrapMode = WrapMode.ClampForever;
                     redapple.animation.Play("RedHit");
                     redapple.animation["RedHit"].speed = 1 / Time.timeScale;
-                    var i5 = 0;
-                    var enemyTriggers16 = enemyTriggers;
-                    for (int enemyTriggers17 = enemyTriggers16.Length; i5 < enemyTriggers17; i5++)
+                    var i = 0;
+                    for (int l = enemyTriggers.Length; i < l; i++)
                     {
-                        enemyTriggers16[i5].active = false;
+                        enemyTriggers[i].active = false;
                     }
                     Invoke("CanHit", 3.0f);
                     if (pauseButton != null)
@@ -201,13 +196,12 @@ public class EnemyDestroyPlayer : MonoBehaviour
                         pauseButton.active = true;
                     }
                     appleColor.renderer.material.color = colors[1];
-                    var i6 = 0;
-                    var enemyTriggers18 = enemyTriggers;
-                    for (int enemyTriggers19 = enemyTriggers18.Length; i6 < enemyTriggers19; i6++)
+                    var j = 0;
+                    for (int m = enemyTriggers.Length; j < m; j++)
                     {
-                        if (enemyTriggers18[i6] != null)
+                        if (enemyTriggers[j] != null)
                         {
-                            enemyTriggers18[i6].active = true;
+                            enemyTriggers[j].active = true;
                         }
                     }
                     Physics.IgnoreLayerCollision(9, 10, false);
@@ -226,11 +220,10 @@ public class EnemyDestroyPlayer : MonoBehaviour
                     redapple.animation["RedHit"].wrapMode = WrapMode.ClampForever;
                     redapple.animation.Play("RedHit");
                     redapple.animation["RedHit"].speed = 1 / Time.timeScale;
-                    var i7 = 0;
-                    var enemyTriggers20 = enemyTriggers;
-                    for (int enemyTriggers21 = enemyTriggers20.Length; i7 < enemyTriggers21; i7++)
+                    var i = 0;
+                    for (int l = enemyTriggers.Length; i < l; i++)
                     {
-                        enemyTriggers20[i7].active = false;
+                        enemyTriggers[i].active = false;
                     }
                     Invoke("CanHit", 3.0f);
                     if (pauseButton != null)
@@ -245,13 +238,12 @@ public class EnemyDestroyPlayer : MonoBehaviour
                         pauseButton.active = true;
                     }
                     appleColor.renderer.material.color = colors[1];
-                    var i8 = 0;
-                    var enemyTriggers22 = enemyTriggers;
-                    for (int enemyTriggers23 = enemyTriggers22.Length; i8 < enemyTriggers23; i8++)
+                    var j = 0;
+                    for (int m = enemyTriggers.Length; j < m; j++)
                     {
-                        if (enemyTriggers22[i8] != null)
+                        if (enemyTriggers[j] != null)
                         {
-                            enemyTriggers22[i8].active = true;
+                            enemyTriggers[j].active = true;
                         }
                     }
                     Physics.IgnoreLayerCollision(9, 10, false);
@@ -270,11 +262,10 @@ public class EnemyDestroyPlayer : MonoBehaviour
                     redapple.animation["RedHit"].wrapMode = WrapMode.ClampForever;
                     redapple.animation.Play("RedHit");
                     redapple.animation["RedHit"].speed = 1 / Time.timeScale;
-                    var i9 = 0;
-                    var enemyTriggers24 = enemyTriggers;
-                    for (int enemyTriggers25 = enemyTriggers24.Length; i9 < enemyTriggers25; i9++)
+                    var i = 0;
+                    for (int l = enemyTriggers.Length; i < l; i++)
                     {
-                        enemyTriggers24[i9].active = false;
+                        enemyTriggers[i].active = false;
                     }
                     Invoke("CanHit", 3.0f);
                     if (pauseButton != null)
@@ -289,13 +280,12 @@ public class EnemyDestroyPlayer : MonoBehaviour
                         pauseButton.active = true;
                     }
                     appleColor.renderer.material.color = colors[1];
-                    var i10 = 0;
-                    var enemyTriggers26 = enemyTriggers;
-                    for (int enemyTriggers27 = enemyTriggers26.Length; i10 < enemyTriggers27; i10++)
+                    var j = 0;
+                    for (int m = enemyTriggers.Length; j < m; j++)
                     {
-                        if (enemyTriggers26[i10] != null)
+                        if (enemyTriggers[j] != null)
                         {
-                            enemyTriggers26[i10].active = true;
+                            enemyTriggers[j].active = true;
                         }
                     }
                     Physics.IgnoreLayerCollision(9, 10, false);
@@ -317,11 +307,10 @@ public class EnemyDestroyPlayer : MonoBehaviour
                     redapple.animation["RedHit"].wrapMode = WrapMode.ClampForever;
                     redapple.animation.Play("RedHit");
                     redapple.animation["RedHit"].speed = 1 / Time.timeScale;
-                    var i11 = 0;
-                    var enemyTriggers28 = enemyTriggers;
-                    for (int enemyTriggers29 = enemyTriggers28.Length; i11 < enemyTriggers29; i11++)
+                    var i = 0;
+                    for (int l = enemyTriggers.Length; i < l; i++)
                     {
-                        enemyTriggers28[i11].active = false;
+                        enemyTriggers[i].active = false;
                     }
                     Invoke("CanHit", 3.0f);
                     if (pauseButton != null)
@@ -336,13 +325,12 @@ public class EnemyDestroyPlayer : MonoBehaviour
                         pauseButton.active = true;
                     }
                     appleColor.renderer.material.color = colors[1];
-                    var i12 = 0;
-                    var enemyTriggers30 = enemyTriggers;
-                    for (int enemyTriggers31 = enemyTriggers30.Length; i12 < enemyTriggers31; i12++)
+                    var j = 0;
+                    for (int m = enemyTriggers.Length; j < m; j++)
                     {
-                        if (enemyTriggers30[i12] != null)
+                        if (enemyTriggers[j] != null)
                         {
-                            enemyTriggers30[i12].active = true;
+                            enemyTriggers[j].active = true;
                         }
                     }
                     Physics.IgnoreLayerCollision(9, 10, false);

@@ -93,10 +93,9 @@ public class EnemyDestroyPlayer_Blue : MonoBehaviour
 						// the timeScale change above.
 						redapple.animation["RedHit"].speed = 1f / Time.timeScale;
 						{
-							var _iterator10 = enemyTriggers;
-							for (var _index10 = 0; _index10 < _iterator10.Length; ++_index10)
+							for (var i = 0; i < enemyTriggers.Length; ++i)
 							{
-								var trigger = _iterator10[_index10];
+								var trigger = enemyTriggers[i];
 								trigger.active = false;
 							}
 						}
@@ -123,10 +122,9 @@ public class EnemyDestroyPlayer_Blue : MonoBehaviour
 						// entries are needed because the array holds two.
 						appleColor.renderer.material.color = colors[1];
 						{
-							var _iterator11 = enemyTriggers;
-							for (var _index11 = 0; _index11 < _iterator11.Length; ++_index11)
+							for (var i = 0; i < enemyTriggers.Length; ++i)
 							{
-								var trigger = _iterator11[_index11];
+								var trigger = enemyTriggers[i];
 								trigger.active = true;
 							}
 						}
@@ -147,10 +145,9 @@ public class EnemyDestroyPlayer_Blue : MonoBehaviour
 						redapple.animation.Play("RedHit");
 						redapple.animation["RedHit"].speed = 1f / Time.timeScale;
 						{
-							var _iterator12 = enemyTriggers;
-							for (var _index12 = 0; _index12 < _iterator12.Length; ++_index12)
+							for (var i = 0; i < enemyTriggers.Length; ++i)
 							{
-								var trigger = _iterator12[_index12];
+								var trigger = enemyTriggers[i];
 								trigger.active = false;
 							}
 						}
@@ -168,10 +165,9 @@ public class EnemyDestroyPlayer_Blue : MonoBehaviour
 						}
 						appleColor.renderer.material.color = colors[1];
 						{
-							var _iterator13 = enemyTriggers;
-							for (var _index13 = 0; _index13 < _iterator13.Length; ++_index13)
+							for (var i = 0; i < enemyTriggers.Length; ++i)
 							{
-								var trigger = _iterator13[_index13];
+								var trigger = enemyTriggers[i];
 								trigger.active = true;
 							}
 						}
@@ -192,10 +188,9 @@ public class EnemyDestroyPlayer_Blue : MonoBehaviour
 						redapple.animation.Play("RedHit");
 						redapple.animation["RedHit"].speed = 1f / Time.timeScale;
 						{
-							var _iterator14 = enemyTriggers;
-							for (var _index14 = 0; _index14 < _iterator14.Length; ++_index14)
+							for (var i = 0; i < enemyTriggers.Length; ++i)
 							{
-								var trigger = _iterator14[_index14];
+								var trigger = enemyTriggers[i];
 								trigger.active = false;
 							}
 						}
@@ -213,10 +208,9 @@ public class EnemyDestroyPlayer_Blue : MonoBehaviour
 						}
 						appleColor.renderer.material.color = colors[1];
 						{
-							var _iterator15 = enemyTriggers;
-							for (var _index15 = 0; _index15 < _iterator15.Length; ++_index15)
+							for (var i = 0; i < enemyTriggers.Length; ++i)
 							{
-								var trigger = _iterator15[_index15];
+								var trigger = enemyTriggers[i];
 								trigger.active = true;
 							}
 						}
@@ -237,10 +231,9 @@ public class EnemyDestroyPlayer_Blue : MonoBehaviour
 						redapple.animation.Play("RedHit");
 						redapple.animation["RedHit"].speed = 1f / Time.timeScale;
 						{
-							var _iterator16 = enemyTriggers;
-							for (var _index16 = 0; _index16 < _iterator16.Length; ++_index16)
+							for (var i = 0; i < enemyTriggers.Length; ++i)
 							{
-								var trigger = _iterator16[_index16];
+								var trigger = enemyTriggers[i];
 								trigger.active = false;
 							}
 						}
@@ -258,10 +251,9 @@ public class EnemyDestroyPlayer_Blue : MonoBehaviour
 						}
 						appleColor.renderer.material.color = colors[1];
 						{
-							var _iterator17 = enemyTriggers;
-							for (var _index17 = 0; _index17 < _iterator17.Length; ++_index17)
+							for (var i = 0; i < enemyTriggers.Length; ++i)
 							{
-								var trigger = _iterator17[_index17];
+								var trigger = enemyTriggers[i];
 								trigger.active = true;
 							}
 						}
@@ -285,10 +277,9 @@ public class EnemyDestroyPlayer_Blue : MonoBehaviour
 						redapple.animation.Play("RedHit");
 						redapple.animation["RedHit"].speed = 1f / Time.timeScale;
 						{
-							var _iterator18 = enemyTriggers;
-							for (var _index18 = 0; _index18 < _iterator18.Length; ++_index18)
+							for (var i = 0; i < enemyTriggers.Length; ++i)
 							{
-								var trigger = _iterator18[_index18];
+								var trigger = enemyTriggers[i];
 								trigger.active = false;
 							}
 						}
@@ -306,10 +297,9 @@ public class EnemyDestroyPlayer_Blue : MonoBehaviour
 						}
 						appleColor.renderer.material.color = colors[1];
 						{
-							var _iterator19 = enemyTriggers;
-							for (var _index19 = 0; _index19 < _iterator19.Length; ++_index19)
+							for (var i = 0; i < enemyTriggers.Length; ++i)
 							{
-								var trigger = _iterator19[_index19];
+								var trigger = enemyTriggers[i];
 								trigger.active = true;
 							}
 						}

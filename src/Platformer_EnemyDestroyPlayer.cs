@@ -91,11 +91,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						// pace.
 						redapple.animation["RedHit"].speed = (1 / Time.timeScale);
 						int i = 0;
-						GameObject[] enemyTriggers1 = enemyTriggers;
-						int l = enemyTriggers1.Length;
+						int l = enemyTriggers.Length;
 						for (; i < l; i++)
 						{
-							enemyTriggers1[i].active = false;
+							enemyTriggers[i].active = false;
 						}
 						// Invoke counts scaled time. The frozen second adds only about 0.0001, so
 						// canHit returns roughly 3 seconds after time resumes, about a second
@@ -122,11 +121,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						}
 						appleColor.renderer.material.color = colors[1];
 						int j = 0;
-						GameObject[] enemyTriggers2 = enemyTriggers;
-						int m = enemyTriggers2.Length;
+						int m = enemyTriggers.Length;
 						for (; j < m; j++)
 						{
-							enemyTriggers2[j].active = true;
+							enemyTriggers[j].active = true;
 						}
 						// This is re-enabled last, so collisions between the two layers only come
 						// back once the enemy triggers are active again.
@@ -147,11 +145,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						redapple.animation.Play("RedHit");
 						redapple.animation["RedHit"].speed = (1 / Time.timeScale);
 						int i = 0;
-						GameObject[] enemyTriggers1 = enemyTriggers;
-						int l = enemyTriggers1.Length;
+						int l = enemyTriggers.Length;
 						for (; i < l; i++)
 						{
-							enemyTriggers1[i].active = false;
+							enemyTriggers[i].active = false;
 						}
 						Invoke("CanHit", 3);
 						if (pauseButton != null)
@@ -167,11 +164,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						}
 						appleColor.renderer.material.color = colors[1];
 						int j = 0;
-						GameObject[] enemyTriggers2 = enemyTriggers;
-						int m = enemyTriggers2.Length;
+						int m = enemyTriggers.Length;
 						for (; j < m; j++)
 						{
-							enemyTriggers2[j].active = true;
+							enemyTriggers[j].active = true;
 						}
 						Physics.IgnoreLayerCollision(9, 10, false);
 					}
@@ -190,11 +186,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						redapple.animation.Play("RedHit");
 						redapple.animation["RedHit"].speed = (1 / Time.timeScale);
 						int i = 0;
-						GameObject[] enemyTriggers1 = enemyTriggers;
-						int l = enemyTriggers1.Length;
+						int l = enemyTriggers.Length;
 						for (; i < l; i++)
 						{
-							enemyTriggers1[i].active = false;
+							enemyTriggers[i].active = false;
 						}
 						Invoke("CanHit", 3);
 						if (pauseButton != null)
@@ -210,11 +205,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						}
 						appleColor.renderer.material.color = colors[1];
 						int j = 0;
-						GameObject[] enemyTriggers2 = enemyTriggers;
-						int m = enemyTriggers2.Length;
+						int m = enemyTriggers.Length;
 						for (; j < m; j++)
 						{
-							enemyTriggers2[j].active = true;
+							enemyTriggers[j].active = true;
 						}
 						Physics.IgnoreLayerCollision(9, 10, false);
 					}
@@ -233,11 +227,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						redapple.animation.Play("RedHit");
 						redapple.animation["RedHit"].speed = (1 / Time.timeScale);
 						int i = 0;
-						GameObject[] enemyTriggers1 = enemyTriggers;
-						int l = enemyTriggers1.Length;
+						int l = enemyTriggers.Length;
 						for (; i < l; i++)
 						{
-							enemyTriggers1[i].active = false;
+							enemyTriggers[i].active = false;
 						}
 						Invoke("CanHit", 3);
 						if (pauseButton != null)
@@ -253,11 +246,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						}
 						appleColor.renderer.material.color = colors[1];
 						int j = 0;
-						GameObject[] enemyTriggers2 = enemyTriggers;
-						int m = enemyTriggers2.Length;
+						int m = enemyTriggers.Length;
 						for (; j < m; j++)
 						{
-							enemyTriggers2[j].active = true;
+							enemyTriggers[j].active = true;
 						}
 						Physics.IgnoreLayerCollision(9, 10, false);
 					}
@@ -279,11 +271,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						redapple.animation.Play("RedHit");
 						redapple.animation["RedHit"].speed = (1 / Time.timeScale);
 						int i = 0;
-						GameObject[] enemyTriggers1 = enemyTriggers;
-						int l = enemyTriggers1.Length;
+						int l = enemyTriggers.Length;
 						for (; i < l; i++)
 						{
-							enemyTriggers1[i].active = false;
+							enemyTriggers[i].active = false;
 						}
 						Invoke("CanHit", 3);
 						if (pauseButton != null)
@@ -299,11 +290,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						}
 						appleColor.renderer.material.color = colors[1];
 						int j = 0;
-						GameObject[] enemyTriggers2 = enemyTriggers;
-						int m = enemyTriggers2.Length;
+						int m = enemyTriggers.Length;
 						for (; j < m; j++)
 						{
-							enemyTriggers2[j].active = true;
+							enemyTriggers[j].active = true;
 						}
 						Physics.IgnoreLayerCollision(9, 10, false);
 					}
@@ -330,11 +320,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						yellowapple.animation.Play("RedHit");
 						yellowapple.animation["RedHit"].speed = (1 / Time.timeScale);
 						int i = 0;
-						GameObject[] enemyTriggers1 = enemyTriggers;
-						int l = enemyTriggers1.Length;
+						int l = enemyTriggers.Length;
 						for (; i < l; i++)
 						{
-							enemyTriggers1[i].active = false;
+							enemyTriggers[i].active = false;
 						}
 						Invoke("CanHit", 3);
 						if (pauseButton != null)
@@ -351,11 +340,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						// Index 3 restores the yellow flash object, just as index 1 does for red.
 						appleColor2.renderer.material.color = colors[3];
 						int j = 0;
-						GameObject[] enemyTriggers2 = enemyTriggers;
-						int m = enemyTriggers2.Length;
+						int m = enemyTriggers.Length;
 						for (; j < m; j++)
 						{
-							enemyTriggers2[j].active = true;
+							enemyTriggers[j].active = true;
 						}
 						Physics.IgnoreLayerCollision(9, 10, false);
 					}
@@ -374,11 +362,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						yellowapple.animation.Play("RedHit");
 						yellowapple.animation["RedHit"].speed = (1 / Time.timeScale);
 						int i = 0;
-						GameObject[] enemyTriggers1 = enemyTriggers;
-						int l = enemyTriggers1.Length;
+						int l = enemyTriggers.Length;
 						for (; i < l; i++)
 						{
-							enemyTriggers1[i].active = false;
+							enemyTriggers[i].active = false;
 						}
 						Invoke("CanHit", 3);
 						if (pauseButton != null)
@@ -394,11 +381,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						}
 						appleColor2.renderer.material.color = colors[3];
 						int j = 0;
-						GameObject[] enemyTriggers2 = enemyTriggers;
-						int m = enemyTriggers2.Length;
+						int m = enemyTriggers.Length;
 						for (; j < m; j++)
 						{
-							enemyTriggers2[j].active = true;
+							enemyTriggers[j].active = true;
 						}
 						Physics.IgnoreLayerCollision(9, 10, false);
 					}
@@ -417,11 +403,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						yellowapple.animation.Play("RedHit");
 						yellowapple.animation["RedHit"].speed = (1 / Time.timeScale);
 						int i = 0;
-						GameObject[] enemyTriggers1 = enemyTriggers;
-						int l = enemyTriggers1.Length;
+						int l = enemyTriggers.Length;
 						for (; i < l; i++)
 						{
-							enemyTriggers1[i].active = false;
+							enemyTriggers[i].active = false;
 						}
 						Invoke("CanHit", 3);
 						if (pauseButton != null)
@@ -437,11 +422,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						}
 						appleColor2.renderer.material.color = colors[3];
 						int j = 0;
-						GameObject[] enemyTriggers2 = enemyTriggers;
-						int m = enemyTriggers2.Length;
+						int m = enemyTriggers.Length;
 						for (; j < m; j++)
 						{
-							enemyTriggers2[j].active = true;
+							enemyTriggers[j].active = true;
 						}
 						Physics.IgnoreLayerCollision(9, 10, false);
 					}
@@ -460,11 +444,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						yellowapple.animation.Play("RedHit");
 						yellowapple.animation["RedHit"].speed = (1 / Time.timeScale);
 						int i = 0;
-						GameObject[] enemyTriggers1 = enemyTriggers;
-						int l = enemyTriggers1.Length;
+						int l = enemyTriggers.Length;
 						for (; i < l; i++)
 						{
-							enemyTriggers1[i].active = false;
+							enemyTriggers[i].active = false;
 						}
 						Invoke("CanHit", 3);
 						if (pauseButton != null)
@@ -480,11 +463,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						}
 						appleColor2.renderer.material.color = colors[3];
 						int j = 0;
-						GameObject[] enemyTriggers2 = enemyTriggers;
-						int m = enemyTriggers2.Length;
+						int m = enemyTriggers.Length;
 						for (; j < m; j++)
 						{
-							enemyTriggers2[j].active = true;
+							enemyTriggers[j].active = true;
 						}
 						Physics.IgnoreLayerCollision(9, 10, false);
 					}
@@ -504,11 +486,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						yellowapple.animation.Play("RedHit");
 						yellowapple.animation["RedHit"].speed = (1 / Time.timeScale);
 						int i = 0;
-						GameObject[] enemyTriggers1 = enemyTriggers;
-						int l = enemyTriggers1.Length;
+						int l = enemyTriggers.Length;
 						for (; i < l; i++)
 						{
-							enemyTriggers1[i].active = false;
+							enemyTriggers[i].active = false;
 						}
 						Invoke("CanHit", 3);
 						if (pauseButton != null)
@@ -524,11 +505,10 @@ public class Platformer_EnemyDestroyPlayer : MonoBehaviour
 						}
 						appleColor2.renderer.material.color = colors[3];
 						int j = 0;
-						GameObject[] enemyTriggers2 = enemyTriggers;
-						int m = enemyTriggers2.Length;
+						int m = enemyTriggers.Length;
 						for (; j < m; j++)
 						{
-							enemyTriggers2[j].active = true;
+							enemyTriggers[j].active = true;
 						}
 						Physics.IgnoreLayerCollision(9, 10, false);
 					}
