@@ -37,7 +37,7 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 	public virtual IEnumerator  OnControllerColliderHit ( ControllerColliderHit hit  ){
 		// Unity runs this collision message as a coroutine. The enabled check stops a disabled
 		// component from reacting to contacts.
-		if ( ((Behaviour)this).enabled  ){
+		if ( this.enabled  ){
 			// The triggers are collected while they are still active, because
 			// FindGameObjectsWithTag does not return inactive objects. The same array is reused
 			// later to switch them back on.
@@ -56,7 +56,7 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 					// flash follows. In that case canHit stays false, because CanHit is only
 					// scheduled inside this block.
 					if ( hitCount < 3  ){
-						((Component)this).audio.PlayOneShot (audioHit);
+						this.audio.PlayOneShot (audioHit);
 						Time.timeScale = 0.0001f;
 						// Collisions between layers 9 and 10 are switched off for the whole
 						// sequence. They are restored as the final step, after the triggers are
@@ -98,8 +98,8 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 							pauseButton.active = true ;
 						}
 						appleColor.renderer.material.color = colors [1];
-						foreach( GameObject trigger2 in enemyTriggers  ){
-							trigger2.active = true ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = true ;
 						}
 						Physics.IgnoreLayerCollision (9, 10, false);
 					}
@@ -108,15 +108,15 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 					NoHit ();
 					controllerScript.OnDeath ();
 					if ( hitCount < 3  ){
-						((Component)this).audio.PlayOneShot (audioHit);
+						this.audio.PlayOneShot (audioHit);
 						Time.timeScale = 0.0001f;
 						Physics.IgnoreLayerCollision (9, 10, true);
 						appleColor.renderer.material.color = colors [0];
 						redapple.animation ["RedHit"].wrapMode = WrapMode.Once;
 						redapple.animation.Play ("RedHit");
 						redapple.animation ["RedHit"].speed = 1.0f / Time.timeScale;
-						foreach( GameObject trigger3 in enemyTriggers  ){
-							trigger3.active = false ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = false ;
 						}
 						Invoke ("CanHit", 3);
 						if ( pauseButton != null  ){
@@ -129,8 +129,8 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 							pauseButton.active = true ;
 						}
 						appleColor.renderer.material.color = colors [1];
-						foreach( GameObject trigger4 in enemyTriggers  ){
-							trigger4.active = true ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = true ;
 						}
 						Physics.IgnoreLayerCollision (9, 10, false);
 					}
@@ -139,15 +139,15 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 					NoHit ();
 					controllerScript.OnDeath ();
 					if ( hitCount < 3  ){
-						((Component)this).audio.PlayOneShot (audioHit);
+						this.audio.PlayOneShot (audioHit);
 						Time.timeScale = 0.0001f;
 						Physics.IgnoreLayerCollision (9, 10, true);
 						appleColor.renderer.material.color = colors [0];
 						redapple.animation ["RedHit"].wrapMode = WrapMode.Once;
 						redapple.animation.Play ("RedHit");
 						redapple.animation ["RedHit"].speed = 1.0f / Time.timeScale;
-						foreach( GameObject trigger5 in enemyTriggers  ){
-							trigger5.active = false ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = false ;
 						}
 						Invoke ("CanHit", 3);
 						if ( pauseButton != null  ){
@@ -160,8 +160,8 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 							pauseButton.active = true ;
 						}
 						appleColor.renderer.material.color = colors [1];
-						foreach( GameObject trigger6 in enemyTriggers  ){
-							trigger6.active = true ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = true ;
 						}
 						Physics.IgnoreLayerCollision (9, 10, false);
 					}
@@ -170,15 +170,15 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 					NoHit ();
 					controllerScript.OnDeath ();
 					if ( hitCount < 3  ){
-						((Component)this).audio.PlayOneShot (audioHit);
+						this.audio.PlayOneShot (audioHit);
 						Time.timeScale = 0.0001f;
 						Physics.IgnoreLayerCollision (9, 10, true);
 						appleColor.renderer.material.color = colors [0];
 						redapple.animation ["RedHit"].wrapMode = WrapMode.Once;
 						redapple.animation.Play ("RedHit");
 						redapple.animation ["RedHit"].speed = 1.0f / Time.timeScale;
-						foreach( GameObject trigger7 in enemyTriggers  ){
-							trigger7.active = false ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = false ;
 						}
 						Invoke ("CanHit", 3);
 						if ( pauseButton != null  ){
@@ -191,8 +191,8 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 							pauseButton.active = true ;
 						}
 						appleColor.renderer.material.color = colors [1];
-						foreach( GameObject trigger8 in enemyTriggers  ){
-							trigger8.active = true ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = true ;
 						}
 						Physics.IgnoreLayerCollision (9, 10, false);
 					}
@@ -201,18 +201,18 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 					NoHit ();
 					// Only projectiles are removed on contact. Other enemy types stay in the
 					// scene.
-					Destroy ((UnityEngine.Object)hit.gameObject);
+					Destroy (hit.gameObject);
 					controllerScript.OnDeath ();
 					if ( hitCount < 3  ){
-						((Component)this).audio.PlayOneShot (audioHit);
+						this.audio.PlayOneShot (audioHit);
 						Time.timeScale = 0.0001f;
 						Physics.IgnoreLayerCollision (9, 10, true);
 						appleColor.renderer.material.color = colors [0];
 						redapple.animation ["RedHit"].wrapMode = WrapMode.Once;
 						redapple.animation.Play ("RedHit");
 						redapple.animation ["RedHit"].speed = 1.0f / Time.timeScale;
-						foreach( GameObject trigger9 in enemyTriggers  ){
-							trigger9.active = false ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = false ;
 						}
 						Invoke ("CanHit", 3);
 						if ( pauseButton != null  ){
@@ -225,8 +225,8 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 							pauseButton.active = true ;
 						}
 						appleColor.renderer.material.color = colors [1];
-						foreach( GameObject trigger10 in enemyTriggers  ){
-							trigger10.active = true ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = true ;
 						}
 						Physics.IgnoreLayerCollision (9, 10, false);
 					}
@@ -242,15 +242,15 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 					NoHit ();
 					controllerScript.OnDeath ();
 					if ( hitCount < 3  ){
-						((Component)this).audio.PlayOneShot (audioHit);
+						this.audio.PlayOneShot (audioHit);
 						Time.timeScale = 0.0001f;
 						Physics.IgnoreLayerCollision (9, 10, true);
 						appleColor2.renderer.material.color = colors [2];
 						yellowapple.animation ["RedHit"].wrapMode = WrapMode.Once;
 						yellowapple.animation.Play ("RedHit");
 						yellowapple.animation ["RedHit"].speed = 1.0f / Time.timeScale;
-						foreach( GameObject trigger11 in enemyTriggers  ){
-							trigger11.active = false ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = false ;
 						}
 						Invoke ("CanHit", 3);
 						if ( pauseButton != null  ){
@@ -263,8 +263,8 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 							pauseButton.active = true ;
 						}
 						appleColor2.renderer.material.color = colors [3];
-						foreach( GameObject trigger12 in enemyTriggers  ){
-							trigger12.active = true ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = true ;
 						}
 						Physics.IgnoreLayerCollision (9, 10, false);
 					}
@@ -273,15 +273,15 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 					NoHit ();
 					controllerScript.OnDeath ();
 					if ( hitCount < 3  ){
-						((Component)this).audio.PlayOneShot (audioHit);
+						this.audio.PlayOneShot (audioHit);
 						Time.timeScale = 0.0001f;
 						Physics.IgnoreLayerCollision (9, 10, true);
 						appleColor2.renderer.material.color = colors [2];
 						yellowapple.animation ["RedHit"].wrapMode = WrapMode.Once;
 						yellowapple.animation.Play ("RedHit");
 						yellowapple.animation ["RedHit"].speed = 1.0f / Time.timeScale;
-						foreach( GameObject trigger13 in enemyTriggers  ){
-							trigger13.active = false ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = false ;
 						}
 						Invoke ("CanHit", 3);
 						if ( pauseButton != null  ){
@@ -294,8 +294,8 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 							pauseButton.active = true ;
 						}
 						appleColor2.renderer.material.color = colors [3];
-						foreach( GameObject trigger14 in enemyTriggers  ){
-							trigger14.active = true ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = true ;
 						}
 						Physics.IgnoreLayerCollision (9, 10, false);
 					}
@@ -304,15 +304,15 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 					NoHit ();
 					controllerScript.OnDeath ();
 					if ( hitCount < 3  ){
-						((Component)this).audio.PlayOneShot (audioHit);
+						this.audio.PlayOneShot (audioHit);
 						Time.timeScale = 0.0001f;
 						Physics.IgnoreLayerCollision (9, 10, true);
 						appleColor2.renderer.material.color = colors [2];
 						yellowapple.animation ["RedHit"].wrapMode = WrapMode.Once;
 						yellowapple.animation.Play ("RedHit");
 						yellowapple.animation ["RedHit"].speed = 1.0f / Time.timeScale;
-						foreach( GameObject trigger15 in enemyTriggers  ){
-							trigger15.active = false ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = false ;
 						}
 						Invoke ("CanHit", 3);
 						if ( pauseButton != null  ){
@@ -325,8 +325,8 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 							pauseButton.active = true ;
 						}
 						appleColor2.renderer.material.color = colors [3];
-						foreach( GameObject trigger16 in enemyTriggers  ){
-							trigger16.active = true ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = true ;
 						}
 						Physics.IgnoreLayerCollision (9, 10, false);
 					}
@@ -335,15 +335,15 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 					NoHit ();
 					controllerScript.OnDeath ();
 					if ( hitCount < 3  ){
-						((Component)this).audio.PlayOneShot (audioHit);
+						this.audio.PlayOneShot (audioHit);
 						Time.timeScale = 0.0001f;
 						Physics.IgnoreLayerCollision (9, 10, true);
 						appleColor2.renderer.material.color = colors [2];
 						yellowapple.animation ["RedHit"].wrapMode = WrapMode.Once;
 						yellowapple.animation.Play ("RedHit");
 						yellowapple.animation ["RedHit"].speed = 1.0f / Time.timeScale;
-						foreach( GameObject trigger17 in enemyTriggers  ){
-							trigger17.active = false ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = false ;
 						}
 						Invoke ("CanHit", 3);
 						if ( pauseButton != null  ){
@@ -356,26 +356,26 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 							pauseButton.active = true ;
 						}
 						appleColor2.renderer.material.color = colors [3];
-						foreach( GameObject trigger18 in enemyTriggers  ){
-							trigger18.active = true ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = true ;
 						}
 						Physics.IgnoreLayerCollision (9, 10, false);
 					}
 				}
 				if ( hit.gameObject.tag == "bullet1" && canHit   ){
 					NoHit ();
-					Destroy ((UnityEngine.Object)hit.gameObject);
+					Destroy (hit.gameObject);
 					controllerScript.OnDeath ();
 					if ( hitCount < 3  ){
-						((Component)this).audio.PlayOneShot (audioHit);
+						this.audio.PlayOneShot (audioHit);
 						Time.timeScale = 0.0001f;
 						Physics.IgnoreLayerCollision (9, 10, true);
 						appleColor2.renderer.material.color = colors [2];
 						yellowapple.animation ["RedHit"].wrapMode = WrapMode.Once;
 						yellowapple.animation.Play ("RedHit");
 						yellowapple.animation ["RedHit"].speed = 1.0f / Time.timeScale;
-						foreach( GameObject trigger19 in enemyTriggers  ){
-							trigger19.active = false ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = false ;
 						}
 						Invoke ("CanHit", 3);
 						if ( pauseButton != null  ){
@@ -388,8 +388,8 @@ public class Dash_EnemyDestroyPlayer : MonoBehaviour
 							pauseButton.active = true ;
 						}
 						appleColor2.renderer.material.color = colors [3];
-						foreach( GameObject trigger20 in enemyTriggers  ){
-							trigger20.active = true ;
+						foreach( GameObject trigger in enemyTriggers  ){
+							trigger.active = true ;
 						}
 						Physics.IgnoreLayerCollision (9, 10, false);
 					}
