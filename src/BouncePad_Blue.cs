@@ -18,13 +18,13 @@ public class BouncePad_Blue : MonoBehaviour
 	public virtual void OnTriggerEnter(Collider col)
 	{
 		// Only colliders with a BlueController bounce. Anything else passes with no effect.
-		BlueController bcontrol = (BlueController)((Component)col).GetComponent(typeof(BlueController));
+		BlueController bcontrol = (BlueController)col.GetComponent(typeof(BlueController));
 		if (bcontrol != null)
 		{
 			// The sound plays 5 units along world z from the main camera.
 			AudioSource.PlayClipAtPoint(this.bounce, Camera.main.transform.position + new Vector3(0, 0, 5));
 			bcontrol.SuperJump(this.jumpHeight);
-			((Component)this).animation.Play("MushroomBounce");
+			this.animation.Play("MushroomBounce");
 		}
 	}
 
@@ -34,11 +34,11 @@ public class BouncePad_Blue : MonoBehaviour
 	/// </summary>
 	public virtual void Reset()
 	{
-		if (((Component)this).collider == null)
+		if (this.collider == null)
 		{
-			((Component)this).gameObject.AddComponent(typeof(BoxCollider));
+			this.gameObject.AddComponent(typeof(BoxCollider));
 		}
-		((Component)this).collider.isTrigger = true;
+		this.collider.isTrigger = true;
 	}
 
 }

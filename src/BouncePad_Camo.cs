@@ -26,12 +26,12 @@ public class BouncePad_Camo : MonoBehaviour
 	public virtual void OnTriggerEnter(Collider col)
 	{
 		// Only colliders with a CamoController bounce.
-		CamoController bcontrol = (CamoController)((Component)col).GetComponent(typeof(CamoController));
+		CamoController bcontrol = (CamoController)col.GetComponent(typeof(CamoController));
 		if (bcontrol != null)
 		{
 			this.apple.audio.PlayOneShot(this.bounce);
 			bcontrol.SuperJump(this.jumpHeight);
-			((Component)this).animation.Play("MushroomBounce");
+			this.animation.Play("MushroomBounce");
 		}
 	}
 
@@ -40,11 +40,11 @@ public class BouncePad_Camo : MonoBehaviour
 	/// </summary>
 	public virtual void Reset()
 	{
-		if (((Component)this).collider == null)
+		if (this.collider == null)
 		{
-			((Component)this).gameObject.AddComponent(typeof(BoxCollider));
+			this.gameObject.AddComponent(typeof(BoxCollider));
 		}
-		((Component)this).collider.isTrigger = true;
+		this.collider.isTrigger = true;
 	}
 
 }

@@ -16,13 +16,13 @@ public class BouncePad_Platformer : MonoBehaviour
 	public virtual void OnTriggerEnter(Collider col)
 	{
 		// Only colliders with a PlatformerController bounce.
-		PlatformerController bcontrol = (PlatformerController)((Component)col).GetComponent(typeof(PlatformerController));
+		PlatformerController bcontrol = (PlatformerController)col.GetComponent(typeof(PlatformerController));
 		if (bcontrol != null)
 		{
 			// The sound is optional. The pad's own AudioSource plays only if one is attached.
-			if (((UnityEngine.Object)((Component)this).audio) != null)
+			if (this.audio != null)
 			{
-				((Component)this).audio.Play();
+				this.audio.Play();
 			}
 			bcontrol.SuperJump(this.jumpHeight);
 		}
@@ -33,11 +33,11 @@ public class BouncePad_Platformer : MonoBehaviour
 	/// </summary>
 	public virtual void Reset()
 	{
-		if (((Component)this).collider == null)
+		if (this.collider == null)
 		{
-			((Component)this).gameObject.AddComponent(typeof(BoxCollider));
+			this.gameObject.AddComponent(typeof(BoxCollider));
 		}
-		((Component)this).collider.isTrigger = true;
+		this.collider.isTrigger = true;
 	}
 
 }
