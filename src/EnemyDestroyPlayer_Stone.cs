@@ -115,14 +115,13 @@ public class EnemyDestroyPlayer_Stone : MonoBehaviour
                         redapple.animation["RedHit"].speed = 1f / Time.timeScale;
                         {
                             int index = 0;
-                            GameObject[] triggers = enemyTriggers;
-                            int count = triggers.Length;
+                            int count = enemyTriggers.Length;
                             // enemyTriggers is collected at the moment of the hit. Triggers
                             // created during the sequence are left alone, and a trigger destroyed
                             // during the waits is still in this array when the restore loop runs.
                             while (index < count)
                             {
-                                triggers[index].active = false;
+                                enemyTriggers[index].active = false;
                                 index++;
                             }
                         }
@@ -151,11 +150,10 @@ public class EnemyDestroyPlayer_Stone : MonoBehaviour
                         appleColor.renderer.material.color = colors[1];
                         {
                             int index = 0;
-                            GameObject[] triggers = enemyTriggers;
-                            int count = triggers.Length;
+                            int count = enemyTriggers.Length;
                             while (index < count)
                             {
-                                triggers[index].active = true;
+                                enemyTriggers[index].active = true;
                                 index++;
                             }
                         }
@@ -177,11 +175,10 @@ public class EnemyDestroyPlayer_Stone : MonoBehaviour
                         redapple.animation["RedHit"].speed = 1f / Time.timeScale;
                         {
                             int index = 0;
-                            GameObject[] triggers = enemyTriggers;
-                            int count = triggers.Length;
+                            int count = enemyTriggers.Length;
                             while (index < count)
                             {
-                                triggers[index].active = false;
+                                enemyTriggers[index].active = false;
                                 index++;
                             }
                         }
@@ -196,11 +193,10 @@ public class EnemyDestroyPlayer_Stone : MonoBehaviour
                         appleColor.renderer.material.color = colors[1];
                         {
                             int index = 0;
-                            GameObject[] triggers = enemyTriggers;
-                            int count = triggers.Length;
+                            int count = enemyTriggers.Length;
                             while (index < count)
                             {
-                                triggers[index].active = true;
+                                enemyTriggers[index].active = true;
                                 index++;
                             }
                         }
@@ -222,11 +218,10 @@ public class EnemyDestroyPlayer_Stone : MonoBehaviour
                         redapple.animation["RedHit"].speed = 1f / Time.timeScale;
                         {
                             int index = 0;
-                            GameObject[] triggers = enemyTriggers;
-                            int count = triggers.Length;
+                            int count = enemyTriggers.Length;
                             while (index < count)
                             {
-                                triggers[index].active = false;
+                                enemyTriggers[index].active = false;
                                 index++;
                             }
                         }
@@ -241,11 +236,10 @@ public class EnemyDestroyPlayer_Stone : MonoBehaviour
                         appleColor.renderer.material.color = colors[1];
                         {
                             int index = 0;
-                            GameObject[] triggers = enemyTriggers;
-                            int count = triggers.Length;
+                            int count = enemyTriggers.Length;
                             while (index < count)
                             {
-                                triggers[index].active = true;
+                                enemyTriggers[index].active = true;
                                 index++;
                             }
                         }
@@ -270,11 +264,10 @@ public class EnemyDestroyPlayer_Stone : MonoBehaviour
                         redapple.animation["RedHit"].speed = 1f / Time.timeScale;
                         {
                             int index = 0;
-                            GameObject[] triggers = enemyTriggers;
-                            int count = triggers.Length;
+                            int count = enemyTriggers.Length;
                             while (index < count)
                             {
-                                triggers[index].active = false;
+                                enemyTriggers[index].active = false;
                                 index++;
                             }
                         }
@@ -289,11 +282,10 @@ public class EnemyDestroyPlayer_Stone : MonoBehaviour
                         appleColor.renderer.material.color = colors[1];
                         {
                             int index = 0;
-                            GameObject[] triggers = enemyTriggers;
-                            int count = triggers.Length;
+                            int count = enemyTriggers.Length;
                             while (index < count)
                             {
-                                triggers[index].active = true;
+                                enemyTriggers[index].active = true;
                                 index++;
                             }
                         }
@@ -321,11 +313,10 @@ public class EnemyDestroyPlayer_Stone : MonoBehaviour
                         stoneapple.animation["RedHit"].speed = 1f / Time.timeScale;
                         {
                             int index = 0;
-                            GameObject[] triggers = enemyTriggers;
-                            int count = triggers.Length;
+                            int count = enemyTriggers.Length;
                             while (index < count)
                             {
-                                triggers[index].active = false;
+                                enemyTriggers[index].active = false;
                                 index++;
                             }
                         }
@@ -339,11 +330,10 @@ public class EnemyDestroyPlayer_Stone : MonoBehaviour
                             pauseButton.active = true;
                         {
                             int index = 0;
-                            GameObject[] triggers = enemyTriggers;
-                            int count = triggers.Length;
+                            int count = enemyTriggers.Length;
                             while (index < count)
                             {
-                                triggers[index].active = true;
+                                enemyTriggers[index].active = true;
                                 index++;
                             }
                         }
@@ -364,11 +354,10 @@ public class EnemyDestroyPlayer_Stone : MonoBehaviour
                         stoneapple.animation["RedHit"].speed = 1f / Time.timeScale;
                         {
                             int index = 0;
-                            GameObject[] triggers = enemyTriggers;
-                            int count = triggers.Length;
+                            int count = enemyTriggers.Length;
                             while (index < count)
                             {
-                                triggers[index].active = false;
+                                enemyTriggers[index].active = false;
                                 index++;
                             }
                         }
@@ -382,11 +371,10 @@ public class EnemyDestroyPlayer_Stone : MonoBehaviour
                             pauseButton.active = true;
                         {
                             int index = 0;
-                            GameObject[] triggers = enemyTriggers;
-                            int count = triggers.Length;
+                            int count = enemyTriggers.Length;
                             while (index < count)
                             {
-                                triggers[index].active = true;
+                                enemyTriggers[index].active = true;
                                 index++;
                             }
                         }
@@ -407,11 +395,10 @@ public class EnemyDestroyPlayer_Stone : MonoBehaviour
                         stoneapple.animation["RedHit"].speed = 1f / Time.timeScale;
                         {
                             int index = 0;
-                            GameObject[] triggers = enemyTriggers;
-                            int count = triggers.Length;
+                            int count = enemyTriggers.Length;
                             while (index < count)
                             {
-                                triggers[index].active = false;
+                                enemyTriggers[index].active = false;
                                 index++;
                             }
                         }
@@ -425,11 +412,10 @@ public class EnemyDestroyPlayer_Stone : MonoBehaviour
                             pauseButton.active = true;
                         {
                             int index = 0;
-                            GameObject[] triggers = enemyTriggers;
-                            int count = triggers.Length;
+                            int count = enemyTriggers.Length;
                             while (index < count)
                             {
-                                triggers[index].active = true;
+                                enemyTriggers[index].active = true;
                                 index++;
                             }
                         }
@@ -451,11 +437,10 @@ public class EnemyDestroyPlayer_Stone : MonoBehaviour
                         stoneapple.animation["RedHit"].speed = 1f / Time.timeScale;
                         {
                             int index = 0;
-                            GameObject[] triggers = enemyTriggers;
-                            int count = triggers.Length;
+                            int count = enemyTriggers.Length;
                             while (index < count)
                             {
-                                triggers[index].active = false;
+                                enemyTriggers[index].active = false;
                                 index++;
                             }
                         }
@@ -469,11 +454,10 @@ public class EnemyDestroyPlayer_Stone : MonoBehaviour
                             pauseButton.active = true;
                         {
                             int index = 0;
-                            GameObject[] triggers = enemyTriggers;
-                            int count = triggers.Length;
+                            int count = enemyTriggers.Length;
                             while (index < count)
                             {
-                                triggers[index].active = true;
+                                enemyTriggers[index].active = true;
                                 index++;
                             }
                         }
